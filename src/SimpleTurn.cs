@@ -1,0 +1,13 @@
+using System;
+using UnityEngine;
+using Parse;
+
+[Serializable]
+public class SimpleTurn:MonoBehaviour
+{
+	public virtual void Update ()
+	{
+		// Turns 12 degrees per second about its local up axis, so a full turn takes 30 seconds.
+		transform.Rotate (Vector3.up*12*Time.deltaTime);
+	}
+}
