@@ -154,7 +154,7 @@ public class AchievementInfoScript : UnityEngine.MonoBehaviour {
             (missionInfo.level + 1)));
         // Offers sharing only after the first level of an achievement is claimed.
         if (missionInfo.level + 1 == 1)
-            PopupSSController.ShowYNPopupSS("AchievementAskShare", PostShare);
+            PopupSSController.ShowYNPopupSS("AchievementAskShare", new ActionCallable(PostShare));
         UpdateMission();
     }
 
@@ -176,7 +176,7 @@ public class AchievementInfoScript : UnityEngine.MonoBehaviour {
     public virtual void PostShare() {
         ShareManager.PostAchievement(
             RuntimeServices.op_Addition(RuntimeServices.op_Addition(DataManager.app.bundleID, "."),
-            missionInfo.id), callBackPostShare);
+            missionInfo.id), new ActionCallable<bool>(callBackPostShare));
     }
 
     public virtual void callBackPostShare(bool succeeded) {

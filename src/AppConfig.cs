@@ -8,7 +8,6 @@ using System.Reflection;
 [System.Serializable]
 [XmlRoot("AppConfig")]
 public class AppConfig {
-	[XmlArrayItem("")]
 	public string bundleID;
 	public string appKey;
 	public string appSecret;

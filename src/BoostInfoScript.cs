@@ -51,7 +51,7 @@ public class BoostInfoScript : MonoBehaviour {
 			if(DataManager.hero.Money < boostData.Money){
 				BoostShopController.instance.CloseBoostPopupForOpenInApp();
 				((InAppController)(object)GameObject.Find("Controller")
-					.GetComponent(typeof(InAppController))).OpenInAppPanel(BoostShopController.instance.OpenBoostPopup);
+					.GetComponent(typeof(InAppController))).OpenInAppPanel(new ActionCallable(BoostShopController.instance.OpenBoostPopup));
 				return;
 			}
 			
@@ -60,7 +60,7 @@ public class BoostInfoScript : MonoBehaviour {
 			if(DataManager.hero.Gem < boostData.Diamond){
 				BoostShopController.instance.CloseBoostPopupForOpenInApp();
 				((InAppController)(object)GameObject.Find("Controller")
-					.GetComponent(typeof(InAppController))).OpenInAppPanel(BoostShopController.instance.OpenBoostPopup);
+					.GetComponent(typeof(InAppController))).OpenInAppPanel(new ActionCallable(BoostShopController.instance.OpenBoostPopup));
 				return;
 			}
 			

@@ -31,7 +31,7 @@ public class CustomManager : MonoBehaviour{
 		LevelProfile level = null;
 		ParseObject save = null;
 
-		ParseQuery<ParseObject> query = ParseObject.GetQuery("Save").WhereEqualTo("network", NorriLix.Social.Network.ToString()).WhereEqualTo("uid", NorriLix.Social.UserID);
+		ParseQuery<ParseObject> query = ParseObject.GetQuery("Save").WhereEqualTo("network", NorriLix.Social.Network.ToString()).WhereEqualTo("uid", fbId);
 		
 		Task<ParseObject> task = null;
 		task = query.FirstAsync();

@@ -40,7 +40,7 @@ public class EventManager : UnityEngine.MonoBehaviour {
                 // With no reward due, the prompts go in a fixed order: review, then social
                 // connect, then news. Only one is shown per launch.
                 if (!UnityEngine.PlayerPrefs.HasKey("GameReviewed")) {
-                    CheerController.Cheer(0, "http://url.studio.example/untold-legend-3", TextManager.GetText("AskForReview"), null, EventManager.OpenReviewHandler);
+                    CheerController.Cheer(0, "http://url.studio.example/untold-legend-3", TextManager.GetText("AskForReview"), null, new ActionCallable<bool>(EventManager.OpenReviewHandler));
                 } else if (!UnityEngine.PlayerPrefs.HasKey("FacebookConnected")) {
                     CheerController.Cheer(0, "social", TextManager.GetText("AskForSocial"), null, null);
                 } else {
@@ -51,7 +51,7 @@ public class EventManager : UnityEngine.MonoBehaviour {
         // toShowVideo is only set by OnLoadGamePlay and never cleared here, so after the first
         // game load the video is offered on each menu entry from launch 4 on.
         if (!UnityEngine.PlayerPrefs.HasKey("RemoveAd") && UnityEngine.PlayerPrefs.GetInt("LaunchCount") > 3 && EventManager.toShowVideo) {
-            AdManager.ShowVideo(EventManager.instance.VideoCallback);
+            AdManager.ShowVideo(new ActionCallable(EventManager.instance.VideoCallback));
         }
         StatManager.StartSession();
         StatManager.LogEvent("OnEnterMenu");
@@ -124,12 +124,12 @@ public class EventManager : UnityEngine.MonoBehaviour {
                     yield return request;
                     if (string.IsNullOrEmpty(request.error)) 
                     {
-                        CheerController.Cheer(1, (string)response["url"], (string)response["message"], request.texture, EventManager.DoNothingForCheer);
+                        CheerController.Cheer(1, (string)response["url"], (string)response["message"], request.texture, new ActionCallable<bool>(EventManager.DoNothingForCheer));
                     }
                 }
                 else 
                 {
-                    CheerController.Cheer(0, (string)response["url"], (string)response["message"], null, EventManager.DoNothingForCheer);
+                    CheerController.Cheer(0, (string)response["url"], (string)response["message"], null, new ActionCallable<bool>(EventManager.DoNothingForCheer));
                 }
             }
         }

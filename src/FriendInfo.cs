@@ -47,7 +47,7 @@ public class FriendInfo : MonoBehaviour {
         lastName = info.lastName;
         score = info.score;
 
-        (((sendGiftButton.gameObject.GetComponent(typeof(UIButtonMessage))) as UIButtonMessage).target = targetObj);
+        ((sendGiftButton.gameObject.GetComponent(typeof(UIButtonMessage))) as UIButtonMessage).target = targetObj;
         if (nameLabel!=null) {
             nameLabel.text = (string) firstName;
         }
@@ -65,7 +65,7 @@ public class FriendInfo : MonoBehaviour {
         id = info.sender;
         reqId = info.id;
 
-        (((sendGiftButton.gameObject.GetComponent(typeof(UIButtonMessage))) as UIButtonMessage).target = targetObj);
+        ((sendGiftButton.gameObject.GetComponent(typeof(UIButtonMessage))) as UIButtonMessage).target = targetObj;
         if (nameLabel!=null) {
             nameLabel.text = (string) firstName;
         }

@@ -166,6 +166,8 @@ public class GameControl : MonoBehaviour {
 
 	[NonSerialized]
 	public static bool onTutorial = false;
+	[NonSerialized]
+	public static int tutorialStep = 0;
 
 	public UILabel unitLB;
 	int maxUnitCreated;
@@ -1180,7 +1182,7 @@ public class GameControl : MonoBehaviour {
     public virtual void ShareScore()
     {
         Debug.Log("ShareScore");
-        ShareManager.PostScore(Level, delegate(bool succeeded) { DialogHandler(succeeded); });
+        ShareManager.PostScore(Level, new ActionCallable<bool>(delegate(bool succeeded) { DialogHandler(succeeded); }));
     }
     public virtual void DialogHandler(bool succeeded)
     {

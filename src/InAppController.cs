@@ -75,7 +75,7 @@ public class InAppController : UnityEngine.MonoBehaviour
 		{
 			return;
 		}
-		if (UnityEngine.Application.loadedLevelName == "Menu")
+		if (UnityEngine.Application.loadedLevelName == "Menu Scene")
 		{
 			MenuController.ShowPopup();
 		}
@@ -94,7 +94,7 @@ public class InAppController : UnityEngine.MonoBehaviour
 		{
 			return;
 		}
-		if (UnityEngine.Application.loadedLevelName == "Menu")
+		if (UnityEngine.Application.loadedLevelName == "Menu Scene")
 		{
 			MenuController.ShowPopup();
 		}
@@ -125,7 +125,7 @@ public class InAppController : UnityEngine.MonoBehaviour
 	public virtual void InvokeCloseInappPopup()
 	{
 		this.inAppPanel.SetActive(false);
-		if (UnityEngine.Application.loadedLevelName == "Menu")
+		if (UnityEngine.Application.loadedLevelName == "Menu Scene")
 		{
 			MenuController.ClosePopup();
 		}
@@ -171,7 +171,7 @@ public class InAppController : UnityEngine.MonoBehaviour
 		{
 			productID = "th.co.dralano.theuntoldlegend3.removead";
 		}
-		IAPManager.Purchase(productID, this.SucceededPurchased, this.FailedPurchased);
+		IAPManager.Purchase(productID, new ActionCallable<string>(id => this.SucceededPurchased(buttonIndex, 1)), new ActionCallable<string>(this.FailedPurchased));
 	}
 	
 	public virtual void SucceededPurchased(int index, int quantity)
@@ -206,7 +206,7 @@ public class InAppController : UnityEngine.MonoBehaviour
 	public virtual void Restore()
 	{
 		UnityEngine.Debug.Log("Restore");
-		IAPManager.Restore(this.RestoreScuccess, this.RestoreFail, this.SucceededPurchased, this.FailedPurchased);
+		IAPManager.Restore(new ActionCallable(this.RestoreScuccess), new ActionCallable(this.RestoreFail), new ActionCallable<string>(id => this.SucceededPurchased(DataManager.iap.items.FindIndex(item => item.Gem == 0), 1)), new ActionCallable<string>(this.FailedPurchased));
 	}
 	
 	public virtual void RestoreScuccess()

@@ -40,7 +40,7 @@ public class LevelSetup : UnityEngine.MonoBehaviour
 			levelIndex = "" + levelIndexToSet;
 		
 		stageLB.text = TextManager.GetText("Stage") + " " + levelIndexToSet;
-		gameObject.AddComponent(typeof(RefreshShader));
+		gameObject.AddComponent(typeof(RefreshShaderParticle));
 	}
 
 	public virtual void Update()

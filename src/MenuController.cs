@@ -230,7 +230,7 @@ public class MenuController : MonoBehaviour {
 			// When leaving HERO, the save prompt may take over and call this method again with the
 			// same sender. Returning here leaves lookAt and the buttons unchanged until that
 			// happens.
-			if(SpellController.CheckNeedToShowSaveBeforeChange(GoToBase, sender)) return;
+			if(SpellController.CheckNeedToShowSaveBeforeChange(new GameObjectCallable(GoToBase), sender)) return;
 			if(CheckIsPlayAnimation("herotobase_n", sender, MenuSpot.BASE)) return;
 			Camera.main.GetComponent<Animation>()["herotobase_n"].speed = 1;
 			Camera.main.GetComponent<Animation>().Play("herotobase_n");
@@ -286,7 +286,7 @@ public class MenuController : MonoBehaviour {
 			break;
 		
 		case MenuSpot.HERO:
-			if(SpellController.CheckNeedToShowSaveBeforeChange(GoToMap, sender)) return;
+			if(SpellController.CheckNeedToShowSaveBeforeChange(new GameObjectCallable(GoToMap), sender)) return;
 			if(CheckIsPlayAnimation("herotomap_n", sender, MenuSpot.MAP)) return;
 			Camera.main.GetComponent<Animation>()["herotomap_n"].speed = 1;
 			Camera.main.GetComponent<Animation>().Play("herotomap_n");
@@ -349,7 +349,7 @@ public class MenuController : MonoBehaviour {
 			break;
 		
 		case MenuSpot.HERO:
-			if(SpellController.CheckNeedToShowSaveBeforeChange(GoToCity, sender)) return;
+			if(SpellController.CheckNeedToShowSaveBeforeChange(new GameObjectCallable(GoToCity), sender)) return;
 			if(CheckIsPlayAnimation("herotocity_n", sender, MenuSpot.CITY)) return;
 			Camera.main.GetComponent<Animation>()["herotocity_n"].speed = 1;
 			Camera.main.GetComponent<Animation>().Play("herotocity_n");
@@ -468,7 +468,7 @@ public class MenuController : MonoBehaviour {
 			break;
 		
 		case MenuSpot.HERO:
-			if(SpellController.CheckNeedToShowSaveBeforeChange(GoToSocial, sender)) return;
+			if(SpellController.CheckNeedToShowSaveBeforeChange(new GameObjectCallable(GoToSocial), sender)) return;
 			if(CheckIsPlayAnimation("herotosocial_n", sender, MenuSpot.SOCIAL)) return;
 			Camera.main.GetComponent<Animation>()["herotosocial_n"].speed = 1;
 			Camera.main.GetComponent<Animation>().Play("herotosocial_n");

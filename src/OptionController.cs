@@ -193,7 +193,7 @@ public class OptionController : MonoBehaviour
 	
 	public virtual void QuitGame() {
 		// The popup runs AcceptQuitGame only on confirmation.
-		PopupSSController.ShowDialogPopupSS("DialogQuit", AcceptQuitGame);
+		PopupSSController.ShowDialogPopupSS("DialogQuit", new ActionCallable(AcceptQuitGame));
 	}
 	
 	public virtual void AcceptQuitGame() {
@@ -203,7 +203,7 @@ public class OptionController : MonoBehaviour
 	}
 		
 	public virtual void ResetProfile() {
-		PopupSSController.ShowDialogPopupSS("DialogResetProfile", AcceptResetProfile);
+		PopupSSController.ShowDialogPopupSS("DialogResetProfile", new ActionCallable(AcceptResetProfile));
 	}
 	
 	public virtual void AcceptResetProfile() {

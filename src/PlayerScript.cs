@@ -114,6 +114,34 @@ public class PlayerScript : MonoBehaviour {
 	
 	}
 	
+	public virtual void Update() {
+		if(GameControl.loadDataComplete && !setupData){
+			SetupData();
+			setupData = true;
+		}
+		if(onDie || !setupData) return;
+		// IsDie sets onDie on its first line, so it starts only once per death.
+		if(playerHP < 1){
+			StartCoroutine(IsDie());
+			return;
+		}
+		// The bar follows HP into the upper half of the sprite fill, as the mana bar does.
+		if(lastHp != playerHP){
+			lastHp = playerHP;
+			uiHPPoint.fillAmount = ((float)playerHP / playerMaxHP)*0.5f+0.5f;
+		}
+		// After idleTimeBeforeRegen without a change, HP and mana regenerate until UpdateHealth stops them.
+		if(!onRegen && !GameControl.isPaused && GameControl.state == GameControl.PLAYSTATE){
+			idleTimer -= Time.deltaTime;
+			if(idleTimer <= 0){
+				onRegen = true;
+				StartCoroutine("HPRegeneration");
+				playerSpellController.StartRegenMana();
+			}
+		}
+		if(showProgression) ProgessBarUpdate();
+	}
+	
 	//---
 	public virtual void ProgessBarSetup() {
 		

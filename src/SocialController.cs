@@ -120,9 +120,9 @@ public class SocialController : MonoBehaviour
 	
 	public void  SetUpWhenLoginFinished (){
 		isLogIn = true;
-		SocialHelper.GetTopFriend (SetUpSendGiftTab, 10);
-		SocialHelper.GetGift (SetUpInboxTab);
-		SocialHelper.GetTopWorld (SetUpWorldTab, 10);
+		SocialHelper.GetTopFriend (new ActionCallable(SetUpSendGiftTab), 10);
+		SocialHelper.GetGift (new ActionCallable(SetUpInboxTab));
+		SocialHelper.GetTopWorld (new ActionCallable(SetUpWorldTab), 10);
 	}
 	
 	private string  clipStr = string.Empty;
@@ -238,7 +238,7 @@ public class SocialController : MonoBehaviour
 		if(isConnectedInternet) {
 			panelLoading.transform.localPosition = Vector3.zero;
 			
-			SocialHelper.Login (AfterLogin);
+			SocialHelper.Login (new ActionCallable<bool>(AfterLogin));
 			
 			isLogingin = true;
 			
@@ -257,7 +257,7 @@ public class SocialController : MonoBehaviour
 		
 		if(succeeded) {
 			Debug.Log ("[meId]: " + SocialManager.meId);
-			CustomManager.LoadOtherProfile (SocialManager.meId, -1, LoadOtherProfileHandle);
+			CustomManager.LoadOtherProfile (SocialManager.meId, -1, new ActionCallable<string, int, HeroProfile, LevelProfile>(LoadOtherProfileHandle));
 			
 			NorriLix.Social.SubmitScore (ExpCalculator.GetExp ());
 			
@@ -269,7 +269,7 @@ public class SocialController : MonoBehaviour
 	}
 	
 	public void  LoadOtherProfileData (string fbId, int index){
-        CustomManager.LoadOtherProfile(fbId, index, LoadOtherProfileHandle);
+        CustomManager.LoadOtherProfile(fbId, index, new ActionCallable<string, int, HeroProfile, LevelProfile>(LoadOtherProfileHandle));
     }
 	
 	public void  LoadOtherProfileHandle ( string fbId, int index, HeroProfile profile, LevelProfile levelProfile  ){		
@@ -292,7 +292,7 @@ public class SocialController : MonoBehaviour
 				
 				currentLoadMyProfile = profile;
 				currentLoadMyLevelProfile = levelProfile;
-				PopupSSController.ShowDialogPopupSSDontGetText (tempStr2, AcceptLoadData);
+				PopupSSController.ShowDialogPopupSSDontGetText (tempStr2, new ActionCallable(AcceptLoadData));
 			}
 		} else if(index == friendIndex) {
 			if(sendGiftIdToFriendInfoDic.ContainsKey (fbId)) {
@@ -722,7 +722,7 @@ public class SocialController : MonoBehaviour
 		DisabledAllSocialBT ();
 		
 		sendGiftBT = tempFI;
-		SocialHelper.SendGift (FinishedSendGift, (string)tempFI.id);
+		SocialHelper.SendGift (new ActionCallable<bool, int>(FinishedSendGift), (string)tempFI.id);
 	}
 			
 	private FriendInfo sendGiftBT;
@@ -754,7 +754,7 @@ public class SocialController : MonoBehaviour
 		
 		Debug.Log ("[reqId]: " + tempFI.reqId);
 		
-		SocialHelper.AcceptGift (FinishedAcceptGift, tempFI.reqId);
+		SocialHelper.AcceptGift (new ActionCallable<bool, string>(FinishedAcceptGift), tempFI.reqId);
 		
 		(btObj.GetComponent (typeof (UIImageButton))as UIImageButton).isEnabled = false;
 	
@@ -764,7 +764,7 @@ public class SocialController : MonoBehaviour
 	public void  FinishedAcceptGift ( bool succeeded, string detail  ){
 		Debug.Log ("in FinishedAcceptGift [succeeded]: " + succeeded + " [detail]: " + detail);
 		
-		SocialHelper.GetGift (SetUpInboxTab);
+		SocialHelper.GetGift (new ActionCallable(SetUpInboxTab));
 		panelLoading.transform.localPosition = new Vector3 (0, 10000, 0);
 		
 		int diamond = 0;
@@ -856,7 +856,7 @@ public class SocialController : MonoBehaviour
 	public void LoadMyData ()
 	{	
 		Debug.Log ("LoadMyData");
-		CustomManager.LoadOtherProfile (SocialManager.meId, -2, LoadOtherProfileHandle);
+		CustomManager.LoadOtherProfile (SocialManager.meId, -2, new ActionCallable<string, int, HeroProfile, LevelProfile>(LoadOtherProfileHandle));
 		panelLoading.transform.localPosition = new Vector3 (0, 0, 0);
 	}
 	

@@ -64,7 +64,7 @@ public class SocialHelper : MonoBehaviour
 		if (SocialManager.IsLoggedIn())
 			instance.LoginSucceededHandler();
 		else
-			SocialManager.Connect(instance.LoginSucceededHandler, instance.LoginFailedHandler);
+			SocialManager.Connect(new ActionCallable(instance.LoginSucceededHandler), new ActionCallable(instance.LoginFailedHandler));
 	}
 
 	public static void GetGift(Boo.Lang.ICallable callback) {

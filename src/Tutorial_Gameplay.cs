@@ -130,6 +130,7 @@ public class Tutorial_Gameplay : MonoBehaviour
 		{
 			// Page keys run from "Tutorial GamePlay 1-1" to "-N", one-based, while i is
 			// zero-based.
+			GameControl.tutorialStep = i + 1;
 			yield return StartCoroutine(ReadStory(TextManager.GetText("Tutorial GamePlay 1" + "-" + (i + 1))));
 			float timer = 0.0f;
 			

@@ -1,0 +1,40 @@
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// The scenes and prefabs, built in code in place of Unity's scene and prefab files. Each part of
+/// this class registers its scenes (and the prefabs they load) in a static method named Register...;
+/// RegisterAll calls them all.
+/// </summary>
+public static partial class Scenes
+{
+	public static void RegisterAll()
+	{
+		foreach (MethodInfo m in typeof(Scenes).GetMethods(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
+			if (m.Name.StartsWith("Register") && m.Name != "RegisterAll" && m.GetParameters().Length == 0)
+				m.Invoke(null, null);
+	}
+
+	/// <summary>The first scene: the persistent managers, and ExtraInit moving on to the Menu Scene.</summary>
+	static void RegisterFirst()
+	{
+		Application.RegisterScene(GameHost.FirstScene, () =>
+		{
+			Build.Add<DataManager>(Build.Obj("DataManager"));
+			Build.Add<EventManager>(Build.Obj("EventManager"));
+			Build.Add<ScreenController>(Build.Obj("ScreenController"));
+			Build.Add<AdManager>(Build.Obj("AdManager"));
+			Build.Add<QualityManager>(Build.Obj("QualityManager"));
+			Build.Add<RewardManager>(Build.Obj("RewardManager"));
+			Build.Add<ShareManager>(Build.Obj("ShareManager"));
+			Build.Add<SocialHelper>(Build.Obj("SocialHelper"));
+			Build.Add<SocialManager>(Build.Obj("SocialManager"));
+			Build.Add<CustomManager>(Build.Obj("CustomManager"));
+			Build.Add<IAPManager>(Build.Obj("IAPManager"));
+			GameObject ui = Build.Obj("UI Root");
+			ExtraInit init = Build.Add<ExtraInit>(Build.Obj("ExtraInit", ui));
+			init.sceneToLoad = "Menu Scene";
+			init.slider = Build.Add<UISlider>(Build.Obj("Slider", ui));
+		});
+	}
+}
