@@ -155,9 +155,8 @@ public class GameHost
 		GameObject go = Need(path);
 		if (!go.activeInHierarchy)
 			return "inactive: " + path;
-		if (!IsEnabled(go))
+		if (!UICamera.Click(go))
 			return "disabled: " + path;
-		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		Engine.Frame();
 		return "ok";
 	}
