@@ -19,6 +19,8 @@ public partial class EditFieldController
             GameObject shown = box.GetComponent<Renderer>() ? box.gameObject : box.GetChild(0).gameObject;
             bool isSet = BattleFieldController.instance.GetFortressSet(boxList.Count - 1) == 1;
             shown.GetComponent<Renderer>().enabled = !isSet;
+            // The fortress itself shows only once built (the scene has them all standing).
+            BattleFieldController.instance.SetFortress(boxList.Count - 1, isSet ? 1 : 0);
             if (isSet)
                 placed++;
         }

@@ -196,8 +196,7 @@ public class HeroSceneController : MonoBehaviour{
  }
 
  /// <summary>
- /// Sorts the config items into slot lists, case-insensitively. Every item gets a button, even one
- /// with an unknown position.
+ /// Sorts the config items into slot lists, case-insensitively, and gives each a button.
  /// </summary>
  public virtual void FindAndSetItemInBT(){
    foreach(Item itemSJ in DataManager.itemConfig.itemList){
@@ -213,7 +212,8 @@ public class HeroSceneController : MonoBehaviour{
      else if(itemSJ.Position.ToLower() == "staff"){
        staffItemList.Add(itemSJ);
      }
-     // Called for every item. An unknown position reaches SetItemInBT with no parent panel or map.
+     // Any other position (the "set" items) has no panel or map on this screen, so it gets no button.
+     else continue;
      SetItemInBT(itemSJ);
    }
  }
@@ -238,7 +238,6 @@ public class HeroSceneController : MonoBehaviour{
      soruceDic = idToStaffItemInfoDic;
    }
 
-   // With an unknown position, parentObj and soruceDic are still null here.
    GameObject newEquipBT = NGUITools.AddChild(parentObj, equipBTPF);
 
    EquipBTInfo btInfo = (EquipBTInfo)newEquipBT.GetComponent(typeof(EquipBTInfo));

@@ -70,6 +70,7 @@ namespace UnityEngine
 			ForLive(m => m.Update);
 			RunInvokes();
 			RunCos(Coroutine.Wait.Frame);
+			Media.Tick(Time.deltaTime); // animations and sounds advance after Update, as in Unity
 			ForLive(m => m.LateUpdate);
 			RunCos(Coroutine.Wait.EndOfFrame);
 			RunDestroys();

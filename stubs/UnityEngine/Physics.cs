@@ -310,7 +310,6 @@ namespace UnityEngine
 			foreach (NavMeshAgent ag in agents) if (Object.Alive(ag) && ag.enabled && ag.gameObject.activeInHierarchy) ag.StepMove(dt);
 			foreach (Rigidbody rb in bodies) if (Object.Alive(rb) && rb.gameObject.activeInHierarchy) rb.Integrate(dt);
 			Contacts(colliders);
-			Media.Tick(dt);
 			MouseEvents();
 		}
 
