@@ -919,6 +919,7 @@ public class GameControl : MonoBehaviour {
             state = LOSESTATE;
             Paused();
 
+            EventManager.OnShowResult();
             instance.resultTestStrikePanel.SetActive(true);
         }
         else

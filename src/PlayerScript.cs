@@ -474,6 +474,12 @@ public class PlayerScript : MonoBehaviour {
 	}
 
 	public virtual IEnumerator Revive(){
+		// Undoes IsDie, as PlayerTowerScript.Revive does for the castle.
+		playerHP = playerMaxHP;
+		onDie = false;
+		PlayerAnimationController.instance.OnDie(false);
+		(gameObject.GetComponent(typeof(CapsuleCollider)) as CapsuleCollider).enabled = true;
+		transform.Find("enemyList").gameObject.SetActive(true);
 		GameObject reviveObj = Instantiate(reviveEffect,transform.position,Quaternion.identity) as GameObject;
 		reviveObj.transform.parent = transform;
 		yield return new WaitForSeconds(1);

@@ -55,10 +55,12 @@ public static partial class Scenes
 		if (GameHost.Find("Enemies Pool") == null)
 			Build.Obj("Enemies Pool");
 
-		// The fortresses, standing (SetUpGamePlayFortress and SetupBox hide the unbuilt ones).
-		GameObject fortresses = Build.Obj("Fortresses");
+		// The controller wakes before the fortresses, so that the gameplay group (GameControl and
+		// the HP bars the towers take from it) is up first in test strike.
 		BattleFieldController field = Build.Add<BattleFieldController>(Build.Obj("BattleFieldController"));
 		field.gamePlayFieldGroup = gamePlayGroup;
+		// The fortresses, standing (SetUpGamePlayFortress and SetupBox hide the unbuilt ones).
+		GameObject fortresses = Build.Obj("Fortresses");
 		for (int i = 0; i < FortressSlots.Length; i++)
 			field.fortressList.Add(i == 2 ? TrapFortress(fortresses, FortressSlots[i]) : i == 4 ? Barricade(fortresses, FortressSlots[i]) : Tower("EU101_1 Tower " + (i + 1), fortresses, FortressSlots[i]));
 

@@ -287,8 +287,7 @@ public static partial class Scenes
 		Build.Add<PlayerAnimationController>(hero);
 		PlayerScript player = Build.Add<PlayerScript>(hero);
 		player.uiHPObj = hpBar;
-		player.reviveEffect = Effect("Revive Effect");
-		player.reviveEffect.transform.parent = services.transform;
+		player.reviveEffect = Build.Obj("Revive Effect", services);
 
 		// Tutorial helpers in the world: the place to walk to and the trigger that brings two orcs.
 		GameObject movePosition = Build.Obj("Tutorial Move Position", null, new Vector3(-14, 0, 0));

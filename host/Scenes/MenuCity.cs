@@ -63,7 +63,7 @@ public static partial class Scenes
 		barrack.cheerLabel = Build.Label("Cheer", popup);
 		barrack.upgradeMBT = Build.Button("ButtonM", popup, go, "Upgrade", true).GetComponent<UIImageButton>();
 		barrack.upgradeGBT = Build.Button("ButtonG", popup, go, "Upgrade", true).GetComponent<UIImageButton>();
-		Build.Button("Button Close", popup, go, "ClosePopup", true).transform.Find("Label").GetComponent<UILabel>().text = "Close";
+		CityShopLabel(Build.Button("Button Close", popup, go, "ClosePopup", true), "Close");
 		return barrack;
 	}
 }

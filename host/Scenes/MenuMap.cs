@@ -47,11 +47,9 @@ public static partial class Scenes
 		wizard.spellSound = new AudioClip { name = "spell" };
 		map.wizardControl = wizard;
 
-		// MainCharacter holds the wizard model (with its boots) that the avatar borrows; it stands with the menu's hero.
-		GameObject holder = Build.Obj("MainCharacter", GameObject.Find("Main Character"));
-		GameObject model = Build.Obj("Wizard Model", holder);
-		Build.Add<Animator>(model);
-		Build.Add<Animator>(Build.Obj("Wizard Boot 1", model));
+		// MainCharacter, with the menu's hero, holds the wizard model that the hero view dresses
+		// (MenuHero.cs) and the avatar borrows while the map is open.
+		Build.Obj("MainCharacter", GameObject.Find("Main Character"));
 	}
 
 	/// <summary>A stage flag: its sprite, three stars, the start button and the locked "have/need stars" group.</summary>

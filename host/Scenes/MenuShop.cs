@@ -19,6 +19,7 @@ public static partial class Scenes
 		for (int i = 0; i < 7; i++)
 		{
 			GameObject bt = Build.Button(i < 6 ? "Button Gem " + (i + 1) : "Button Remove Ad", panel, controller, "Purchase", true);
+			CityShopLabel(bt, i < 6 ? "Gems" : "Remove Ads");
 			InAppBTInfo info = Build.Add<InAppBTInfo>(bt);
 			info.realMLabel = Build.Label("Price", bt);
 			info.gemLabel = Build.Label("Gem", bt);
@@ -26,8 +27,8 @@ public static partial class Scenes
 			if (i == 6)
 				inApp.removeAdBT = bt.GetComponent<UIImageButton>();
 		}
-		Build.Button("Button Restore", panel, controller, "Restore", true);
-		Build.Button("Button Close Shop", panel, controller, "CloseInappPopup", true);
+		CityShopLabel(Build.Button("Button Restore", panel, controller, "Restore", true), "Restore");
+		CityShopLabel(Build.Button("Button Close Shop", panel, controller, "CloseInappPopup", true), "Close");
 		inApp.firstDiamondPanel = Build.Obj("First Diamond Panel", panel);
 		Build.Add<Animation>(inApp.firstDiamondPanel);
 		Build.Label("Label", inApp.firstDiamondPanel, "+20");
@@ -35,12 +36,17 @@ public static partial class Scenes
 		PopupRestoreController restore = Build.Add<PopupRestoreController>(controller);
 		restore.popupPanel = Build.Obj("Popup Restore", uiRoot);
 		restore.label = Build.Label("Label", restore.popupPanel);
-		Build.Button("Button OK", restore.popupPanel, controller, "ClosePopup", true);
+		CityShopLabel(Build.Button("Button OK", restore.popupPanel, controller, "ClosePopup", true), "OK");
 
 		// The shop's opener sits beside the gem count (on MoneyAndGemScript's panel when the core built one).
 		GameObject moneyPanel = null;
 		foreach (MoneyAndGemScript m in uiRoot.GetComponentsInChildren<MoneyAndGemScript>(true))
 			moneyPanel = m.moneyAndGemPanel;
-		Build.Button("Button Add Gem", moneyPanel ?? uiRoot, controller, "OpenInAppPanel", true);
+		CityShopLabel(Build.Button("Button Add Gem", moneyPanel ?? uiRoot, controller, "OpenInAppPanel", true), "+");
+	}
+
+	static void CityShopLabel(GameObject button, string text)
+	{
+		button.transform.Find("Label").GetComponent<UILabel>().text = text;
 	}
 }

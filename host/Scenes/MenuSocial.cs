@@ -27,7 +27,9 @@ public static partial class Scenes
 		social.btInSocialList = new List<UIButton>();
 		social.btInSocialList.Add(SocialButton("ButtonInvite", left, root, "InviteFriend", "Invite", false).GetComponent<UIButton>());
 		social.btInSocialList.Add(SocialButton("ButtonPostOnWall", left, root, "PostOnWall", "PostOnWall", false).GetComponent<UIButton>());
-		social.btInSocialList.Add(SocialButton("ButtonFacebook", left, root, "OpenFacebook", null, false).GetComponent<UIButton>());
+		GameObject facebook = SocialButton("ButtonFacebook", left, root, "OpenFacebook", null, false);
+		facebook.transform.Find("Label").GetComponent<UILabel>().text = "Facebook";
+		social.btInSocialList.Add(facebook.GetComponent<UIButton>());
 		social.btInSocialList.Add(SocialButton("ButtonLoadMyData", left, root, "LoadMyData", "CloudLoad", false).GetComponent<UIButton>());
 
 		GameObject right = Build.Obj("RightSocialPanel", root);

@@ -73,11 +73,15 @@ public class UIDragDropItem : MonoBehaviour
 	protected Transform mParent;
 
 	// Moves the item onto surface (its world position) and releases it there, as a finished drag does.
-	public void DragTo(GameObject surface)
+	// As in NGUI, a disabled item, or one whose collider is off, can't be picked up (false).
+	public bool DragTo(GameObject surface)
 	{
+		Collider c = GetComponent<Collider>();
+		if (!enabled || !gameObject.activeInHierarchy || (c != null && !c.enabled)) return false;
 		OnDragDropStart();
 		if (surface != null) transform.position = surface.transform.position;
 		OnDragDropRelease(surface);
+		return true;
 	}
 
 	protected virtual void OnDragDropStart()

@@ -1,39 +1,105 @@
 using System;
+using System.Reflection;
 using Xunit;
 
 public class BattleTests
 {
+	/// <summary>A component of a scene object (the battle's own objects have no static path).</summary>
+	static object Comp(Session game, string obj, string type)
+	{
+		object go = game.Type("UnityEngine.GameObject").GetMethod("Find", new[] { typeof(string) }).Invoke(null, new object[] { obj });
+		return go.GetType().GetMethod("GetComponent", new[] { typeof(Type) }).Invoke(go, new object[] { game.Type(type) });
+	}
+
+	static object Field(object o, string name)
+	{
+		return o.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+	}
+
+	/// <summary>From the menu into Level 01 with the tutorial done: mini tutorial, boost shop, then the story pages on taps.</summary>
+	static void EnterLevel(Session game)
+	{
+		game.Do("wait 3");
+		game.Set("DataManager.hero.PlayTimes", 2);
+		game.Do("scene Level 01");
+		game.Do("wait 2");
+		Assert.Contains("Food fills up", game.Do("show Mini Tutorial Panel"));
+		Assert.Equal("ok", game.Do("click Close Mini Tutorial Button"));
+	}
+
 	[Fact]
-	public void Explore()
+	public void BattleRunsFromStoryToResultAndMenu()
 	{
 		using (Session game = new Session())
 		{
-			game.Do("wait 3");
-			game.Set("DataManager.hero.PlayTimes", 2);
-			game.Do("scene Level 01");
-			game.Do("wait 2");
-			Console.Error.WriteLine("paused=" + game.Get("GameControl.isPaused"));
-			game.Do("show UI Root/Camera/Anchor/Panel ( Cut Scene )");
-			game.Do("click Close Mini Tutorial Button");
-			game.Do("click Close Boost Button");
-			for (int i = 0; i < 30 && (bool)game.Get("GameControl.isPaused"); i++) { game.Do("tap 0 0"); game.Do("wait 0.5"); }
-			Console.Error.WriteLine("paused=" + game.Get("GameControl.isPaused"));
-			game.Do("show UI Root/Camera/Anchor/Panel ( Cut Scene )");
-			game.Do("click Button Unit 1");
+			EnterLevel(game);
+			Assert.Equal("ok", game.Do("click Close Boost Button"));
+			for (int i = 0; i < 20 && (bool)game.Get("GameControl.isPaused"); i++)
+			{
+				game.Do("tap 0 0");
+				game.Do("wait 0.5");
+			}
+			Assert.False((bool)game.Get("GameControl.isPaused"));
+
+			// Food: refused while empty, then an ally is sent.
+			Assert.StartsWith("disabled", game.Do("click Button Unit 1"));
 			game.Do("wait 6");
-			game.Do("click Button Unit 1");
-			game.Do("tap -15 3");
-			game.Do("wait 3");
-			Console.Error.WriteLine("hero=" + game.Get("GameControl.instance.transform.position"));
+			Assert.Equal("ok", game.Do("click Button Unit 1"));
+			Assert.Contains("\"1/10\"", game.Do("show Unit Count Label"));
+
+			// A spell costs mana; pause and resume.
+			object spells = Comp(game, "Player", "PlayerSpellController");
+			int mana = (int)Field(spells, "playerMana");
 			game.Do("click Button - Spell 1");
 			game.Do("tap Player");
-			game.Do("wait 3");
-			for (int t = 0; t < 20; t++) {
-				game.Do("wait 10");
-				Console.Error.WriteLine("t=" + t + " state=" + game.Get("GameControl.state") + " money=" + game.Get("GameControl.keepInGameMoney"));
-				game.Do("show UI Root/Camera/Anchor/Unit Count Label");
-			}
-			game.Do("show");
+			game.Do("wait 2");
+			Assert.InRange((int)Field(spells, "playerMana"), mana - 20, mana - 15);
+			game.Do("click Pause Button");
+			Assert.True((bool)game.Get("GameControl.isPaused"));
+			game.Do("click Resume Button");
+			Assert.False((bool)game.Get("GameControl.isPaused"));
+
+			// The hero walks to the enemy castle, hits it and falls to its defenders; revive for money.
+			object castle = Comp(game, "Enemy Castle", "EnemyTowerScript");
+			game.Do("tap 26 0");
+			for (int i = 0; i < 20 && (int)game.Get("GameControl.state") != 2; i++)
+				game.Do("wait 5");
+			Assert.True((int)Field(castle, "towerHP") < 1000);
+			Assert.Equal(2, (int)game.Get("GameControl.state"));
+			game.Do("wait 4");
+			Assert.Equal("ok", game.Do("click ReviveM Button"));
+			Assert.Equal(700, (int)game.Get("DataManager.hero.Money"));
+			Assert.Equal(0, (int)game.Get("GameControl.state"));
+
+			// The castle falls: a win with stars, money and exp, saved.
+			castle.GetType().GetField("towerHP").SetValue(castle, 0);
+			for (int i = 0; i < 10 && !(bool)game.Get("GameControl.isWin"); i++)
+				game.Do("wait 1");
+			for (int i = 0; i < 25 && (int)game.Get("DataManager.hero.Exp") == 0; i++)
+				game.Do("wait 1");
+			Assert.True((int)game.Get("GameControl.star") >= 1);
+			Assert.True((int)game.Get("DataManager.hero.Money") > 700);
+			Assert.True((int)game.Get("DataManager.hero.Exp") > 0);
+			Assert.Equal("ok", game.Do("click UI Root/Camera/Anchor/Result Panel/Menu Button"));
+			game.Do("wait 1");
+			Assert.Contains((string)game.Get("UnityEngine.Application.loadedLevelName"), new[] { "Loading Scene", "Menu Scene" });
+		}
+	}
+
+	[Fact]
+	public void BoostShopSellsForMoneyOrGemsAndOpensTheShopWhenShort()
+	{
+		using (Session game = new Session())
+		{
+			EnterLevel(game);
+			object player = Comp(game, "Player", "PlayerScript");
+			int hp = (int)Field(player, "playerMaxHP");
+			Assert.Equal("ok", game.Do("click Money Button"));
+			Assert.Equal(850, (int)game.Get("DataManager.hero.Money"));
+			Assert.Equal(hp + hp * 20 / 100, (int)Field(player, "playerMaxHP"));
+			game.Set("DataManager.hero.Gem", 0);
+			Assert.Equal("ok", game.Do("click Diamond Button"));
+			Assert.True((bool)Field(Comp(game, "Controller", "InAppController"), "openInApp"));
 		}
 	}
 }

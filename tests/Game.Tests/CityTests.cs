@@ -47,6 +47,7 @@ public class CityTests
 		}
 		using (Session again = new Session(data))
 		{
+			again.Do("wait 3");
 			Assert.Equal(3, again.Get("DataManager.hero.LevelWarrior"));
 			Assert.Equal(1, again.Get("DataManager.hero.LevelArcher"));
 		}

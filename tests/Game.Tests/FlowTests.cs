@@ -26,10 +26,10 @@ public class FlowTests
 			Assert.Equal("CutScene", game.Get("UnityEngine.Application.loadedLevelName"));
 			Assert.Equal(1, game.Get("DataManager.hero.PlayTimes"));
 			game.Do("wait 5");
-			Assert.Equal("Long ago, a quiet village lived in peace at the edge of the forest.", Label(game, "Tutorial Panel/Conversation Label"));
+			Assert.Equal("Long ago, a quiet village lived in peace at the edge of the forest.", Label(game, "Conversation Label"));
 			game.Do("tap 0 0");
 			game.Do("wait 2");
-			Assert.Equal("Until one night, fires lit up the hills.", Label(game, "Tutorial Panel/Conversation Label"));
+			Assert.Equal("Until one night, fires lit up the hills.", Label(game, "Conversation Label"));
 			// Skip closes the movie; its return to the menu becomes Level 01 for this player.
 			game.Do("click Skip Button");
 			game.Do("wait 3");
@@ -37,13 +37,31 @@ public class FlowTests
 
 			// The gameplay tutorial: its pages advance on a tap, the marker is reached by a tap.
 			game.Do("wait 3");
-			Assert.StartsWith("The orcs are marching", Label(game, "Tutorial Panel/Conversation Label"));
+			Assert.StartsWith("The orcs are marching", Label(game, "Conversation Label"));
 			game.Do("tap 0 0");
 			game.Do("wait 2");
-			Assert.StartsWith("Tap the glowing circle", Label(game, "Tutorial Panel/Conversation Label"));
+			Assert.StartsWith("Tap the glowing circle", Label(game, "Conversation Label"));
 			game.Do("tap Tutorial Move Position");
 			game.Do("wait 4");
-			Assert.StartsWith("This is your health", Label(game, "Tutorial Panel/Conversation Label"));
+			Assert.StartsWith("This is your health", Label(game, "Conversation Label"));
+			game.Do("tap 0 0");
+			game.Do("wait 2");
+			game.Do("click Button Unit 1");
+			game.Do("wait 2");
+			Assert.StartsWith("Your warrior marches out", Label(game, "Conversation Label"));
+			// Unpaused for 10 s: the warrior walks into Tutorial_Orc's trigger, which brings two orcs.
+			game.Do("tap 0 0");
+			game.Do("wait 13");
+			Assert.StartsWith("error: no object", game.Do("show Tutorial Orc Generator"));
+			Assert.StartsWith("More orcs!", Label(game, "Conversation Label"));
+			game.Do("click Button - Spell 1");
+			game.Do("tap UnitEnemy - Warrior(Clone)");
+			game.Do("wait 5");
+			Assert.StartsWith("Well done!", Label(game, "Conversation Label"));
+			foreach (string command in new[] { "tap 0 0", "tap 0 0", "wait 3", "tap 0 0", "wait 3", "tap 0 0", "wait 2" })
+				game.Do(command);
+			Assert.Equal(2, game.Get("DataManager.hero.PlayTimes"));
+			Assert.Contains("<PlayTimes>2</PlayTimes>", File.ReadAllText(Path.Combine(game.DataPath, "Data", "heroprofile.xml")));
 		}
 	}
 

@@ -1,22 +1,113 @@
-using System.Collections;
+using System.Collections.Generic;
 using Xunit;
-using Xunit.Abstractions;
 
 public class HeroTests
 {
-	readonly ITestOutputHelper output;
-	public HeroTests(ITestOutputHelper output) { this.output = output; }
+	const string Stats = "UI Root/Hero/Hero Panel/Stat Panel";
+	const string Detail = "UI Root/Hero/Hero Panel 2/Detail Cloth";
+	const string Spells = "UI Root/Hero/Spell Panel 2/Spell Panel/";
 
-	[Fact]
-	public void Explore()
+	/// <summary>A returning player's profile (past the tutorial) opened on the Hero view.</summary>
+	static Session HeroView()
 	{
-		using (Session game = new Session())
+		Session game = new Session();
+		game.Type("DataManager").GetMethod("LoadProfile").Invoke(null, null);
+		game.Set("DataManager.hero.PlayTimes", 2);
+		game.Type("DataManager").GetMethod("SaveProfile").Invoke(null, null);
+		game.Do("wait 3");
+		game.Do("click ButtonHero");
+		game.Do("wait 1");
+		return game;
+	}
+
+	// Job 9: item rows from itemconfig in their tabs; a robe's detail previews its stats, is bought for
+	// money, equipped and removed; the set is too dear in money (the shop opens, nothing is bought) but
+	// bought for gems and worn whole; the stat panel follows each step.
+	[Fact]
+	public void EquipmentBuyEquipRemoveAndSetMoveTheStats()
+	{
+		using (Session game = HeroView())
 		{
-			output.WriteLine("M " + game.Get("DataManager.hero.Money") + " G " + game.Get("DataManager.hero.Gem") + " SP " + game.Get("DataManager.hero.SpellPoint") + " AS " + game.Get("DataManager.hero.ActiveSpell") + " " + string.Join(",", (System.Collections.Generic.List<string>)game.Get("DataManager.hero.SpellsList")));
-			game.Set("DataManager.hero.PlayTimes", 2);
-			game.Type("DataManager").GetMethod("SaveProfile").Invoke(null, null);
-			foreach (string c in System.IO.File.ReadAllLines("/tmp/herotry/cmds.txt"))
-				output.WriteLine("> " + c + "\n" + game.Do(c));
+			string tabs = game.Do("show UI Root/Hero/Hero Panel 2/Equip Panel");
+			Assert.Contains("Cloth Grid/Cloth2/Not In Bag", tabs);
+			Assert.Contains("Set Grid/Set1/Item Sprite sprite Set1", tabs);
+			Assert.Contains("Hp label \"300\"", game.Do("show " + Stats));
+
+			game.Do("click Cloth1");
+			string detail = game.Do("show " + Detail);
+			Assert.Contains("MoneyBT/Label label \"500\"", detail);
+			Assert.Contains("GemBT/Label label \"5\"", detail);
+			Assert.Contains("Hp label \"300(+50)\"", game.Do("show " + Stats));
+			game.Do("click MoneyBT");
+			Assert.Equal(500, game.Get("DataManager.hero.Money"));
+			Assert.Contains("Cloth1", (List<string>)game.Get("DataManager.hero.ItemsList"));
+			game.Do("click EquipItemBT");
+			Assert.Equal("Cloth1", game.Get("DataManager.hero.Body"));
+			Assert.Contains("Hp label \"350\"", game.Do("show " + Stats));
+			game.Do("click RemoveItemBT");
+			game.Do("click CloseDetailBT");
+			Assert.Equal("null", game.Get("DataManager.hero.Body"));
+			Assert.Contains("Hp label \"300\"", game.Do("show " + Stats));
+
+			game.Do("click BTSetTab");
+			game.Do("click Set1");
+			game.Do("click MoneyBT");
+			Assert.True((bool)game.Get("InAppController.instance.openInApp"));
+			Assert.Equal(500, game.Get("DataManager.hero.Money"));
+			Assert.DoesNotContain("Boot1", (List<string>)game.Get("DataManager.hero.ItemsList"));
+			game.Do("click GemBT");
+			Assert.Equal(5, game.Get("DataManager.hero.Gem"));
+			game.Do("click EquipItemBT");
+			Assert.Equal("Boot1", game.Get("DataManager.hero.Foots"));
+			Assert.Equal("Staff1", game.Get("DataManager.hero.Staff"));
+			string stats = game.Do("show " + Stats);
+			Assert.Contains("Hp label \"350\"", stats);
+			Assert.Contains("Atk label \"25\"", stats);
+			Assert.Contains("Move label \"75\"", stats);
+		}
+	}
+
+	// Job 10: a spell point spent and reset; spent again, leaving the view asks to save and saving goes
+	// on to the base; an unowned spell won't go in a slot; Fire2, not for sale until its prerequisites (Fire1, Active 2) are met, is then
+	// bought for gems and dragged into slot 2 and back out.
+	[Fact]
+	public void SpellPointsSavedOnLeavingThenASpellBoughtAndSlotted()
+	{
+		using (Session game = HeroView())
+		{
+			game.Do("click ButtonSpell");
+			game.Do("click " + Spells + "Active Spells/Fire Group/Fire2/mainSubSpellPF");
+			Assert.DoesNotContain("BuyGSpellBT", game.Do("show UI Root/Hero/Spell Panel 2/Spell Detail"));
+			game.Do("drag Water1 Icon Slot2");
+			Assert.Equal("null", ((List<string>)game.Get("DataManager.hero.SpellsUseList"))[1]);
+			game.Do("click UpgradeActiveBT");
+			Assert.Contains("Spell Point label \"0\"", game.Do("show " + Spells + "Spell Point"));
+			game.Do("click ResetSpellBT");
+			Assert.Contains("Spell Point label \"1\"", game.Do("show " + Spells + "Spell Point"));
+
+			game.Do("click UpgradeActiveBT");
+			game.Do("click ButtonBase");
+			Assert.Contains("SaveSpellBT", game.Do("show UI Root/Popup Spell Save"));
+			Assert.Equal("HERO", game.Get("MenuController.instance.lookAt").ToString());
+			game.Do("click SaveSpellBT");
+			game.Do("wait 1.5");
+			Assert.Equal("BASE", game.Get("MenuController.instance.lookAt").ToString());
+			Assert.Equal(2, game.Get("DataManager.hero.ActiveSpell"));
+			Assert.Equal(0, game.Get("DataManager.hero.SpellPoint"));
+
+			game.Do("click ButtonHero");
+			game.Do("wait 1");
+			game.Do("click ButtonSpell");
+			game.Do("click " + Spells + "Active Spells/Fire Group/Fire2/mainSubSpellPF");
+			Assert.Contains("BuyGSpellBT/Label label \"8\"", game.Do("show UI Root/Hero/Spell Panel 2/Spell Detail"));
+			game.Do("click BuyGSpellBT");
+			Assert.Equal(12, game.Get("DataManager.hero.Gem"));
+			Assert.Contains("Fire2", (List<string>)game.Get("DataManager.hero.SpellsList"));
+			game.Do("drag Fire2 Icon Slot2");
+			Assert.Equal("Fire2", ((List<string>)game.Get("DataManager.hero.SpellsUseList"))[1]);
+			game.Do("drag Fire2 Icon Fire2 Home");
+			Assert.Equal("null", ((List<string>)game.Get("DataManager.hero.SpellsUseList"))[1]);
+			Assert.Contains("Fire2 Home/Fire2 Icon", game.Do("show " + Spells + "Active Spells/Fire Group/Fire2"));
 		}
 	}
 }

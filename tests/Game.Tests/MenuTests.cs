@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Xunit;
 
@@ -26,10 +27,12 @@ public class MenuTests
 		game.Type("UnityEngine.PlayerPrefs").GetMethod("SetInt", new[] { typeof(string), typeof(int) }).Invoke(null, new object[] { key, value });
 	}
 
-	static object AnimationState(Session game, string clip)
+	/// <summary>The playing speed last set on one of the main camera's clips (1 forward, -1 backward).</summary>
+	static float ClipSpeed(Session game, string clip)
 	{
 		object anim = game.Type("UnityEngine.Component").GetMethod("GetComponent", Type.EmptyTypes).MakeGenericMethod(game.Type("UnityEngine.Animation")).Invoke(game.Get("MenuController.instance.mainCam"), null);
-		return anim.GetType().GetProperty("Item").GetValue(anim, new object[] { clip });
+		object state = anim.GetType().GetProperty("Item").GetValue(anim, new object[] { clip });
+		return (float)state.GetType().GetField("speed").GetValue(state);
 	}
 
 	static string Text(Session game, string key, string lang)
@@ -49,7 +52,7 @@ public class MenuTests
 			Assert.Contains("ButtonBase button disabled", game.Do("show UI Root/Main Button Panel"));
 			Assert.Equal("ok", game.Do("click ButtonMap"));
 			Assert.Equal("MAP", game.Get("MenuController.instance.lookAt").ToString());
-			Assert.Equal(1f, AnimationState(game, "basetomap_n").GetType().GetField("speed").GetValue(AnimationState(game, "basetomap_n")));
+			Assert.Equal(1f, ClipSpeed(game, "basetomap_n"));
 			Assert.StartsWith("disabled", game.Do("click ButtonMap"));
 			Assert.DoesNotContain("Money Label", game.Do("show"));
 			game.Do("click ButtonCity");
@@ -57,11 +60,12 @@ public class MenuTests
 			Assert.Contains("Money Label label \"1000\"", city);
 			Assert.Contains("Gem Label label \"20\"", city);
 			game.Do("click ButtonHero");
+			Assert.Equal("HERO", game.Get("MenuController.instance.lookAt").ToString());
 			game.Do("click ButtonSocial");
 			Assert.Equal("SOCIAL", game.Get("MenuController.instance.lookAt").ToString());
 			game.Do("click ButtonBase");
 			Assert.Equal("BASE", game.Get("MenuController.instance.lookAt").ToString());
-			Assert.Equal(-1f, AnimationState(game, "basttosocial_n").GetType().GetField("speed").GetValue(AnimationState(game, "basttosocial_n")));
+			Assert.Equal(-1f, ClipSpeed(game, "basttosocial_n"));
 			string buttons = game.Do("show UI Root/Main Button Panel");
 			Assert.Contains("ButtonBase button disabled", buttons);
 			Assert.Contains("ButtonHero button enabled", buttons);
@@ -103,9 +107,9 @@ public class MenuTests
 			Assert.True(File.Exists(Path.Combine(data, "Data", "heroprofile.xml")));
 			game.Do("click ButtonResetProfile");
 			game.Do("click ButtonDialogYes");
-			Assert.False(File.Exists(Path.Combine(data, "Data", "heroprofile.xml")));
-			game.Do("wait 1");
+			// The menu reloads with a new player's profile, who is sent to the tutorial.
 			Assert.Equal(20, game.Get("DataManager.hero.Gem"));
+			Assert.Equal(1, game.Get("DataManager.hero.PlayTimes"));
 		}
 		using (Session game = Returning(data))
 		{
@@ -148,6 +152,181 @@ public class MenuTests
 			Assert.Contains(Text(game, "NoPromoCode", "EN"), submit("NOSUCHCODE"));
 			Assert.Equal(120, game.Get("DataManager.hero.Gem"));
 			Assert.Equal("WELCOME100", ((IList)game.Get("DataManager.player.promos"))[0]);
+		}
+	}
+
+	// Job 11: a mission's progress shows in its row; a claim gives exp with level-ups and spell points,
+	// the next level's claim exp and gems; the first claim offers a share, which pays 100 money.
+	[Fact]
+	public void AchievementClaimsGiveExpLevelsAndGemsAndOfferAShare()
+	{
+		using (Session game = Returning())
+		{
+			// Five buildings upgraded: the "construct" mission's first two levels (targets 1 and 5) are reached.
+			((IList)game.Get("DataManager.player.achievements")).Add(Activator.CreateInstance(game.Type("AchievementObject"), "construct", 5, 0));
+			Save(game);
+			game.Do("wait 3");
+			game.Do("click ButtonAchievement");
+			Assert.Equal("ok", game.Do("click ClaimButton"));
+			Assert.Equal(2, game.Get("DataManager.hero.Level"));
+			Assert.Equal(50, game.Get("DataManager.hero.Exp"));
+			Assert.Equal(2, game.Get("DataManager.hero.SpellPoint"));
+			Assert.Contains(Text(game, "AchievementAskShare", "EN"), game.Do("show UI Root/PopupSSController"));
+			game.Do("click ButtonYes");
+			Assert.Equal(1100, game.Get("DataManager.hero.Money"));
+			game.Do("click ClaimButton");
+			Assert.Equal(3, game.Get("DataManager.hero.Level"));
+			Assert.Equal(100, game.Get("DataManager.hero.Exp"));
+			Assert.Equal(25, game.Get("DataManager.hero.Gem"));
+			Assert.DoesNotContain("YN Group", game.Do("show UI Root/PopupSSController"));
+			Assert.Matches("Builder lll\"[^$]*Target label \"0/10\"", game.Do("show UI Root/Achievement Popup"));
+		}
+	}
+
+	// Job 12: launches are counted at each menu entry; on the sixth the daily reward popup gives its gems;
+	// on later qualifying launches with the reward not yet due, the review prompt, then (once reviewed)
+	// the social prompt, whose accept goes to the Social view.
+	[Fact]
+	public void DailyRewardOnTheQualifyingLaunchOtherwiseReviewThenSocialPrompt()
+	{
+		string data;
+		using (Session game = Returning())
+		{
+			data = game.DataPath;
+			Pref(game, "LaunchCount", 5);
+			game.Do("wait 3");
+			Assert.Equal(6, game.Type("UnityEngine.PlayerPrefs").GetMethod("GetInt", new[] { typeof(string) }).Invoke(null, new object[] { "LaunchCount" }));
+			string popup = game.Do("show UI Root/DailyRewardController");
+			Assert.Contains("Daily Amount Label label \"1\"", popup);
+			Assert.Contains("Day1/Label label \"[00FF00]Day 1\"", popup);
+			game.Do("click ButtonCollectReward");
+			Assert.Equal(21, game.Get("DataManager.hero.Gem"));
+			Assert.DoesNotContain("Daily Reward Panel", game.Do("show UI Root/DailyRewardController"));
+		}
+		using (Session game = Returning(data))
+		{
+			Pref(game, "LaunchCount", 8);
+			game.Do("wait 3");
+			Assert.DoesNotContain("Daily Reward Panel", game.Do("show UI Root/DailyRewardController"));
+			Assert.Contains(Text(game, "AskForReview", "EN"), game.Do("show UI Root/CheerController"));
+			game.Do("click ButtonCheerAccept");
+			Assert.True(((IList)game.Get("UnityEngine.Engine.OpenedURLs")).Contains("http://url.studio.example/untold-legend-3"));
+		}
+		using (Session game = Returning(data))
+		{
+			Pref(game, "LaunchCount", 11);
+			game.Do("wait 3");
+			Assert.Contains(Text(game, "AskForSocial", "EN"), game.Do("show UI Root/CheerController"));
+			game.Do("click ButtonCheerAccept");
+			Assert.Equal("SOCIAL", game.Get("MenuController.instance.lookAt").ToString());
+		}
+	}
+
+	// Job 17: QualityManager picks the highest qualityconfig level whose processor count and graphics
+	// memory this machine meets (the stand-in reports 1024 MB, so level 4 and up are out of reach).
+	[Fact]
+	public void QualityLevelFollowsProcessorCountAndGraphicsMemory()
+	{
+		using (Session game = new Session())
+		{
+			game.Do("wait 0.1");
+			int expected = Environment.ProcessorCount >= 4 ? 3 : Environment.ProcessorCount >= 2 ? 2 : 1;
+			Assert.Equal(expected, game.Type("UnityEngine.QualitySettings").GetMethod("GetQualityLevel").Invoke(null, null));
+		}
+	}
+
+	// Job 18: gems from a code, exp, levels and spell points from a claim and money from its share are
+	// saved; the next start finds the same profile, and the integrity record matches the saved hero.
+	[Fact]
+	public void ProfileIsSavedAndFoundAgainWithItsIntegrityRecord()
+	{
+		string data, hero;
+		using (Session game = Returning())
+		{
+			data = game.DataPath;
+			((IList)game.Get("DataManager.player.achievements")).Add(Activator.CreateInstance(game.Type("AchievementObject"), "construct", 1, 0));
+			Save(game);
+			game.Do("wait 3");
+			game.Do("click ButtonAchievement");
+			game.Do("click ClaimButton");
+			game.Do("click ButtonYes");
+			game.Do("click ButtonCloseAchievement");
+			game.Do("click ButtonOption");
+			game.Do("click ButtonPromotionCode");
+			game.Set("PromotionCodeController.instance.input.value", "WELCOME100");
+			game.Do("click ButtonSubmitCode");
+			game.Do("quit");
+			hero = (string)game.Type("HeroProfile").GetMethod("GetXML").Invoke(game.Get("DataManager.hero"), null);
+		}
+		using (Session game = new Session(data))
+		{
+			game.Do("wait 3");
+			Assert.Equal(1100, game.Get("DataManager.hero.Money"));
+			Assert.Equal(120, game.Get("DataManager.hero.Gem"));
+			Assert.Equal(2, game.Get("DataManager.hero.Level"));
+			Assert.Equal(2, game.Get("DataManager.hero.SpellPoint"));
+			Assert.Equal(hero, game.Type("HeroProfile").GetMethod("GetXML").Invoke(game.Get("DataManager.hero"), null));
+			Assert.Single((IList)game.Get("DataManager.player.promos"));
+			using (var md5 = System.Security.Cryptography.MD5.Create())
+			{
+				string hash = Convert.ToHexString(md5.ComputeHash(File.ReadAllBytes(Path.Combine(data, "Data", "heroprofile.xml")))).ToLowerInvariant();
+				Assert.Equal(hash, game.Type("UnityEngine.PlayerPrefs").GetMethod("GetString", new[] { typeof(string) }).Invoke(null, new object[] { "Integrity" }));
+			}
+		}
+	}
+
+	/// <summary>Past the mini tutorial, the boost shop and the story pages of the level just loaded.</summary>
+	static void IntoTheFight(Session game)
+	{
+		game.Do("click Close Mini Tutorial Button");
+		game.Do("click Close Boost Button");
+		for (int i = 0; i < 20 && (bool)game.Get("GameControl.isPaused"); i++)
+		{
+			game.Do("tap 0 0");
+			game.Do("wait 0.5");
+		}
+	}
+
+	// Job 16: a paused battle shows the banner (hidden on resume); back in the menu after a battle the
+	// video is shown; once RemoveAd is set neither is asked for.
+	[Fact]
+	public void BannerAndVideoReachTheAdStandInsUntilAdsAreRemoved()
+	{
+		using (Session game = Returning())
+		{
+			Pref(game, "LaunchCount", 6);
+			IList banner = (IList)game.Get("GoogleMobileAds.Api.BannerView.Calls"), ads = (IList)game.Get("NorriLix.Ad.Calls");
+			game.Do("wait 3");
+			game.Do("click ButtonMap");
+			game.Do("wait 1");
+			game.Do("click Stage Flag : 1");
+			game.Do("wait 3");
+			game.Do("click Stage Flag : 1");
+			game.Do("wait 5");
+			Assert.Equal("Level 01", game.Get("UnityEngine.Application.loadedLevelName"));
+			IntoTheFight(game);
+			game.Do("click Pause Button");
+			Assert.Equal(new object[] { "LoadAd", "Show" }, new[] { banner[banner.Count - 2], banner[banner.Count - 1] });
+			game.Do("click Resume Button");
+			Assert.Equal("Hide", banner[banner.Count - 1]);
+			Assert.DoesNotContain("Show Video", ads.Cast<string>());
+			game.Do("click Pause Button");
+			game.Do("click UI Root/Camera/Anchor/Pause Panel/Menu Button");
+			game.Do("wait 5");
+			Assert.Equal("Menu Scene", game.Get("UnityEngine.Application.loadedLevelName"));
+			Assert.Contains("Show Video", ads.Cast<string>());
+
+			Pref(game, "RemoveAd", 1);
+			int bannerCalls = banner.Count, adCalls = ads.Count;
+			game.Do("scene Level 01");
+			game.Do("wait 2");
+			IntoTheFight(game);
+			game.Do("click Pause Button");
+			game.Do("click UI Root/Camera/Anchor/Pause Panel/Menu Button");
+			game.Do("wait 5");
+			Assert.Equal("Menu Scene", game.Get("UnityEngine.Application.loadedLevelName"));
+			Assert.Equal(bannerCalls, banner.Count);
+			Assert.Equal(adCalls, ads.Count);
 		}
 	}
 }
