@@ -53,6 +53,10 @@ public class GameHost
 					Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
 					Engine.Frame();
 					return "ok";
+				case "type":
+					Input.TypeText(arg);
+					Engine.Frame();
+					return "ok";
 				case "wait":
 					Engine.RunFor(float.Parse(arg, CultureInfo.InvariantCulture));
 					return "ok";

@@ -24,6 +24,9 @@ public static partial class Scenes
 		c.height = 2f;
 		Rigidbody rb = Build.Add<Rigidbody>(go);
 		rb.useGravity = false;
+		// No ground is simulated: drag stands in for the ground's friction, so a side-step push
+		// (OnCollisionStay) fades once the bodies part instead of sliding on forever.
+		rb.drag = 10;
 		rb.constraints = RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotation;
 		Build.Add<NavMeshAgent>(go);
 	}

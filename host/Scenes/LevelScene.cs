@@ -72,22 +72,25 @@ public static partial class Scenes
 		Build.Add<Animation>(Build.Obj("Mark", mark));
 
 		// Player castle with its base, tower and sensor.
+		// Units walk to the base (BasePlayer / BaseEnemy) and stop within their attack range of it,
+		// but only fight what their sensor (atkRange / 6) touches: the base lies behind the castle,
+		// so a unit stopping in range of the base (archers: 18) still touches the castle's collider.
 		GameObject castlePlayer = Build.Obj("Player Castle", null, new Vector3(-30, 0, 0));
 		castlePlayer.tag = "CastlePlayer";
-		Build.Add<BoxCollider>(castlePlayer).size = new Vector3(4, 4, 4);
-		Sensor<PlayerTowerSensorTarget>(castlePlayer, 2.5f);
-		GameObject playerBase = Build.Obj("Player Base", castlePlayer);
+		Build.Add<BoxCollider>(castlePlayer).size = new Vector3(10, 6, 16);
+		Sensor<PlayerTowerSensorTarget>(castlePlayer, 10f);
+		GameObject playerBase = Build.Obj("Player Base", castlePlayer, new Vector3(-10, 0, 0));
 		playerBase.tag = "BasePlayer";
-		Build.Obj("Player Tower", playerBase);
+		Build.Obj("Player Tower", playerBase, new Vector3(10, 0, 0));
 		castlePlayer.AddComponent<PlayerTowerScript>();
 
 		GameObject castleEnemy = Build.Obj("Enemy Castle", null, new Vector3(30, 0, 0));
 		castleEnemy.tag = "CastleEnemy";
-		Build.Add<BoxCollider>(castleEnemy).size = new Vector3(4, 4, 4);
-		Sensor<EnemyTowerSensorTarget>(castleEnemy, 2.5f);
-		GameObject enemyBase = Build.Obj("Enemy Base", castleEnemy);
+		Build.Add<BoxCollider>(castleEnemy).size = new Vector3(10, 6, 16);
+		Sensor<EnemyTowerSensorTarget>(castleEnemy, 10f);
+		GameObject enemyBase = Build.Obj("Enemy Base", castleEnemy, new Vector3(10, 0, 0));
 		enemyBase.tag = "BaseEnemy";
-		Build.Obj("Enemy Tower", enemyBase);
+		Build.Obj("Enemy Tower", enemyBase, new Vector3(-10, 0, 0));
 		castleEnemy.AddComponent<EnemyTowerScript>();
 
 		GameObject spawnPoint = Build.Obj("SpawnPoint", null, new Vector3(-25, 0, 0));
@@ -275,6 +278,7 @@ public static partial class Scenes
 		PlayerSpellController spells = Build.Add<PlayerSpellController>(hero);
 		spells.manaBarUI = manaBar;
 		spells.spellCancelArea = cancelArea;
+		spells.spellResourceType = SpellResourceType.Both;
 		GameObject[] spellButtons = new GameObject[3];
 		for (int i = 0; i < 3; i++)
 		{
@@ -294,7 +298,6 @@ public static partial class Scenes
 		BoxCollider moveCollider = Build.Add<BoxCollider>(movePosition);
 		moveCollider.isTrigger = true;
 		moveCollider.size = new Vector3(3, 2, 3);
-		movePosition.layer = 2;
 		Tutorial_Move tmove = Build.Add<Tutorial_Move>(movePosition);
 		GameObject orc = Build.Obj("Tutorial Orc Generator", null, new Vector3(-10, 0, 0));
 		BoxCollider orcCollider = Build.Add<BoxCollider>(orc);

@@ -216,6 +216,18 @@ public class UIInput : MonoBehaviour
 		UpdateLabel();
 	}
 
+	// The selected input takes the typed text: backspace deletes, return submits.
+	void Update()
+	{
+		if (UICamera.selectedObject != gameObject) return;
+		foreach (char c in Input.inputString)
+		{
+			if (c == '\b') { if (value.Length > 0) value = value.Substring(0, value.Length - 1); }
+			else if (c == '\n' || c == '\r') Submit();
+			else value += c;
+		}
+	}
+
 	void UpdateLabel() { if (label != null) label.text = string.IsNullOrEmpty(mValue) ? defaultText : mValue; }
 
 	public void Submit()

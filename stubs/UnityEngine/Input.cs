@@ -38,6 +38,7 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>(), once = new HashSet<KeyCode>();
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
+		static string typed = "";
 		// ---- feeding (host and tests) ----
 		public static void SetMousePosition(Vector3 position) { mouse = position; }
 		// A press sets the down edge for one frame and holds the button; a release sets the up edge for one frame.
@@ -50,14 +51,16 @@ namespace UnityEngine
 		// Down for one frame: GetKeyDown and GetKey during the next frame, GetKeyUp the frame after.
 		public static void PressKey(KeyCode key) { held.Add(key); down.Add(key); once.Add(key); }
 		public static void SetAxis(string name, float value) { axes[name] = value; }
+		// Text typed on the keyboard, seen in inputString during the next frame.
+		public static void TypeText(string text) { typed += text; }
 
 		internal static void EndFrame()
 		{
-			down.Clear(); up.Clear();
+			down.Clear(); up.Clear(); typed = "";
 			foreach (KeyCode k in once) { held.Remove(k); up.Add(k); }
 			once.Clear();
 		}
-		internal static void Reset() { mouse = Vector3.zero; held.Clear(); down.Clear(); up.Clear(); once.Clear(); axes.Clear(); }
+		internal static void Reset() { typed = ""; mouse = Vector3.zero; held.Clear(); down.Clear(); up.Clear(); once.Clear(); axes.Clear(); }
 
 		// ---- Unity API ----
 		public static Vector3 mousePosition { get { return mouse; } }
@@ -72,7 +75,7 @@ namespace UnityEngine
 		public static bool GetKeyUp(string name) { return up.Contains(KeyOf(name)); }
 		public static bool anyKey { get { return held.Count > 0; } }
 		public static bool anyKeyDown { get { return down.Count > 0; } }
-		public static string inputString { get { return ""; } }
+		public static string inputString { get { return typed; } }
 
 		// Key names as Unity spells them: "a", "1", "space", "left shift", "up", "mouse 0", "[1]".
 		static KeyCode KeyOf(string name)

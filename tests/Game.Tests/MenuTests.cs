@@ -140,7 +140,8 @@ public class MenuTests
 			Assert.StartsWith("disabled", game.Do("click ButtonSubmitCode"));
 			Func<string, string> submit = code =>
 			{
-				game.Set("PromotionCodeController.instance.input.value", code);
+				game.Do("click Promotion Code Input");
+				game.Do("type " + code);
 				game.Do("click ButtonSubmitCode");
 				string popup = game.Do("show UI Root/PopupSSController");
 				game.Do("click ButtonOK");
@@ -253,7 +254,8 @@ public class MenuTests
 			game.Do("click ButtonCloseAchievement");
 			game.Do("click ButtonOption");
 			game.Do("click ButtonPromotionCode");
-			game.Set("PromotionCodeController.instance.input.value", "WELCOME100");
+			game.Do("click Promotion Code Input");
+			game.Do("type WELCOME100");
 			game.Do("click ButtonSubmitCode");
 			game.Do("quit");
 			hero = (string)game.Type("HeroProfile").GetMethod("GetXML").Invoke(game.Get("DataManager.hero"), null);
