@@ -175,7 +175,7 @@ public static partial class Scenes
 			GameObject go = Build.Obj("EU121_1_TrapKey");
 			go.tag = "KeyTrapEnemy";
 			BoxCollider c = Build.Add<BoxCollider>(go);
-			c.size = new Vector3(1, 2, 1);
+			c.size = new Vector3(2, 2, 2);
 			Build.Obj("Trap Trigger Key", go);
 			go.AddComponent<KeyTrapScript>();
 			return go;

@@ -103,8 +103,10 @@ public static partial class Scenes
 		enemySpawn.spawnRange = 2;
 
 		GameObject traps = Build.Obj("Trap Generator", null, new Vector3(10, 0, 0));
-		Build.Obj("Trigger Trap Point", traps, new Vector3(0, 0, 8));
-		Build.Obj("Trigger Key Trap Point", traps, new Vector3(4, 0, 10));
+		// The floor trap lies across the lane the units walk (z about 0); its key stands beside the
+		// lane, within reach of the allies' sensors, so they break it on their way.
+		Build.Obj("Trigger Trap Point", traps, new Vector3(0, 0, 0));
+		Build.Obj("Trigger Key Trap Point", traps, new Vector3(4, 0, 1.5f));
 		traps.AddComponent<Trap_Generator>();
 
 		GameObject services = Build.Obj("Services");

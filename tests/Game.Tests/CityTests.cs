@@ -10,9 +10,9 @@ public class CityTests
 	public void BarracksRepairAndUpgradeForMoneyOrGemsLockedByStage()
 	{
 		string data;
-		using (Session game = new Session())
+		using (Session game = Session.Returning())
 		{
-			Returning(game);
+			game.Do("wait 3");
 			game.Do("click ButtonCity");
 			game.Do("wait 1");
 			game.Do("tap Barrack Warrior");
@@ -51,15 +51,6 @@ public class CityTests
 			Assert.Equal(3, again.Get("DataManager.hero.LevelWarrior"));
 			Assert.Equal(1, again.Get("DataManager.hero.LevelArcher"));
 		}
-	}
-
-	/// <summary>Makes the new profile a returning player's (no menu tutorial) and lets the menu load.</summary>
-	internal static void Returning(Session game)
-	{
-		game.Type("DataManager").GetMethod("LoadProfile").Invoke(null, null);
-		game.Set("DataManager.hero.PlayTimes", 2);
-		game.Type("DataManager").GetMethod("SaveProfile").Invoke(null, null);
-		game.Do("wait 3");
 	}
 
 	static bool Active(Session game, string path)

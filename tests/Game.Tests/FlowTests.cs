@@ -68,15 +68,8 @@ public class FlowTests
 	[Fact]
 	public void MapFlagsShowSavedStarsAndATappedStageLoadsThroughTheLoadingScene()
 	{
-		// A returning player's saved profile: the templates with the tutorial done and 3 stars on stage 1.
-		string data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(Path.Combine(data, "Data"));
-		string template = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Template", "heroprofile.xml"));
-		File.WriteAllText(Path.Combine(data, "Data", "heroprofile.xml"), template.Replace("<PlayTimes>0</PlayTimes>", "<PlayTimes>2</PlayTimes>"));
-		template = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Template", "levelprofile.xml"));
-		File.WriteAllText(Path.Combine(data, "Data", "levelprofile.xml"), template.Replace("Star=\"0\"", "Star=\"3\""));
-
-		using (Session game = new Session(data))
+		// A returning player's saved profile, with 3 stars on stage 1.
+		using (Session game = Session.Returning(level: level => level.Replace("Star=\"0\"", "Star=\"3\"")))
 		{
 			game.Do("wait 3");
 			game.Do("click ButtonMap");

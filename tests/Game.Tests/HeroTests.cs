@@ -10,10 +10,7 @@ public class HeroTests
 	/// <summary>A returning player's profile (past the tutorial) opened on the Hero view.</summary>
 	static Session HeroView()
 	{
-		Session game = new Session();
-		game.Type("DataManager").GetMethod("LoadProfile").Invoke(null, null);
-		game.Set("DataManager.hero.PlayTimes", 2);
-		game.Type("DataManager").GetMethod("SaveProfile").Invoke(null, null);
+		Session game = Session.Returning();
 		game.Do("wait 3");
 		game.Do("click ButtonHero");
 		game.Do("wait 1");

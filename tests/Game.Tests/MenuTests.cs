@@ -10,21 +10,19 @@ public class MenuTests
 	/// <summary>A start with a returning player's profile (past the tutorial), still in the first scene.</summary>
 	static Session Returning(string dataPath = null)
 	{
-		Session game = new Session(dataPath);
-		game.Type("DataManager").GetMethod("LoadProfile").Invoke(null, null);
-		game.Set("DataManager.hero.PlayTimes", 2);
-		Save(game);
+		Session game = dataPath == null ? Session.Returning() : new Session(dataPath);
+		game.Call("DataManager", "LoadProfile");
 		return game;
 	}
 
 	static void Save(Session game)
 	{
-		game.Type("DataManager").GetMethod("SaveProfile").Invoke(null, null);
+		game.Call("DataManager", "SaveProfile");
 	}
 
 	static void Pref(Session game, string key, int value)
 	{
-		game.Type("UnityEngine.PlayerPrefs").GetMethod("SetInt", new[] { typeof(string), typeof(int) }).Invoke(null, new object[] { key, value });
+		game.Call("UnityEngine.PlayerPrefs", "SetInt", key, value);
 	}
 
 	/// <summary>The playing speed last set on one of the main camera's clips (1 forward, -1 backward).</summary>
@@ -196,7 +194,7 @@ public class MenuTests
 			data = game.DataPath;
 			Pref(game, "LaunchCount", 5);
 			game.Do("wait 3");
-			Assert.Equal(6, game.Type("UnityEngine.PlayerPrefs").GetMethod("GetInt", new[] { typeof(string) }).Invoke(null, new object[] { "LaunchCount" }));
+			Assert.Equal(6, game.Call("UnityEngine.PlayerPrefs", "GetInt", "LaunchCount"));
 			string popup = game.Do("show UI Root/DailyRewardController");
 			Assert.Contains("Daily Amount Label label \"1\"", popup);
 			Assert.Contains("Day1/Label label \"[00FF00]Day 1\"", popup);
@@ -232,7 +230,7 @@ public class MenuTests
 		{
 			game.Do("wait 0.1");
 			int expected = Environment.ProcessorCount >= 4 ? 3 : Environment.ProcessorCount >= 2 ? 2 : 1;
-			Assert.Equal(expected, game.Type("UnityEngine.QualitySettings").GetMethod("GetQualityLevel").Invoke(null, null));
+			Assert.Equal(expected, game.Call("UnityEngine.QualitySettings", "GetQualityLevel"));
 		}
 	}
 
@@ -246,6 +244,8 @@ public class MenuTests
 		{
 			data = game.DataPath;
 			((IList)game.Get("DataManager.player.achievements")).Add(Activator.CreateInstance(game.Type("AchievementObject"), "construct", 1, 0));
+			((IList)game.Get("DataManager.level.levelList")).Add(Activator.CreateInstance(game.Type("LevelStar"), "2", 3));
+			game.Set("DataManager.battleField.WaveDelay", 15);
 			Save(game);
 			game.Do("wait 3");
 			game.Do("click ButtonAchievement");
@@ -269,10 +269,13 @@ public class MenuTests
 			Assert.Equal(2, game.Get("DataManager.hero.SpellPoint"));
 			Assert.Equal(hero, game.Type("HeroProfile").GetMethod("GetXML").Invoke(game.Get("DataManager.hero"), null));
 			Assert.Single((IList)game.Get("DataManager.player.promos"));
+			object star = ((IList)game.Get("DataManager.level.levelList"))[1];
+			Assert.Equal(3, star.GetType().GetField("Star").GetValue(star));
+			Assert.Equal(15, game.Get("DataManager.battleField.WaveDelay"));
 			using (var md5 = System.Security.Cryptography.MD5.Create())
 			{
 				string hash = Convert.ToHexString(md5.ComputeHash(File.ReadAllBytes(Path.Combine(data, "Data", "heroprofile.xml")))).ToLowerInvariant();
-				Assert.Equal(hash, game.Type("UnityEngine.PlayerPrefs").GetMethod("GetString", new[] { typeof(string) }).Invoke(null, new object[] { "Integrity" }));
+				Assert.Equal(hash, game.Call("UnityEngine.PlayerPrefs", "GetString", "Integrity"));
 			}
 		}
 	}

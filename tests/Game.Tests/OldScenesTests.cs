@@ -16,7 +16,7 @@ public class OldScenesTests
 			// A saved star on level 1 opens Stage2; Stage3 waits for a star on level 2.
 			object level1 = ((IList)game.Get("DataManager.level.levelList"))[0];
 			level1.GetType().GetField("Star").SetValue(level1, 3);
-			game.Type("DataManager").GetMethod("SaveProfile").Invoke(null, null);
+			game.Call("DataManager", "SaveProfile");
 			game.Do("scene Map");
 			Assert.Equal("disabled: Stage3", game.Do("click Stage3"));
 

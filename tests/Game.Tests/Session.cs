@@ -24,6 +24,33 @@ public sealed class Session : IDisposable
 		host.GetType().GetMethod("Start").Invoke(host, new object[] { DataPath });
 	}
 
+	/// <summary>
+	/// A returning player's data folder: the template profiles saved as the game saves them, past the
+	/// tutorial (PlayTimes 2), with the edits given applied to the hero and level profiles' text.
+	/// </summary>
+	public static string ReturningData(Func<string, string> hero = null, Func<string, string> level = null)
+	{
+		string data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		string templates = Path.Combine(AppContext.BaseDirectory, "Resources", "Template");
+		Directory.CreateDirectory(Path.Combine(data, "Data"));
+		string heroXml = File.ReadAllText(Path.Combine(templates, "heroprofile.xml")).Replace("<PlayTimes>0</PlayTimes>", "<PlayTimes>2</PlayTimes>");
+		File.WriteAllText(Path.Combine(data, "Data", "heroprofile.xml"), hero == null ? heroXml : hero(heroXml));
+		if (level != null)
+			File.WriteAllText(Path.Combine(data, "Data", "levelprofile.xml"), level(File.ReadAllText(Path.Combine(templates, "levelprofile.xml"))));
+		return data;
+	}
+
+	public static Session Returning(Func<string, string> hero = null, Func<string, string> level = null)
+	{
+		return new Session(ReturningData(hero, level));
+	}
+
+	/// <summary>Calls a static method of the game, such as Call("DataManager", "SaveProfile").</summary>
+	public object Call(string type, string method, params object[] args)
+	{
+		return Type(type).GetMethod(method, Array.ConvertAll(args, a => a.GetType())).Invoke(null, args);
+	}
+
 	public string Do(string command)
 	{
 		string result = (string)host.GetType().GetMethod("Execute").Invoke(host, new object[] { command });

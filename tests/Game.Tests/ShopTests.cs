@@ -8,9 +8,9 @@ public class ShopTests
 	[Fact]
 	public void PacksFailUnpaidAndAddGemsWithBonusOrRemoveAdsWhenPaid()
 	{
-		using (Session game = new Session())
+		using (Session game = Session.Returning())
 		{
-			CityTests.Returning(game);
+			game.Do("wait 3");
 			game.Do("click ButtonCity");
 			game.Do("wait 1");
 			Assert.Equal("ok", game.Do("click Button Add Gem"));
@@ -30,9 +30,9 @@ public class ShopTests
 			game.Do("click Button Remove Ad");
 			Assert.Equal(50, game.Get("DataManager.hero.Gem"));
 			Assert.Equal(2, game.Get("DataManager.hero.PurchaseCount"));
-			Assert.Equal(1, game.Type("UnityEngine.PlayerPrefs").GetMethod("GetInt", new[] { typeof(string) }).Invoke(null, new object[] { "RemoveAd" }));
+			Assert.Equal(1, game.Call("UnityEngine.PlayerPrefs", "GetInt", "RemoveAd"));
 			int calls = ((System.Collections.IList)game.Get("NorriLix.Ad.Calls")).Count;
-			game.Type("AdManager").GetMethod("ShowInterstitial").Invoke(null, null);
+			game.Call("AdManager", "ShowInterstitial");
 			Assert.Equal(calls, ((System.Collections.IList)game.Get("NorriLix.Ad.Calls")).Count);
 			game.Do("click ButtonNotiOK");
 

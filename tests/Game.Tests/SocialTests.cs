@@ -15,12 +15,9 @@ public class SocialTests
 	[Fact]
 	public void SocialViewLogsInFillsTheTabsTradesGiftsAndLoadsTheCloudSave()
 	{
-		string data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		string data = Session.ReturningData();
 		string saves = Path.Combine(data, "parse", "Save");
-		Directory.CreateDirectory(Path.Combine(data, "Data"));
 		Directory.CreateDirectory(saves);
-		string template = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Template", "heroprofile.xml"));
-		File.WriteAllText(Path.Combine(data, "Data", "heroprofile.xml"), template.Replace("<PlayTimes>0</PlayTimes>", "<PlayTimes>2</PlayTimes>"));
 		long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 		File.WriteAllText(Path.Combine(data, "social.json"), "{ \"users\": { \"player\": { \"friends\": [\"anna\", \"ben\"], \"giftsSent\": { \"anna\": " + (now - 100) + " } }, "
 			+ "\"anna\": { \"firstName\": \"Anna\", \"score\": 300 }, \"ben\": { \"firstName\": \"Ben\", \"score\": 50 }, \"zed\": { \"firstName\": \"Zed\", \"score\": 900 } }, "

@@ -16,11 +16,7 @@ public class WarRoomTests
 	public void WarRoomSetsTheArmyEditsTheFieldAndTestStrikes()
 	{
 		// A returning player at hero level 6: 20/3 = 6 units per wave, a wave delay from 20 - 6/3 = 18 to 20.
-		string data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(Path.Combine(data, "Data"));
-		string hero = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Template", "heroprofile.xml"));
-		File.WriteAllText(Path.Combine(data, "Data", "heroprofile.xml"), hero.Replace("<PlayTimes>0<", "<PlayTimes>2<").Replace("<Level>1<", "<Level>6<"));
-		using (Session game = new Session(data))
+		using (Session game = Session.Returning(hero => hero.Replace("<Level>1<", "<Level>6<")))
 		{
 			game.Do("wait 3");
 			game.Do("key W");
