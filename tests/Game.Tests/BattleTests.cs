@@ -16,6 +16,11 @@ public class BattleTests
 		return o.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 	}
 
+	static void SetField(object o, string name, object value)
+	{
+		o.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, value);
+	}
+
 	/// <summary>From the menu into Level 01 with the tutorial done: mini tutorial, boost shop, then the story pages on taps.</summary>
 	static void EnterLevel(Session game)
 	{
@@ -54,6 +59,10 @@ public class BattleTests
 			game.Do("tap Player");
 			game.Do("wait 2");
 			Assert.InRange((int)Field(spells, "playerMana"), mana - 20, mana - 15);
+			// The spell costs mana and starts its cooldown (spellResourceType Both): the grey overlay fills, then ends.
+			Assert.Contains("Gray Scale BG sprite Fire1G fill 0.", game.Do("show Button - Spell 1"));
+			game.Do("wait 3");
+			Assert.Contains("Gray Scale BG sprite Fire1G fill 0\n", game.Do("show Button - Spell 1") + "\n");
 			game.Do("click Pause Button");
 			Assert.True((bool)game.Get("GameControl.isPaused"));
 			game.Do("click Resume Button");
@@ -75,14 +84,72 @@ public class BattleTests
 			castle.GetType().GetField("towerHP").SetValue(castle, 0);
 			for (int i = 0; i < 10 && !(bool)game.Get("GameControl.isWin"); i++)
 				game.Do("wait 1");
-			for (int i = 0; i < 25 && (int)game.Get("DataManager.hero.Exp") == 0; i++)
+			for (int i = 0; i < 25 && (int)game.Get("DataManager.hero.Money") == 700; i++)
 				game.Do("wait 1");
 			Assert.True((int)game.Get("GameControl.star") >= 1);
 			Assert.True((int)game.Get("DataManager.hero.Money") > 700);
-			Assert.True((int)game.Get("DataManager.hero.Exp") > 0);
+			// 3 stars give exactly the level-1 threshold: a level-up with Exp 0.
+			Assert.True((int)game.Get("DataManager.hero.Exp") > 0 || (int)game.Get("DataManager.hero.Level") > 1);
 			Assert.Equal("ok", game.Do("click UI Root/Camera/Anchor/Result Panel/Menu Button"));
 			game.Do("wait 1");
 			Assert.Contains((string)game.Get("UnityEngine.Application.loadedLevelName"), new[] { "Loading Scene", "Menu Scene" });
+		}
+	}
+
+	/// <summary>Into the fight: mini tutorial, boost shop closed, story pages tapped through.</summary>
+	static void StartFight(Session game)
+	{
+		EnterLevel(game);
+		game.Do("click Close Boost Button");
+		for (int i = 0; i < 20 && (bool)game.Get("GameControl.isPaused"); i++)
+		{
+			game.Do("tap 0 0");
+			game.Do("wait 0.5");
+		}
+	}
+
+	/// <summary>The unit cap refuses the buttons; a loss revives for gems only when they suffice; declining shows the defeat dialog, whose Restart reloads the level.</summary>
+	[Fact]
+	public void UnitCapReviveForGemsAndDefeatDialog()
+	{
+		using (Session game = new Session())
+		{
+			StartFight(game);
+			object gc = Comp(game, "Controller", "GameControl");
+			SetField(gc, "unitCreated", 9);
+			game.Do("wait 6");
+			Assert.Equal("ok", game.Do("click Button Unit 1"));
+			Assert.Contains("\"10/10\"", game.Do("show Unit Count Label"));
+			Assert.StartsWith("disabled", game.Do("click Button Unit 1"));
+
+			object player = Comp(game, "Player", "PlayerScript");
+			SetField(player, "playerHP", 0);
+			game.Do("wait 4");
+			Assert.Equal(2, (int)game.Get("GameControl.state"));
+			game.Set("DataManager.hero.Gem", 2);
+			Assert.Equal("ok", game.Do("click ReviveG Button"));
+			Assert.True((bool)Field(Comp(game, "Controller", "InAppController"), "openInApp"));
+			Assert.Equal(2, (int)game.Get("GameControl.state"));
+			game.Set("DataManager.hero.Gem", 20);
+			Assert.Equal("ok", game.Do("click ReviveG Button"));
+			Assert.Equal(17, (int)game.Get("DataManager.hero.Gem"));
+			Assert.Equal(0, (int)game.Get("GameControl.state"));
+
+			SetField(player, "playerHP", 0);
+			game.Do("wait 4");
+			Assert.Equal("ok", game.Do("click Defeat Button"));
+			for (int i = 0; i < 10 && !game.Do("show Result Panel").Contains("Restart Button button enabled"); i++)
+			{
+				game.Do("tap 0 0");
+				game.Do("wait 0.5");
+			}
+			// The first tap skips the result animation (and saves), the second restarts.
+			Assert.Equal("ok", game.Do("click UI Root/Camera/Anchor/Result Panel/Restart Button"));
+			Assert.Equal("ok", game.Do("click UI Root/Camera/Anchor/Result Panel/Restart Button"));
+			game.Do("wait 0.3");
+			Assert.Equal("Loading Scene", (string)game.Get("UnityEngine.Application.loadedLevelName"));
+			game.Do("wait 3");
+			Assert.Equal("Level 01", (string)game.Get("UnityEngine.Application.loadedLevelName"));
 		}
 	}
 

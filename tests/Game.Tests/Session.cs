@@ -21,6 +21,8 @@ public sealed class Session : IDisposable
 		Directory.CreateDirectory(DataPath);
 		context = new GameContext();
 		host = Activator.CreateInstance(Type("GameHost"));
+		// The same random draws every run, so a battle plays out the same way each time.
+		Set("UnityEngine.Random.seed", 1);
 		host.GetType().GetMethod("Start").Invoke(host, new object[] { DataPath });
 	}
 
