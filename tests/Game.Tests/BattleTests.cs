@@ -16,6 +16,23 @@ public class BattleTests
 		return o.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 	}
 
+	/// <summary>An item dropped in the play area (ItemDropInfoScript on an active object), or null.</summary>
+	static object ActiveDrop(Session game)
+	{
+		return game.Type("UnityEngine.Object").GetMethod("FindObjectOfType", new[] { typeof(Type) }).Invoke(null, new object[] { game.Type("ItemDropInfoScript") });
+	}
+
+	static object[] AllOf(Session game, string type)
+	{
+		return (object[])game.Type("UnityEngine.Object").GetMethod("FindObjectsOfType", new[] { typeof(Type) }).Invoke(null, new object[] { game.Type(type) });
+	}
+
+	static object Position(object component)
+	{
+		object t = component.GetType().GetProperty("transform").GetValue(component);
+		return t.GetType().GetProperty("position").GetValue(t);
+	}
+
 	static void SetField(object o, string name, object value)
 	{
 		o.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, value);
@@ -67,6 +84,21 @@ public class BattleTests
 			Assert.True((bool)game.Get("GameControl.isPaused"));
 			game.Do("click Resume Button");
 			Assert.False((bool)game.Get("GameControl.isPaused"));
+
+			// The ally kills an enemy, which drops an item where it fell (a diamond with this seed);
+			// the hero walks to it on a tap and takes it: the item returns to the pool, the gem is kept for the result.
+			object drop = null;
+			for (int i = 0; i < 20 && (drop = ActiveDrop(game)) == null; i++)
+				game.Do("wait 1");
+			Assert.NotNull(drop);
+			Assert.Contains(AllOf(game, "EnemyScript"), e => (int)Field(e, "enemyHP") <= 0 && Position(e).Equals(Position(drop)));
+			Assert.Equal("D+1", (string)Field(Field(drop, "data"), "Detail"));
+			object dropObj = drop.GetType().GetProperty("gameObject").GetValue(drop);
+			Assert.Equal("ok", game.Do("tap " + dropObj.GetType().GetProperty("name").GetValue(dropObj)));
+			for (int i = 0; i < 10 && (bool)dropObj.GetType().GetProperty("activeSelf").GetValue(dropObj); i++)
+				game.Do("wait 1");
+			Assert.False((bool)dropObj.GetType().GetProperty("activeSelf").GetValue(dropObj));
+			Assert.Equal(1, (int)game.Get("GameControl.keepInGameGem"));
 
 			// The hero walks to the enemy castle, hits it and falls to its defenders; revive for money.
 			object castle = Comp(game, "Enemy Castle", "EnemyTowerScript");
