@@ -196,7 +196,8 @@ public class GameHost
 		UIDragDropItem item = Need(two[0]).GetComponent<UIDragDropItem>();
 		if (item == null)
 			return "not draggable: " + two[0];
-		item.DragTo(Need(two[1]));
+		if (!item.DragTo(Need(two[1])))
+			return "disabled: " + two[0];
 		Engine.Frame();
 		return "ok";
 	}

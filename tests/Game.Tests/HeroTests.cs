@@ -75,7 +75,7 @@ public class HeroTests
 			game.Do("click ButtonSpell");
 			game.Do("click " + Spells + "Active Spells/Fire Group/Fire2/mainSubSpellPF");
 			Assert.DoesNotContain("BuyGSpellBT", game.Do("show UI Root/Hero/Spell Panel 2/Spell Detail"));
-			game.Do("drag Water1 Icon Slot2");
+			Assert.StartsWith("disabled", game.Do("drag Water1 Icon Slot2"));
 			Assert.Equal("null", ((List<string>)game.Get("DataManager.hero.SpellsUseList"))[1]);
 			game.Do("click UpgradeActiveBT");
 			Assert.Contains("Spell Point label \"0\"", game.Do("show " + Spells + "Spell Point"));
