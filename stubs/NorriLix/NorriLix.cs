@@ -42,13 +42,13 @@ namespace NorriLix
 		{
 			int delay;
 			bool ok = SocialState.SendGift(receiver, out delay);
-			if (callback != null) callback(ok, delay);
+			if (callback != null) UnityEngine.Engine.Later(() => callback(ok, delay));
 		}
 
 		public static void AcceptGift(string requestId, Action<bool> callback)
 		{
 			bool ok = SocialState.AcceptGift(requestId);
-			if (callback != null) callback(ok);
+			if (callback != null) UnityEngine.Engine.Later(() => callback(ok));
 		}
 
 		public static void GetTopWorld(int limit, Action callback)

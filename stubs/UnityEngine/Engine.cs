@@ -26,6 +26,10 @@ namespace UnityEngine
 		internal static readonly List<KeyValuePair<Object, double>> pendingDestroys = new List<KeyValuePair<Object, double>>();
 		internal static int deferDepth, prefabDepth;
 		internal static string dataDir;
+		static readonly List<Action> answers = new List<Action>();
+
+		// An outside service's answer, run at the start of the next frame as a network reply would come.
+		internal static void Later(Action answer) { answers.Add(answer); }
 
 		internal sealed class Invocation { public MonoBehaviour owner; public string method; public double due; public float rate; public bool cancelled; }
 
@@ -36,7 +40,7 @@ namespace UnityEngine
 				foreach (Component c in go.components) { c.destroyed = true; try { c.EngineDestroyed(); } catch (Exception e) { Debug.LogException(e); } }
 				go.destroyed = true;
 			}
-			objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroys.Clear();
+			answers.Clear(); objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroys.Clear();
 			deferDepth = prefabDepth = 0;
 			Application.ResetState();
 			Time.Reset(); Input.Reset(); Resources.ResetCache();
@@ -63,6 +67,9 @@ namespace UnityEngine
 			Time.Advance();
 			Compact();
 			Application.ProcessLoads();
+			Action[] due = answers.ToArray();
+			answers.Clear();
+			foreach (Action answer in due) { try { answer(); } catch (Exception e) { Debug.LogException(e); } }
 			RunStarts();
 			if (Time.timeScale > 0f) ForLive(m => m.FixedUpdate);
 			try { Physics.EngineStep(); } catch (Exception e) { Debug.LogException(e); }
