@@ -209,7 +209,8 @@ public class MenuTests
 			Assert.DoesNotContain("Daily Reward Panel", game.Do("show UI Root/DailyRewardController"));
 			Assert.Contains(Text(game, "AskForReview", "EN"), game.Do("show UI Root/CheerController"));
 			game.Do("click ButtonCheerAccept");
-			Assert.True(((IList)game.Get("UnityEngine.Engine.OpenedURLs")).Contains("http://url.studio.example/untold-legend-3"));
+			Assert.Single((IList)game.Get("UnityEngine.Engine.OpenedURLs"));
+			Assert.Equal(1, game.Call("UnityEngine.PlayerPrefs", "GetInt", "GameReviewed"));
 		}
 		using (Session game = Returning(data))
 		{
