@@ -19,7 +19,7 @@ public static partial class Scenes
 
 			GameObject uiRoot = Build.Obj("UI Root", null, new Vector3(5000, 0, 5000));
 			CutSceneMovieController movie = Build.Add<CutSceneMovieController>(Build.Obj("CutSceneMovieController", uiRoot));
-			BuildCutSceneFader(uiRoot);
+			BuildFader(uiRoot);
 			GameObject panel = Build.Obj("Tutorial Panel", uiRoot);
 			movie.tutorialPanel_Base = panel;
 			movie.moveInAnimation = new AnimationClip { name = "Tutorial Move In" };
@@ -57,24 +57,5 @@ public static partial class Scenes
 			movie.stuff2 = Build.Obj("Stuff 2", stage);
 			movie.stuff2.SetActive(false);
 		});
-	}
-
-	/// <summary>The black and white fade sprites with their BlackAlphaController (one per scene that fades).</summary>
-	static BlackAlphaController BuildCutSceneFader(GameObject uiRoot)
-	{
-		BlackAlphaController fader = Build.Add<BlackAlphaController>(Build.Obj("BlackAlphaController", uiRoot));
-		fader.blackSpr = Build.Sprite("Black Alpha", fader.gameObject, "Black");
-		fader.blackSprObj = fader.blackSpr.gameObject;
-		fader.tweenAlpha = Build.Add<TweenAlpha>(fader.blackSprObj);
-		fader.blackSprObj.SetActive(false);
-		fader.whiteSpr = Build.Sprite("White Alpha", fader.gameObject, "White");
-		fader.whiteSprObj = fader.whiteSpr.gameObject;
-		fader.whiteTweenAlpha = Build.Add<TweenAlpha>(fader.whiteSprObj);
-		fader.whiteSprObj.SetActive(false);
-		fader.blackSprForPopup = Build.Sprite("Black Alpha Popup", fader.gameObject, "Black");
-		fader.blackSprForPopupObj = fader.blackSprForPopup.gameObject;
-		Build.Add<BoxCollider>(fader.blackSprForPopupObj);
-		fader.blackSprForPopupObj.SetActive(false);
-		return fader;
 	}
 }

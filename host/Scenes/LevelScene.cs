@@ -242,18 +242,7 @@ public static partial class Scenes
 		pss.ynGroup = Build.Obj("YN Group", popup);
 		pss.okGroup = Build.Obj("OK Group", popup);
 		popup.SetActive(false);
-		BlackAlphaController bac = Build.Add<BlackAlphaController>(Build.Obj("BlackAlphaController", anchor));
-		bac.blackSpr = Build.Sprite("Black Sprite", anchor, "Black");
-		bac.blackSprObj = bac.blackSpr.gameObject;
-		bac.tweenAlpha = Build.Add<TweenAlpha>(bac.blackSprObj);
-		bac.whiteSpr = Build.Sprite("White Sprite", anchor, "White");
-		bac.whiteSprObj = bac.whiteSpr.gameObject;
-		bac.whiteTweenAlpha = Build.Add<TweenAlpha>(bac.whiteSprObj);
-		bac.blackSprForPopup = Build.Sprite("Black Sprite For Popup", anchor, "Black");
-		bac.blackSprForPopupObj = bac.blackSprForPopup.gameObject;
-		bac.blackSprObj.SetActive(false);
-		bac.whiteSprObj.SetActive(false);
-		bac.blackSprForPopupObj.SetActive(false);
+		BuildFader(anchor);
 
 		// The aim marker: a projector looking down, on an agent that follows the aim.
 		GameObject aoeMover = Build.Obj("AOE Mover", null, new Vector3(0, 5, 0));

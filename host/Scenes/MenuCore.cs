@@ -64,7 +64,7 @@ public static partial class Scenes
 		money.moneyLabel = Build.Label("Money Label", money.moneyAndGemPanel);
 		money.gemLabel = Build.Label("Gem Label", money.moneyAndGemPanel);
 
-		BuildFades(uiRoot);
+		BuildFader(uiRoot);
 		BuildPopupSS(uiRoot);
 
 		// _Controller: options (PopupSSController.OKTrick sends AcceptResetProfile there) and the
@@ -169,29 +169,6 @@ public static partial class Scenes
 		ImageButton("ButtonCheerAccept", cheer.cheerPanel, cheer.gameObject, "OpenURL", "okBT", "OK");
 		ImageButton("ButtonCheerClose", cheer.cheerPanel, cheer.gameObject, "ClosePopup", "closeBT", "Close");
 		cheer.cheerPanel.SetActive(false);
-	}
-
-	/// <summary>BlackAlphaController: the black fade, the white flash and the black backdrop (with a collider) behind popups.</summary>
-	static void BuildFades(GameObject uiRoot)
-	{
-		BlackAlphaController fades = Build.Add<BlackAlphaController>(Build.Obj("BlackAlphaController", uiRoot));
-		fades.blackSpr = Build.Sprite("Black Alpha", fades.gameObject, "black");
-		fades.blackSprObj = fades.blackSpr.gameObject;
-		fades.tweenAlpha = Build.Add<TweenAlpha>(fades.blackSprObj);
-		fades.whiteSpr = Build.Sprite("White Alpha", fades.gameObject, "white");
-		fades.whiteSprObj = fades.whiteSpr.gameObject;
-		fades.whiteTweenAlpha = Build.Add<TweenAlpha>(fades.whiteSprObj);
-		fades.blackSprForPopup = Build.Sprite("Black Alpha For Popup", fades.gameObject, "black");
-		fades.blackSprForPopupObj = fades.blackSprForPopup.gameObject;
-		Build.Add<BoxCollider>(fades.blackSprForPopupObj);
-		foreach (GameObject go in new[] { fades.blackSprObj, fades.whiteSprObj, fades.blackSprForPopupObj })
-		{
-			TweenAlpha tween = go.GetComponent<TweenAlpha>();
-			if (tween != null)
-				tween.enabled = false;
-			go.GetComponent<UISprite>().alpha = 0;
-			go.SetActive(false);
-		}
 	}
 
 	/// <summary>PopupSSController: one panel with its label and five button groups.</summary>

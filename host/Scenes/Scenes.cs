@@ -37,4 +37,27 @@ public static partial class Scenes
 			init.slider = Build.Add<UISlider>(Build.Obj("Slider", ui));
 		});
 	}
+
+	/// <summary>BlackAlphaController: the black fade, the white flash and the black backdrop (with a collider) behind popups, all hidden.</summary>
+	static void BuildFader(GameObject parent)
+	{
+		BlackAlphaController fades = Build.Add<BlackAlphaController>(Build.Obj("BlackAlphaController", parent));
+		fades.blackSpr = Build.Sprite("Black Alpha", fades.gameObject, "black");
+		fades.blackSprObj = fades.blackSpr.gameObject;
+		fades.tweenAlpha = Build.Add<TweenAlpha>(fades.blackSprObj);
+		fades.whiteSpr = Build.Sprite("White Alpha", fades.gameObject, "white");
+		fades.whiteSprObj = fades.whiteSpr.gameObject;
+		fades.whiteTweenAlpha = Build.Add<TweenAlpha>(fades.whiteSprObj);
+		fades.blackSprForPopup = Build.Sprite("Black Alpha For Popup", fades.gameObject, "black");
+		fades.blackSprForPopupObj = fades.blackSprForPopup.gameObject;
+		Build.Add<BoxCollider>(fades.blackSprForPopupObj);
+		foreach (GameObject go in new[] { fades.blackSprObj, fades.whiteSprObj, fades.blackSprForPopupObj })
+		{
+			TweenAlpha tween = go.GetComponent<TweenAlpha>();
+			if (tween != null)
+				tween.enabled = false;
+			go.GetComponent<UISprite>().alpha = 0;
+			go.SetActive(false);
+		}
+	}
 }
