@@ -1,5 +1,6 @@
 // Plain stand-in for the Facebook SDK (FB, FBResult in the global namespace; Facebook.FacebookDelegate): FB.Feed records
-// the post in FB.Posts and answers the callback at once with a result carrying the new post's id.
+// the post in FB.Posts and answers the callback on the next frame, as a network reply comes, with a result carrying the
+// new post's id.
 using System.Collections.Generic;
 
 namespace Facebook
@@ -24,7 +25,8 @@ public static class FB
 		Facebook.FacebookDelegate callback)
 	{
 		Posts.Add(new Post { toId = toId, link = link, linkName = linkName, linkCaption = linkCaption, linkDescription = linkDescription, picture = picture });
+		string answer = "{\"id\":\"" + (NorriLix.Cloud.SocialState.UserId ?? "me") + "_" + Posts.Count + "\"}";
 		if (callback != null)
-			callback(new FBResult("{\"id\":\"" + (NorriLix.Cloud.SocialState.UserId ?? "me") + "_" + Posts.Count + "\"}"));
+			UnityEngine.Engine.Later(() => callback(new FBResult(answer)));
 	}
 }

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine): coroutine yield instructions, AsyncOperation, and WWW (file:// only, no network).
+// Stand-in for the Unity engine (UnityEngine): coroutine yield instructions, AsyncOperation, and WWW (file:// paths, and
+// http(s) addresses answered from files in the data folder; no network).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -60,7 +61,9 @@ namespace UnityEngine
 		}
 	}
 
-	// Reads file:// addresses at once; any other address fails with an error, as with no network.
+	// Reads file:// addresses at once. An http(s) address is answered from the data folder's file web/<host>/<path> (the
+	// query left out; a path ending in "/", or naming a folder, reads that folder's "index"); with no such file, or any
+	// other address, it fails with an error, as with no network.
 	public class WWW : IDisposable
 	{
 		readonly byte[] content;
@@ -78,7 +81,17 @@ namespace UnityEngine
 				try { path = Uri.UnescapeDataString(path); } catch (Exception) { }
 				if (File.Exists(path)) content = File.ReadAllBytes(path);
 				else err = "Couldn't open file " + path;
+			} else if (Uri.TryCreate(url, UriKind.Absolute, out Uri uri) && (uri.Scheme == "http" || uri.Scheme == "https")
+				&& File.Exists(WebFile(uri))) {
+				content = File.ReadAllBytes(WebFile(uri));
 			} else err = "Cannot connect to destination host (no network in this stand-in): " + url;
+		}
+
+		static string WebFile(Uri uri)
+		{
+			string path = Uri.UnescapeDataString(uri.AbsolutePath);
+			string file = Path.Combine(Application.persistentDataPath, "web", uri.Host, path.TrimStart('/'));
+			return path.EndsWith("/") || Directory.Exists(file) ? Path.Combine(file, "index") : file;
 		}
 
 		public bool isDone { get { return true; } }

@@ -311,11 +311,12 @@ namespace UnityEngine
 		public static Material skybox { get; set; }
 	}
 
-	// This machine as the game sees it: the real processor count, a fixed 1024 MB of graphics memory.
+	// This machine as the game sees it: the real processor count, and the graphics memory in MB from the setting
+	// GAME_GRAPHICS_MEMORY (default 1024).
 	public static class SystemInfo
 	{
 		public static int processorCount => Environment.ProcessorCount;
-		public static int graphicsMemorySize => 1024;
+		public static int graphicsMemorySize => int.TryParse(Environment.GetEnvironmentVariable("GAME_GRAPHICS_MEMORY"), out int mb) ? mb : 1024;
 		public static string processorType => RuntimeInformation.ProcessArchitecture.ToString();
 		public static int systemMemorySize => (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024));
 		public static string operatingSystem => RuntimeInformation.OSDescription;

@@ -173,6 +173,7 @@ public class MenuTests
 			Assert.Contains(Text(game, "AchievementAskShare", "EN"), game.Do("show UI Root/PopupSSController"));
 			game.Do("click ButtonYes");
 			Assert.Equal(1100, game.Get("DataManager.hero.Money"));
+			Assert.Contains(Text(game, "AchievementAcceptShare", "EN"), game.Do("show UI Root/PopupSSController"));
 			game.Do("click ClaimButton");
 			Assert.Equal(3, game.Get("DataManager.hero.Level"));
 			Assert.Equal(100, game.Get("DataManager.hero.Exp"));
@@ -184,7 +185,7 @@ public class MenuTests
 
 	// Job 12: launches are counted at each menu entry; on the sixth the daily reward popup gives its gems;
 	// on later qualifying launches with the reward not yet due, the review prompt, then (once reviewed)
-	// the social prompt, whose accept goes to the Social view.
+	// the social prompt, whose accept goes to the Social view, then (once connected) the news.
 	[Fact]
 	public void DailyRewardOnTheQualifyingLaunchOtherwiseReviewThenSocialPrompt()
 	{
@@ -220,10 +221,21 @@ public class MenuTests
 			game.Do("click ButtonCheerAccept");
 			Assert.Equal("SOCIAL", game.Get("MenuController.instance.lookAt").ToString());
 		}
+		// Connected too: the news, answered from the data folder's web/ files, shows in the cheer.
+		Directory.CreateDirectory(Path.Combine(data, "web", "news.studio.example", "appnews"));
+		File.WriteAllText(Path.Combine(data, "web", "news.studio.example", "appnews", "index"), "{\"code\":0,\"url\":\"http://example.org\",\"message\":\"Big news\"}");
+		using (Session game = Returning(data))
+		{
+			Pref(game, "FacebookConnected", 1);
+			Pref(game, "LaunchCount", 14);
+			game.Do("wait 3");
+			Assert.Contains("Cheer Type1 Label label \"Big news\"", game.Do("show UI Root/CheerController"));
+		}
 	}
 
 	// Job 17: QualityManager picks the highest qualityconfig level whose processor count and graphics
-	// memory this machine meets (the stand-in reports 1024 MB, so level 4 and up are out of reach).
+	// memory this machine meets (GAME_GRAPHICS_MEMORY unset, the stand-in reports 1024 MB, so level 4 and
+	// up are out of reach).
 	[Fact]
 	public void QualityLevelFollowsProcessorCountAndGraphicsMemory()
 	{

@@ -24,6 +24,9 @@ public class SocialTests
 			+ "\"gifts\": [ { \"requestId\": \"g1\", \"senderId\": \"anna\", \"receiverId\": \"player\", \"time\": " + now + " } ] }");
 		File.WriteAllText(Path.Combine(saves, "anna.json"), "{\"uid\":\"anna\",\"network\":\"Facebook\",\"hero\":\"<HeroProfile><Money>4321</Money><Level>5</Level></HeroProfile>\","
 			+ "\"level\":\"<LevelProfile><Levels><Level Id=\\\"1\\\" Star=\\\"3\\\"/><Level Id=\\\"2\\\" Star=\\\"2\\\"/></Levels></LevelProfile>\"}");
+		// The inbox row's name comes from the sender's page on the graph host (the data folder's web/ files).
+		Directory.CreateDirectory(Path.Combine(data, "web", "graph.facebook.com"));
+		File.WriteAllText(Path.Combine(data, "web", "graph.facebook.com", "anna"), "{\"first_name\":\"Anna\",\"last_name\":\"Lee\"}");
 		using (Session game = new Session(data))
 		{
 			game.Do("wait 3");
@@ -36,6 +39,7 @@ public class SocialTests
 			Assert.Contains("FriendGrid/Friend ben/Name label \"Ben\"", view);
 			Assert.Contains("WorldGrid/Friend zed/Name label \"Zed\"", view);
 			Assert.Contains("InboxGrid/Gift anna/ButtonAcceptGift button enabled", view);
+			Assert.Contains("InboxGrid/Gift anna/Name label \"Anna\"", view);
 			// My own cloud save, written at login, is what the World row for me shows.
 			Assert.Contains("WorldGrid/Friend player/Detail/Level label \"LV 1\"", view);
 			Assert.Equal(2, Directory.GetFiles(saves).Length);
