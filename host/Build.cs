@@ -71,6 +71,14 @@ public static class Build
 		return go;
 	}
 
+	/// <summary>Puts the object and everything under it on a layer.</summary>
+	public static void Layer(GameObject go, int layer)
+	{
+		go.layer = layer;
+		for (int i = 0; i < go.transform.childCount; i++)
+			Layer(go.transform.GetChild(i).gameObject, layer);
+	}
+
 	/// <summary>A blank object named after a field the scripts only reference.</summary>
 	public static GameObject Blank(string name, GameObject parent = null)
 	{

@@ -153,12 +153,16 @@ public class GameHost
 		return (button == null || button.isEnabled) && (imageButton == null || imageButton.isEnabled) && (collider == null || collider.enabled);
 	}
 
-	/// <summary>Sends NGUI's OnClick to the object, as UICamera does for a touch on an enabled widget, then runs a frame.</summary>
+	/// <summary>Sends NGUI's OnClick to the object, as UICamera does for a touch on an enabled widget that a UI camera draws, then runs a frame.</summary>
 	public string Click(string path)
 	{
 		GameObject go = Need(path);
 		if (!go.activeInHierarchy)
 			return "inactive: " + path;
+		// NGUI sends a touch only to a widget on a layer that a UI camera (one with UICamera) draws now.
+		UICamera[] uiCameras = UnityEngine.Object.FindObjectsOfType<UICamera>();
+		if (uiCameras.Length > 0 && !uiCameras.Any(c => (c.GetComponent<Camera>().cullingMask & (1 << go.layer)) != 0))
+			return "not drawn: " + path;
 		if (!UICamera.Click(go))
 			return "disabled: " + path;
 		Engine.Frame();

@@ -47,6 +47,7 @@ public static partial class Scenes
 		BattleFieldGamePlayController gamePlay = Build.Add<BattleFieldGamePlayController>(Build.Obj("BattleFieldGamePlayController", gamePlayGroup));
 		gamePlay.gamePlayPanel = gamePlayPanel;
 		Build.Button("Button Back To Menu", gamePlayPanel, gamePlay.gameObject, "BackToMenu", true);
+		Build.Layer(gamePlayPanel, 16);
 		gamePlayGroup.SetActive(false);
 
 		// The own army's spawner near the enemy castle ("Enemies Pool" comes from the level).
@@ -93,6 +94,7 @@ public static partial class Scenes
 		edit.nextBT = Build.Button("Button Next", edit.editBFRightPanel, editGroup, "NextBox", true).GetComponent<UIImageButton>();
 		Build.Button("Button Back To Menu", edit.editBFBottomLeftPanel, editGroup, "GoToMainMenu", true);
 		edit.buildingPointLB = Build.Label("Building Point Label", edit.editBFTopRightPanel);
+		Build.Layer(ui, 16);
 		editGroup.SetActive(false);
 	}
 

@@ -234,6 +234,7 @@ public static partial class Scenes
 			info.costDLB = gem.transform.Find("Label").GetComponent<UILabel>();
 			info.activeLB = Build.Label("Active Label", go, "Active");
 			info.activeLB.gameObject.SetActive(false);
+			Build.Layer(go, 17);
 			return go;
 		});
 

@@ -32,6 +32,7 @@ public static partial class Scenes
 			Build.Button("Skip Button", uiRoot, movie.gameObject, "SkipCutScene");
 			movie.whiteSpr = Build.Sprite("White Flash", uiRoot, "White");
 			movie.whiteSpr.alpha = 0;
+			Build.Layer(uiRoot, 17);
 
 			// The village stage the shots play on.
 			GameObject stage = Build.Obj("Stage");

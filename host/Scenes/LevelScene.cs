@@ -224,12 +224,6 @@ public static partial class Scenes
 		boost.grid = Build.Add<UIGrid>(grid);
 		boost.blackAlpha = Build.Sprite("Black Alpha", boostPanel, "Black");
 
-		// In-app shop (the level's own, found on "Controller").
-		GameObject inAppPanel = Build.Obj("InApp Panel", anchor);
-		ImageButton("Close InApp Button", inAppPanel, controller, "CloseInappPopup");
-		GameObject firstDiamond = Panel("First Diamond Panel", inAppPanel);
-		GameObject removeAd = ImageButton("Remove Ad Button", inAppPanel, controller, "RemoveAd");
-
 		// Popups and fades.
 		GameObject popup = Build.Obj("Popup", anchor);
 		PopupSSController pss = Build.Add<PopupSSController>(Build.Obj("PopupSSController", anchor));
@@ -367,15 +361,19 @@ public static partial class Scenes
 		tmove.tutorial = tutorial;
 		torc.tutorial = tutorial;
 
-		InAppController inApp = controller.AddComponent<InAppController>();
-		inApp.inAppPanel = inAppPanel;
-		inApp.firstDiamondPanel = firstDiamond;
-		inApp.inAppBtList = new List<InAppBTInfo>();
-		inApp.removeAdBT = removeAd.GetComponent<UIImageButton>();
+		// The in-app shop, the level's own, found on "Controller".
+		InAppController inApp = BuildInAppShop(anchor, controller);
 		controller.AddComponent<PopupAnimationScript>();
 		controller.AddComponent<UiControl>().foodPointUI = food;
 
 		LevelSetup setup = Build.Obj("LevelSetup").AddComponent<LevelSetup>();
 		setup.stageLB = stageLB;
+
+		// The UI camera draws the HUD on layer 16 and the dialogs on 17; while a dialog, the pause
+		// menu or the story is up, GameControl and CutSceneController have it draw 17 alone.
+		Build.Layer(uiRoot, 16);
+		foreach (GameObject window in new[] { pausePanel, result, testStrike, lose, cutPanel, tutorialPanel, boostPanel, boost.gameObject,
+			inApp.inAppPanel, controller.GetComponent<PopupRestoreController>().popupPanel, popup, pss.gameObject, anchor.transform.Find("BlackAlphaController").gameObject })
+			Build.Layer(window, 17);
 	}
 }

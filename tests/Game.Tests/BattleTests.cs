@@ -56,6 +56,9 @@ public class BattleTests
 		{
 			EnterLevel(game);
 			Assert.Equal("ok", game.Do("click Close Boost Button"));
+			// While the story is up the UI camera draws the dialog layer alone: the HUD takes no click.
+			game.Do("wait 2");
+			Assert.StartsWith("not drawn", game.Do("click Pause Button"));
 			for (int i = 0; i < 20 && (bool)game.Get("GameControl.isPaused"); i++)
 			{
 				game.Do("tap 0 0");
@@ -199,6 +202,16 @@ public class BattleTests
 			game.Set("DataManager.hero.Gem", 0);
 			Assert.Equal("ok", game.Do("click Diamond Button"));
 			Assert.True((bool)Field(Comp(game, "Controller", "InAppController"), "openInApp"));
+			// The level's shop offers iapconfig's packs; unpaid, the failure popup shows and nothing is
+			// added; closing it goes back to the boost shop.
+			game.Do("wait 1");
+			Assert.Equal("ok", game.Do("click Button Gem 1"));
+			Assert.Contains("Popup Label label \"Purchase failed.\"", game.Do("show Popup"));
+			Assert.Equal(0, (int)game.Get("DataManager.hero.Gem"));
+			game.Do("click OK Button");
+			Assert.Equal("ok", game.Do("click Button Close Shop"));
+			game.Do("wait 1");
+			Assert.Contains("Close Boost Button button enabled", game.Do("show Boost Shop Panel"));
 		}
 	}
 }
