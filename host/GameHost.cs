@@ -75,24 +75,37 @@ public class GameHost
 		}
 	}
 
-	/// <summary>Finds an object by path ("Root/Child/Child", inactive ones too) or, for a plain name, anywhere in the scene (active first).</summary>
+	/// <summary>
+	/// Finds an object by path ("Root/Child/Child", inactive ones too; the path may start at any object)
+	/// or, for a plain name, anywhere in the scene (active first). "Name#N" is the N-th of the siblings named Name.
+	/// </summary>
 	public static GameObject Find(string path)
 	{
 		string[] names = path.Trim('/').Split('/');
-		List<GameObject> roots = Engine.RootObjects.ToList();
-		if (names.Length > 1)
-		{
-			foreach (GameObject root in roots)
-			{
-				if (root.name != names[0])
-					continue;
-				Transform t = root.transform.Find(string.Join("/", names.Skip(1)));
-				if (t != null)
-					return t.gameObject;
-			}
-		}
-		List<GameObject> all = roots.SelectMany(r => All(r.transform)).Select(t => t.gameObject).Where(g => g.name == path.Trim('/')).ToList();
+		IEnumerable<Transform> found = Engine.RootObjects.Select(g => g.transform).SelectMany(All).Where(t => Named(Siblings(t), names[0]).Contains(t));
+		foreach (string name in names.Skip(1))
+			found = found.SelectMany(t => Named(Children(t), name));
+		List<GameObject> all = found.Select(t => t.gameObject).ToList();
 		return all.FirstOrDefault(g => g.activeInHierarchy) ?? all.FirstOrDefault();
+	}
+
+	/// <summary>The siblings that a path step names: all named so, or for "Name#N" the N-th named Name.</summary>
+	static IEnumerable<Transform> Named(IEnumerable<Transform> siblings, string step)
+	{
+		int hash = step.LastIndexOf('#'), n;
+		if (hash > 0 && int.TryParse(step.Substring(hash + 1), out n) && !siblings.Any(t => t.name == step))
+			return siblings.Where(t => t.name == step.Substring(0, hash)).Skip(n - 1).Take(1);
+		return siblings.Where(t => t.name == step);
+	}
+
+	static IEnumerable<Transform> Children(Transform t)
+	{
+		return Enumerable.Range(0, t.childCount).Select(t.GetChild);
+	}
+
+	static IEnumerable<Transform> Siblings(Transform t)
+	{
+		return t.parent == null ? Engine.RootObjects.Select(g => g.transform) : Children(t.parent);
 	}
 
 	static IEnumerable<Transform> All(Transform t)
@@ -103,9 +116,12 @@ public class GameHost
 				yield return c;
 	}
 
+	/// <summary>The object's path, the second and later of same-named siblings as "Name#N".</summary>
 	static string PathOf(Transform t)
 	{
-		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+		int n = Siblings(t).Where(c => c.name == t.name).ToList().IndexOf(t);
+		string name = n > 0 ? t.name + "#" + (n + 1) : t.name;
+		return t.parent == null ? name : PathOf(t.parent) + "/" + name;
 	}
 
 	GameObject Need(string path)

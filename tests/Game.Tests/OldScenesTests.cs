@@ -6,6 +6,7 @@ public class OldScenesTests
 {
 	const string Boot1 = "UI Root/EquipTab/PanelFoot/EquipBT(Clone)";
 	const string Cloth1 = "UI Root/EquipTab/PanelBody/EquipBT(Clone)";
+	const string Cloth2 = "EquipTab/PanelBody/EquipBT(Clone)#2";
 
 	[Fact]
 	public void MapStagesFollowTheStarsAndTheHeroBuysEquipsAndGoesBack()
@@ -38,12 +39,22 @@ public class OldScenesTests
 			game.Do("click " + Cloth1);
 			game.Do("click GemButton");
 			Assert.Equal(gem - 5, game.Get("DataManager.hero.Gem"));
+			// Cloth2, the second row of its panel, bought for money and worn.
+			Assert.Contains("PanelBody/EquipBT(Clone)#2/Item sprite Cloth2", game.Do("show UI Root/EquipTab"));
+			game.Set("DataManager.hero.Money", 2000);
+			game.Do("click " + Cloth2);
+			Assert.Contains("\"1500 Money\"", game.Do("show UI Root/Popup"));
+			game.Do("click MoneyButton");
+			game.Do("click " + Cloth2);
+			game.Do("click " + Cloth2);
+			Assert.Contains("MainBody/Label label \"Cloth2\"", game.Do("show UI Root/EquipTab"));
 
 			game.Do("click BackButton");
 			game.Do("wait 0.3");
 			Assert.StartsWith("scene: Map", game.Do("show"));
 			// The Map scene reloads the profile from the data folder: what the Hero scene saved.
 			Assert.Equal("Boot1", game.Get("DataManager.hero.Foots"));
+			Assert.Equal("Cloth2", game.Get("DataManager.hero.Body"));
 			Assert.Contains("Cloth1", (List<string>)game.Get("DataManager.hero.ItemsList"));
 
 			Assert.Equal("ok", game.Do("click Stage2"));
