@@ -82,7 +82,10 @@ public class GameHost
 	public static GameObject Find(string path)
 	{
 		string[] names = path.Trim('/').Split('/');
-		IEnumerable<Transform> found = Engine.RootObjects.Select(g => g.transform).SelectMany(All).Where(t => Named(Siblings(t), names[0]).Contains(t));
+		// A step names only objects whose name starts it, so only those have their siblings looked at.
+		List<Transform> roots = SceneRoots();
+		IEnumerable<Transform> found = roots.SelectMany(All)
+			.Where(t => names[0].StartsWith(t.name, StringComparison.Ordinal) && Named(Siblings(t, roots), names[0]).Contains(t));
 		foreach (string name in names.Skip(1))
 			found = found.SelectMany(t => Named(Children(t), name));
 		List<GameObject> all = found.Select(t => t.gameObject).ToList();
@@ -103,9 +106,15 @@ public class GameHost
 		return Enumerable.Range(0, t.childCount).Select(t.GetChild);
 	}
 
-	static IEnumerable<Transform> Siblings(Transform t)
+	static List<Transform> SceneRoots()
 	{
-		return t.parent == null ? Engine.RootObjects.Select(g => g.transform) : Children(t.parent);
+		return Engine.RootObjects.Select(g => g.transform).ToList();
+	}
+
+	/// <summary>The object's siblings, the scene's roots (taken once by the caller) for a root.</summary>
+	static IEnumerable<Transform> Siblings(Transform t, List<Transform> roots)
+	{
+		return t.parent == null ? roots : Children(t.parent);
 	}
 
 	static IEnumerable<Transform> All(Transform t)
@@ -117,11 +126,11 @@ public class GameHost
 	}
 
 	/// <summary>The object's path, the second and later of same-named siblings as "Name#N".</summary>
-	static string PathOf(Transform t)
+	static string PathOf(Transform t, List<Transform> roots)
 	{
-		int n = Siblings(t).Where(c => c.name == t.name).ToList().IndexOf(t);
+		int n = Siblings(t, roots).Where(c => c.name == t.name).ToList().IndexOf(t);
 		string name = n > 0 ? t.name + "#" + (n + 1) : t.name;
-		return t.parent == null ? name : PathOf(t.parent) + "/" + name;
+		return t.parent == null ? name : PathOf(t.parent, roots) + "/" + name;
 	}
 
 	GameObject Need(string path)
@@ -135,12 +144,13 @@ public class GameHost
 	public string Show(string path)
 	{
 		StringBuilder sb = new StringBuilder("scene: " + Application.loadedLevelName + "\n");
-		IEnumerable<Transform> roots = path == "" ? Engine.RootObjects.Select(g => g.transform) : new[] { Need(path).transform };
+		List<Transform> sceneRoots = SceneRoots();
+		IEnumerable<Transform> roots = path == "" ? sceneRoots : new[] { Need(path).transform };
 		foreach (Transform t in roots.SelectMany(All))
 		{
 			if (!t.gameObject.activeInHierarchy)
 				continue;
-			string p = PathOf(t);
+			string p = PathOf(t, sceneRoots);
 			UILabel label = t.GetComponent<UILabel>();
 			if (label != null && label.enabled)
 				sb.Append(p).Append(" label \"").Append(label.text).Append("\"\n");
