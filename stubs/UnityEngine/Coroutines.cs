@@ -82,8 +82,8 @@ namespace UnityEngine
 				if (File.Exists(path)) content = File.ReadAllBytes(path);
 				else err = "Couldn't open file " + path;
 			} else if (Uri.TryCreate(url, UriKind.Absolute, out Uri uri) && (uri.Scheme == "http" || uri.Scheme == "https")
-				&& File.Exists(WebFile(uri))) {
-				content = File.ReadAllBytes(WebFile(uri));
+				&& WebFile(uri) is string file && File.Exists(file)) {
+				content = File.ReadAllBytes(file);
 			} else err = "Cannot connect to destination host (no network in this stand-in): " + url;
 		}
 
