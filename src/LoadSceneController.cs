@@ -16,7 +16,7 @@ public class LoadSceneController : MonoBehaviour{
 	[System.NonSerialized]
 	public static int gigabyte = megabyte * 1024 ;
 	[System.NonSerialized]
-	public static int terabyte = gigabyte * 1024;
+	public static long terabyte = (long)gigabyte * 1024;
 	
 	public virtual void Start(){
 		
@@ -80,7 +80,7 @@ public class LoadSceneController : MonoBehaviour{
 		WWW w = new WWW(DataManager.app.serverURL+"/utility/getmd5.php",form);
 		yield return w;
 		IDictionary result = MiniJSONDecode.Json.Deserialize(w.text) as IDictionary;
-		if(result["status"].Equals("succeeded")){
+		if(result != null && result["status"].Equals("succeeded")){
 			if(PlayerPrefs.HasKey("BundleHash"+"-"+bundleName)){
 				string hash = PlayerPrefs.GetString("BundleHash"+"-"+bundleName);
 				if(!result["data"].Equals(hash)){
@@ -95,6 +95,7 @@ public class LoadSceneController : MonoBehaviour{
 		
 		if(download == null){
 			loadingLB.text = TextManager.GetText("UpdateError");
+			isLoading = false;
 			yield break;
 		}
 		
@@ -106,6 +107,7 @@ public class LoadSceneController : MonoBehaviour{
 		
 		if(download.error != null){
 			loadingLB.text = TextManager.GetText("UpdateError");
+			isLoading = false;
 			yield break;
 		}
 		
