@@ -33,6 +33,8 @@ public class AdManager : MonoBehaviour{
 		NorriLix.AdConfig config = NorriLix.Local.GetConfig(typeof(NorriLix.AdConfig)) as NorriLix.AdConfig;
 		string AdUnitID = string.Empty;
 		AdUnitID = config.Android.AdMob.AdUnit;
+		if (instance.banner != null)
+			instance.banner.Destroy();
 		instance.banner = new GoogleMobileAds.Api.BannerView(AdUnitID, GoogleMobileAds.Api.AdSize.SmartBanner, GoogleMobileAds.Api.AdPosition.Bottom);
 		instance.banner.AdLoaded += HandleAdLoaded;
 		GoogleMobileAds.Api.AdRequest request = new GoogleMobileAds.Api.AdRequest.Builder().Build();
@@ -40,7 +42,8 @@ public class AdManager : MonoBehaviour{
 	}
 
 	public static void HideBannerAd() {
-		instance.banner.Hide();
+		if (instance.banner != null)
+			instance.banner.Hide();
 	}
 
 	public static void ShowInterstitial() {
