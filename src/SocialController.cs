@@ -47,6 +47,8 @@ public class SocialController : MonoBehaviour
 	public void  CheckInternetConnect (){
         if (Application.internetReachability != NetworkReachability.NotReachable) {
 			isConnectedInternet = true;
+		} else {
+			isConnectedInternet = false;
 		}
 	}
 		
@@ -263,6 +265,8 @@ public class SocialController : MonoBehaviour
 			
 			SetUpWhenLoginFinished ();
 		} else {
+			CancelInvoke ("CountIsLogingin");
+			isLogingin = false;
 			panelLoading.transform.localPosition = new Vector3 (0, 10000, 0);
 			PopupSSController.ShowPopupSS ("login fail");
 		}
@@ -280,6 +284,7 @@ public class SocialController : MonoBehaviour
 			}
 		} else if(index == -2) {
 			if(profile == null) {
+				panelLoading.transform.localPosition = new Vector3 (0, 10000, 0);
 				PopupSSController.ShowPopupSS ("NoDataOnProgramingCloud");
 			} else {
 				panelLoading.transform.localPosition = new Vector3 (0, 10000, 0);
@@ -856,8 +861,8 @@ public class SocialController : MonoBehaviour
 	public void LoadMyData ()
 	{	
 		Debug.Log ("LoadMyData");
-		CustomManager.LoadOtherProfile (SocialManager.meId, -2, new ActionCallable<string, int, HeroProfile, LevelProfile>(LoadOtherProfileHandle));
 		panelLoading.transform.localPosition = new Vector3 (0, 0, 0);
+		CustomManager.LoadOtherProfile (SocialManager.meId, -2, new ActionCallable<string, int, HeroProfile, LevelProfile>(LoadOtherProfileHandle));
 	}
 	
 	public void AcceptLoadData ()

@@ -5,7 +5,7 @@ using Xunit;
 public class BattleTests
 {
 	/// <summary>A component of a scene object (the battle's own objects have no static path).</summary>
-	static object Comp(Session game, string obj, string type)
+	internal static object Comp(Session game, string obj, string type)
 	{
 		object go = game.Type("UnityEngine.GameObject").GetMethod("Find", new[] { typeof(string) }).Invoke(null, new object[] { obj });
 		return go.GetType().GetMethod("GetComponent", new[] { typeof(Type) }).Invoke(go, new object[] { game.Type(type) });

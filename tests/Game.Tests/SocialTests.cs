@@ -11,7 +11,7 @@ public class SocialTests
 	// stranger and a gift from anna opens the Social view: the login saves the profile to the cloud; the
 	// Friends, World and Inbox tabs fill, anna's row shows her cloud save; the gift gives a gem; a second gift
 	// to anna within the delay is refused, one to ben is sent and counts down; invite pays 10 coins; the wall
-	// post reaches FB.Feed; "load from cloud" brings back the save made at login.
+	// post reaches FB.Feed; "load from cloud" with no save of mine says so, and then brings back the save made at login.
 	[Fact]
 	public void SocialViewLogsInFillsTheTabsTradesGiftsAndLoadsTheCloudSave()
 	{
@@ -68,6 +68,16 @@ public class SocialTests
 			game.Do("click ButtonPostOnWall");
 			Assert.Single((IList)game.Get("FB.Posts"));
 
+			// With my cloud save gone, the load says there is none and takes the loading panel away.
+			string mine = Array.Find(Directory.GetFiles(saves), f => !f.EndsWith("anna.json"));
+			File.Move(mine, mine + ".away");
+			game.Do("click ButtonLoadMyData");
+			Assert.Contains("No saved data", game.Do("show UI Root/PopupSSController"));
+			object loading = BattleTests.Comp(game, "PanelLoading", "UnityEngine.Transform");
+			object at = loading.GetType().GetProperty("localPosition").GetValue(loading);
+			Assert.Equal(10000f, at.GetType().GetField("y").GetValue(at));
+			game.Do("click ButtonNotiOK");
+			File.Move(mine + ".away", mine);
 			game.Do("click ButtonLoadMyData");
 			Assert.Contains("level 1, 1000 coins, 20 gems", game.Do("show UI Root/PopupSSController"));
 			game.Do("click ButtonDialogYes");
