@@ -51,6 +51,8 @@ public class CustomManager : MonoBehaviour{
 				level.Init((string)save["level"]);
 			}
 			catch(Exception){
+				hero = null;
+				level = null;
 			}
 			
 			callback.Call(new object[]{fbId, index, hero, level});

@@ -318,8 +318,13 @@ public class DataManager : MonoBehaviour{
 		
 		if (!task.IsFaulted){
 			save = task.Result as ParseObject;
-			save.DeleteAsync();
+			System.Threading.Tasks.Task deleteTask = save.DeleteAsync();
+			while (!deleteTask.IsCompleted)
+				yield return null;
 		}
+		
+		if (callback != null)
+			callback.Call(new object[0]);
 	}
 	
 	private string ReadProfile(string fileName){
