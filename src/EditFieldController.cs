@@ -193,7 +193,10 @@ public partial class EditFieldController : MonoBehaviour
             else
                 index = BattleFieldController.instance.fortressList.IndexOf(obj.transform.parent.gameObject);
 
-            boxList[index].GetComponent<Renderer>().enabled = true;
+            tempObj = boxList[index];
+            if (!tempObj.GetComponent<Renderer>())
+                tempObj = tempObj.transform.GetChild(0).gameObject;
+            tempObj.GetComponent<Renderer>().enabled = true;
             BattleFieldController.instance.SetFortress(index, 0);
             currentBuildingPoint--;
         }

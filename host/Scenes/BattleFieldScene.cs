@@ -79,7 +79,8 @@ public static partial class Scenes
 			GameObject box = Build.Obj("Box Fortress " + (i + 1), edit.boxFortressGroupObj, FortressSlots[i]);
 			box.tag = "BoxFortress";
 			Build.Add<BoxCollider>(box).size = new Vector3(3, 8, 3);
-			Build.Add<MeshRenderer>(box);
+			// The last slot shows its box through a child.
+			Build.Add<MeshRenderer>(i == FortressSlots.Length - 1 ? Build.Obj("Box", box) : box);
 		}
 		edit.towerBox = Build.Blank("towerBox", editGroup);
 		edit.trapBox = Build.Blank("trapBox", editGroup);
@@ -138,11 +139,11 @@ public static partial class Scenes
 		return go;
 	}
 
-	/// <summary>A barricade: a block in the lane.</summary>
+	/// <summary>A barricade: a block in the lane, longer than its slot's box (a tap beyond the box lands on it).</summary>
 	static GameObject Barricade(GameObject parent, Vector3 position)
 	{
 		GameObject go = Build.Obj("Fortress Barricade", parent, position);
-		Build.Add<BoxCollider>(go).size = new Vector3(2, 2, 4);
+		Build.Add<BoxCollider>(Build.Obj("Fortress Block", go)).size = new Vector3(2, 2, 4);
 		return go;
 	}
 }

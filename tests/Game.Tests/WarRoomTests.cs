@@ -41,6 +41,9 @@ public class WarRoomTests
 			game.Do("tap Box Fortress 2");
 			game.Do("tap Box Fortress 3");
 			game.Do("tap Box Fortress 3");
+			// The barricade built on slot 5, tapped where it reaches past the slot's box, is cleared again.
+			game.Do("tap Box Fortress 5");
+			game.Do("tap 20 10.8");
 			Assert.Contains("Building points: 1/6", game.Do("show"));
 			game.Do("click Button Back To Menu");
 			game.Do("wait 3");
