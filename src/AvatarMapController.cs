@@ -133,8 +133,8 @@ public class AvatarMapController : MonoBehaviour
 
 	public virtual void WarpTo(int tgPoint, GameObject btObj)
 	{
-		// Skips the warp when the avatar was last sent to this same point.
-		if (lastCurrentPoint == tgPoint - 1)
+		// Skips the warp when the avatar already stands on this point.
+		if (currentPoint == tgPoint - 1 && targetPoint == currentPoint && progress == 0)
 		{
 			return;
 		}
