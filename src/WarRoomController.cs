@@ -122,7 +122,7 @@ public class WarRoomController : MonoBehaviour
 			}
 		}
 		// When no hero entry matches, the value left from the previous call stays in place.
-		if(maxUnitPerWave<0)maxUnitPerWave = 1 ;
+		if(maxUnitPerWave<1)maxUnitPerWave = 1 ;
 		
 		//Setup Wave Delay
 		minWaveDelay = maxWaveDelay - DataManager.hero.Level/3 ;
