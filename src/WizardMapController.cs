@@ -134,7 +134,7 @@ public class WizardMapController : MonoBehaviour
 				if (lastCurrentPoint > targetPoint)
 					calc = -calc;
 				
-				transform.LookAt (GetPointOnPath (Mathf.Clamp (progress / 100 + calc, 0, 100)));
+				transform.LookAt (GetPointOnPath (Mathf.Clamp (progress / 100 + calc, 0, 1)));
 				
 				float newRX;
 				// Zeroing pitch keeps the avatar upright when waypoints differ in height.
