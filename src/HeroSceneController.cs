@@ -308,6 +308,7 @@ public class HeroSceneController : MonoBehaviour{
      if(btInfo.clicked == false){
        if(lastClickItemBT != null){
          lastClickItemBT.clicked = false;
+         lastClickItemBT.SetLabel(lastClickItemBT.id);
          if(lastClickItemBT.pos != btInfo.pos){
            // When the preview moves to another slot, the previous slot's equipped item re-applies
            // UpStat(false) so its stats count again.
