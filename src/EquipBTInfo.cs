@@ -44,6 +44,7 @@ public class EquipBTInfo : MonoBehaviour {
         id = nId;
         pos = nPos;
         statUpgrade = nStatUpgrade;
+        statUpgradeDic.Clear();
         detail = nDetail;
         money = nMoney;
         gem = nGem;
@@ -57,12 +58,13 @@ public class EquipBTInfo : MonoBehaviour {
     }
 
     /// <summary>
-    /// Clears the slot; setID, isEquip and the cached stat dictionary keep their values.
+    /// Clears the slot; setID and isEquip keep their values.
     /// </summary>
     public virtual void ResetInfo() {
         id = string.Empty;
         pos = string.Empty;
         statUpgrade = string.Empty;
+        statUpgradeDic.Clear();
         detail = string.Empty;
         money = 0;
         gem = 0;
