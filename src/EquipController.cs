@@ -148,8 +148,10 @@ public class EquipController : UnityEngine.MonoBehaviour
                             {
                                 setItemList.Add(item);
                             }
-            // Items whose Position matches none of the five names still reach SetItemInBT. There
-            // both parents stay null.
+                            else
+                                // An item whose Position matches none of the five names has no
+                                // grid to go in, so it gets no button.
+                                continue;
             SetItemInBT(item);
         }
         currentTab = EquipTabSpot.CLOTH;
