@@ -181,27 +181,27 @@ public class DetailClothController : MonoBehaviour {
 	public virtual void OpenDetail (EquipBTInfo btCo) {
 		if (btCo == currentItemBT) { CloseDetail(); }
 		else {
+			// A set shown before is taken back first, as closing the panel does.
+			if (currentItemSetBT != null && currentItemSetBT.Count > 0) { CloseDetail(); }
 			gameObject.SetActive(true);
 		
 			// Before previewing btCo, drop the preview from the previous pick. The equipped item
 			// in btCo's slot is also taken out of the preview so that the two do not add up.
 			if (currentItemBT) {
 				if (currentItemBT.isEquip == false) { currentItemBT.DownStat(false); }
-				// If the previous pick was itself equipped, the earlier removal did not apply. In
-				// that case the equipped slot item must be lowered here.
-				if (btCo.isEquip == false && currentItemBT.isEquip) { 
-					if (currentBodyBT && btCo.pos.ToLower() == "body") { currentBodyBT.DownStat(false); }
-					else if (currentFootBT && btCo.pos.ToLower() == "foot") { currentFootBT.DownStat(false); }
-					else if (currentAccBT && btCo.pos.ToLower() == "acc") { currentAccBT.DownStat(false); }
-					else if (currentStaffBT && btCo.pos.ToLower() == "staff") { currentStaffBT.DownStat(false); }
+				// A previous pick that was only tried on gives its slot's equipped item back to
+				// the preview, as CloseDetail does.
+				if (currentItemBT.isEquip == false) { 
+					if (currentBodyBT && currentItemBT.pos.ToLower() == "body") { currentBodyBT.UpStat(false); }
+					else if (currentFootBT && currentItemBT.pos.ToLower() == "foot") { currentFootBT.UpStat(false); }
+					else if (currentAccBT && currentItemBT.pos.ToLower() == "acc") { currentAccBT.UpStat(false); }
+					else if (currentStaffBT && currentItemBT.pos.ToLower() == "staff") { currentStaffBT.UpStat(false); }
 				}
 			}
-			else if (currentItemBT == null) {
-				if (currentBodyBT && btCo.pos.ToLower() == "body") { currentBodyBT.DownStat(false); }
-				else if (currentFootBT && btCo.pos.ToLower() == "foot") { currentFootBT.DownStat(false); }
-				else if (currentAccBT && btCo.pos.ToLower() == "acc") { currentAccBT.DownStat(false); }
-				else if (currentStaffBT && btCo.pos.ToLower() == "staff") { currentStaffBT.DownStat(false); }
-			}
+			if (currentBodyBT && btCo.pos.ToLower() == "body") { currentBodyBT.DownStat(false); }
+			else if (currentFootBT && btCo.pos.ToLower() == "foot") { currentFootBT.DownStat(false); }
+			else if (currentAccBT && btCo.pos.ToLower() == "acc") { currentAccBT.DownStat(false); }
+			else if (currentStaffBT && btCo.pos.ToLower() == "staff") { currentStaffBT.DownStat(false); }
 			
 			
 			// Owned items show equip or remove. Items not owned show the two price buttons and
@@ -271,6 +271,9 @@ public class DetailClothController : MonoBehaviour {
 			int hpRegen = 0;
 			int mnRegen = 0;
 
+			// A single item shown before is taken back first, as closing the panel does, so that
+			// buy, equip and remove act on the set.
+			if (currentItemBT) { CloseDetail(); }
 			gameObject.SetActive(true);
 			
 			
@@ -361,26 +364,25 @@ public class DetailClothController : MonoBehaviour {
 			
 			if (currentItemSetBT != null && currentItemSetBT.Count > 0) {
 				for (index = 0; index < currentItemSetBT.Count; index++) {
+					// A previous set item that was only tried on gives its slot's equipped item
+					// back to the preview, as CloseDetail does.
 					if (currentItemSetBT[index].isEquip == false) {
 						currentItemSetBT[index].DownStat(false);
-					}
-					// Indexes itemInSet by the previous set's positions. This assumes the new set
-					// has at least as many items as the old one.
-					if (itemInSet[index].isEquip == false && currentItemSetBT[index].isEquip) {
-						if (currentBodyBT && currentItemSetBT[index].pos.ToLower() == "body") { currentBodyBT.DownStat(false); }
-						else if (currentFootBT && currentItemSetBT[index].pos.ToLower() == "foot") { currentFootBT.DownStat(false); }
-						else if (currentAccBT && currentItemSetBT[index].pos.ToLower() == "acc") { currentAccBT.DownStat(false); }
-						else if (currentStaffBT && currentItemSetBT[index].pos.ToLower() == "staff") { currentStaffBT.DownStat(false); }
+						
+						if (currentBodyBT && currentItemSetBT[index].pos.ToLower() == "body") { currentBodyBT.UpStat(false); }
+						else if (currentFootBT && currentItemSetBT[index].pos.ToLower() == "foot") { currentFootBT.UpStat(false); }
+						else if (currentAccBT && currentItemSetBT[index].pos.ToLower() == "acc") { currentAccBT.UpStat(false); }
+						else if (currentStaffBT && currentItemSetBT[index].pos.ToLower() == "staff") { currentStaffBT.UpStat(false); }
 					}
 				}
 			}
-			else {
-				// With no previous set, every equipped slot is taken out of the preview, even
-				// slots the set does not use.
-				if (currentBodyBT) { currentBodyBT.DownStat(false); }
-				if (currentFootBT) { currentFootBT.DownStat(false); }
-				if (currentAccBT) { currentAccBT.DownStat(false); }
-				if (currentStaffBT) { currentStaffBT.DownStat(false); }
+			// The equipped item in each slot the set uses is taken out of the preview. Slots the
+			// set does not use keep theirs.
+			for (index = 0; index < itemInSet.Count; index++) {
+				if (currentBodyBT && itemInSet[index].pos.ToLower() == "body") { currentBodyBT.DownStat(false); }
+				else if (currentFootBT && itemInSet[index].pos.ToLower() == "foot") { currentFootBT.DownStat(false); }
+				else if (currentAccBT && itemInSet[index].pos.ToLower() == "acc") { currentAccBT.DownStat(false); }
+				else if (currentStaffBT && itemInSet[index].pos.ToLower() == "staff") { currentStaffBT.DownStat(false); }
 			}
 			
 			int itemHasCount = 0;
