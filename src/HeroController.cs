@@ -52,6 +52,9 @@ public class HeroController : MonoBehaviour
         spellPanel_2.SetActive(true);
         equipController.SetShowEquipTab();
         spellController.SetCloseSpellTab();
+        // The equip tab is shown, so the panels take the equip tab's places, as ChangeTab sets them.
+        spellPanel_2.transform.localPosition = new Vector3(0, 10000, 0);
+        heroPanel_2.transform.localPosition = new Vector3(0, 0, 0);
     }
     
     /// <summary>

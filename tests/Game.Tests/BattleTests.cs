@@ -5,13 +5,13 @@ using Xunit;
 public class BattleTests
 {
 	/// <summary>A component of a scene object (the battle's own objects have no static path).</summary>
-	static object Comp(Session game, string obj, string type)
+	internal static object Comp(Session game, string obj, string type)
 	{
 		object go = game.Type("UnityEngine.GameObject").GetMethod("Find", new[] { typeof(string) }).Invoke(null, new object[] { obj });
 		return go.GetType().GetMethod("GetComponent", new[] { typeof(Type) }).Invoke(go, new object[] { game.Type(type) });
 	}
 
-	static object Field(object o, string name)
+	internal static object Field(object o, string name)
 	{
 		return o.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 	}
@@ -27,7 +27,7 @@ public class BattleTests
 		return (object[])game.Type("UnityEngine.Object").GetMethod("FindObjectsOfType", new[] { typeof(Type) }).Invoke(null, new object[] { game.Type(type) });
 	}
 
-	static object Position(object component)
+	internal static object Position(object component)
 	{
 		object t = component.GetType().GetProperty("transform").GetValue(component);
 		return t.GetType().GetProperty("position").GetValue(t);

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using Xunit;
 
 public class HeroTests
@@ -61,6 +63,48 @@ public class HeroTests
 			Assert.Contains("Hp label \"350\"", stats);
 			Assert.Contains("Atk label \"25\"", stats);
 			Assert.Contains("Move label \"75\"", stats);
+		}
+	}
+
+	// Job 9 with a second, one-piece set (Boot2) and an item of no known position in itemconfig, the
+	// staff Staff2 worn: the rows are all built; a set's preview leaves the slots it does not use, and
+	// going from the four-piece set to the one-piece set previews the one-piece set. Back on the Hero
+	// view after the spell tab, the equipment panel is in place.
+	[Fact]
+	public void SecondSetPreviewAndReturnToEquipTab()
+	{
+		using (Session game = Session.Returning(h => h.Replace("<Staff>null</Staff>", "<Staff>Staff2</Staff>").Replace("<Items/>", "<Items><Item>Staff2</Item></Items>")))
+		{
+			object items = game.Get("DataManager.itemConfig");
+			string xml = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "itemconfig.xml"));
+			xml = xml.Replace("<Detail>Move+20 Def+1</Detail><SetID>0</SetID>", "<Detail>Move+20 Def+1</Detail><SetID>2</SetID>").Replace("<Item Id=\"Set1\">",
+				"<Item Id=\"Ring1\"><Position>ring</Position><StatUpgrade>NA</StatUpgrade><SetID>0</SetID></Item><Item Id=\"Set2\"><Position>set</Position><StatUpgrade>null</StatUpgrade><Detail></Detail><SetID>2</SetID></Item><Item Id=\"Set1\">");
+			items.GetType().GetMethod("Init", new[] { typeof(string) }).Invoke(items, new object[] { xml });
+			game.Do("wait 3");
+			System.Collections.IDictionary texts = (System.Collections.IDictionary)game.Get("TextManager.allText");
+			texts["Set2"] = texts["Set1"];
+			texts["DescSet2"] = texts["DescSet1"];
+			game.Do("click ButtonHero");
+			game.Do("wait 1");
+			Assert.Contains("Atk label \"30\"", game.Do("show " + Stats));
+
+			game.Do("click BTSetTab");
+			game.Do("click Set2");
+			game.Do("click CloseDetailBT");
+			Assert.Contains("Atk label \"30\"", game.Do("show " + Stats));
+			game.Do("click Set1");
+			Assert.Contains("Atk label \"30(-5)\"", game.Do("show " + Stats));
+			game.Do("click Set2");
+			string stats = game.Do("show " + Stats);
+			Assert.Contains("Atk label \"30\"", stats);
+			Assert.Contains("Move label \"65(+20)\"", stats);
+
+			game.Do("click ButtonSpell");
+			game.Do("click ButtonBase");
+			game.Do("wait 1.5");
+			game.Do("click ButtonHero");
+			game.Do("wait 1");
+			Assert.Equal(0f, BattleTests.Field(BattleTests.Position(BattleTests.Comp(game, "Hero Panel 2", "UnityEngine.Transform")), "y"));
 		}
 	}
 
