@@ -11,7 +11,7 @@ public class BattleTests
 		return go.GetType().GetMethod("GetComponent", new[] { typeof(Type) }).Invoke(go, new object[] { game.Type(type) });
 	}
 
-	static object Field(object o, string name)
+	internal static object Field(object o, string name)
 	{
 		return o.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 	}
@@ -27,7 +27,7 @@ public class BattleTests
 		return (object[])game.Type("UnityEngine.Object").GetMethod("FindObjectsOfType", new[] { typeof(Type) }).Invoke(null, new object[] { game.Type(type) });
 	}
 
-	static object Position(object component)
+	internal static object Position(object component)
 	{
 		object t = component.GetType().GetProperty("transform").GetValue(component);
 		return t.GetType().GetProperty("position").GetValue(t);
