@@ -62,9 +62,10 @@ public class DragAndDropSpell : UIDragDropItem
                         transform.localScale = transform.localScale * 1.5f;
                         ((UISprite)transform.GetComponent(typeof(UISprite))).depth = 6;
                         // The displaced icon goes back to its own mainParent cell at local zero.
-                        // That cell's collider goes off and its "Spell Select" marker is hidden,
-                        // undoing what happened when it was slotted.
-                        tempCompare.transform.parent.GetComponent<UnityEngine.Collider>().enabled = true;
+                        // The slot keeps its collider off, as it now holds the new icon; the cell's
+                        // collider goes off and its "Spell Select" marker is hidden, undoing what
+                        // happened when it was slotted.
+                        tempCompare.transform.parent.GetComponent<UnityEngine.Collider>().enabled = false;
                         tempCompare.mainParent.GetComponent<UnityEngine.Collider>().enabled = false;
                         tempCompare.transform.parent = tempCompare.mainParent.transform;
                         tempCompare.transform.localPosition = UnityEngine.Vector3.zero;
@@ -91,7 +92,7 @@ public class DragAndDropSpell : UIDragDropItem
                         ((UISprite)mainParent.transform.parent.FindChild("Spell Select").GetComponent(typeof(UISprite))).enabled = true;
                         transform.localScale = transform.localScale * 1.5f;
                         ((UISprite)transform.GetComponent(typeof(UISprite))).depth = 6;
-                        tempCompare2.transform.parent.GetComponent<UnityEngine.Collider>().enabled = true;
+                        tempCompare2.transform.parent.GetComponent<UnityEngine.Collider>().enabled = false;
                         tempCompare2.mainParent.GetComponent<UnityEngine.Collider>().enabled = false;
                         tempCompare2.transform.parent = tempCompare2.mainParent.transform;
                         tempCompare2.transform.localPosition = UnityEngine.Vector3.zero;

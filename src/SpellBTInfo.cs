@@ -82,8 +82,8 @@ public class SpellBTInfo : MonoBehaviour
 			}else{
 				// Require is ';'-separated. "Active N" or "Passive N" means the hero's count must
 				// be at least N; any other entry is a spell name the hero must own. An empty
-				// Require yields one "" entry, which fails unless SpellsList contains "".
-				string[] requireSplitArray = spellInfo.Require.Split(';');
+				// Require has no entries, so the spell is buyable at once.
+				string[] requireSplitArray = spellInfo.Require.Split(new char[]{';'}, System.StringSplitOptions.RemoveEmptyEntries);
 				int numTrueRequire = 0;
 				foreach( string str in requireSplitArray ){
 					if( str.StartsWith( "Active " ) ){
@@ -210,7 +210,7 @@ public class SpellBTInfo : MonoBehaviour
 			detailLabel.text = TextManager.GetText( "Name" + spellInfo.Name );
 			
 			
-			string[] requireSplitArray = spellInfo.Require.Split(';');
+			string[] requireSplitArray = spellInfo.Require.Split(new char[]{';'}, System.StringSplitOptions.RemoveEmptyEntries);
 			string tmpTextContainColor = string.Empty;
 			
 			(requireTextList.GetComponent(typeof(UIScrollView)) as UIScrollView).ResetPosition();

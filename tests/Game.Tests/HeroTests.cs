@@ -64,6 +64,42 @@ public class HeroTests
 		}
 	}
 
+	/// <summary>Whether the collider of the scene object at path is on (a filled slot's is off, so drops go to its icon).</summary>
+	static bool ColliderOn(Session game, string path)
+	{
+		object go = game.Type("GameHost").GetMethod("Find").Invoke(null, new object[] { path });
+		object collider = go.GetType().GetMethod("GetComponent", new[] { typeof(System.Type) }).Invoke(go, new object[] { game.Type("UnityEngine.Collider") });
+		return (bool)collider.GetType().GetProperty("enabled").GetValue(collider);
+	}
+
+	// Job 10: a spell dropped onto the icon in a slot, or onto the filled slot, takes its place and
+	// sends the other home; the slot stays closed to drops. A spell with no prerequisites is for sale.
+	[Fact]
+	public void ASlottedSpellIsSwappedAndASpellWithoutPrerequisitesIsForSale()
+	{
+		using (Session game = Session.Returning())
+		{
+			// Thunder1 given no prerequisites before the menu sets up its spell buttons.
+			foreach (object spell in (System.Collections.IList)game.Get("DataManager.spellConfig.spellList"))
+				if ((string)spell.GetType().GetField("Name").GetValue(spell) == "Thunder1")
+					spell.GetType().GetField("Require").SetValue(spell, "");
+			game.Do("wait 3");
+			game.Do("click ButtonHero");
+			game.Do("wait 1");
+			game.Do("click ButtonSpell");
+			game.Do("click " + Spells + "Active Spells/Thunder Group/Thunder1/mainSubSpellPF");
+			game.Do("click BuyGSpellBT");
+			Assert.Contains("Thunder1", (List<string>)game.Get("DataManager.hero.SpellsList"));
+			game.Do("drag Thunder1 Icon Fire1 Icon");
+			Assert.Equal("Thunder1", ((List<string>)game.Get("DataManager.hero.SpellsUseList"))[0]);
+			Assert.Contains("Fire1 Home/Fire1 Icon", game.Do("show " + Spells + "Active Spells/Fire Group/Fire1"));
+			Assert.False(ColliderOn(game, "Slot1"));
+			game.Do("drag Fire1 Icon Slot1");
+			Assert.Equal("Fire1", ((List<string>)game.Get("DataManager.hero.SpellsUseList"))[0]);
+			Assert.False(ColliderOn(game, "Slot1"));
+		}
+	}
+
 	// Job 10: a spell point spent and reset; spent again, leaving the view asks to save and saving goes
 	// on to the base; an unowned spell won't go in a slot; Fire2, not for sale until its prerequisites (Fire1, Active 2) are met, is then
 	// bought for gems and dragged into slot 2 and back out.
