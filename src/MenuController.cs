@@ -546,9 +546,17 @@ public class MenuController : MonoBehaviour {
 		lastLookAt = lookAt;
 		lookAt = MenuSpot.BASE;
 		
+		// The GoTo method below no longer sees the hero view being left, so the allies slide back
+		// in here.
+		if(lastLookAt == MenuSpot.HERO)
+			alliesGroup.GetComponent<Animation>().Play("Allies - Move In");
+		
 		switch(needToGo)
 		{
 		case MenuSpot.BASE:
+			EnableAllButtons();
+			buttonBase.isEnabled = false;
+			MoneyAndGemScript.EnabledMoneyAndGem(false);
 			gameLogoPanel.GetComponent<Animation>().Play("UI - Logo Move In");
 			optionPanel.GetComponent<Animation>().Play("UI - Option Move In");
 			achievementPanel.GetComponent<Animation>().Play("UI - AchievementButton MoveIn");

@@ -25,10 +25,16 @@ public class MenuTests
 		game.Call("UnityEngine.PlayerPrefs", "SetInt", key, value);
 	}
 
+	/// <summary>The Animation on a component's object, such as the main camera's.</summary>
+	static object Anim(Session game, object component)
+	{
+		return game.Type("UnityEngine.Component").GetMethod("GetComponent", Type.EmptyTypes).MakeGenericMethod(game.Type("UnityEngine.Animation")).Invoke(component, null);
+	}
+
 	/// <summary>The playing speed last set on one of the main camera's clips (1 forward, -1 backward).</summary>
 	static float ClipSpeed(Session game, string clip)
 	{
-		object anim = game.Type("UnityEngine.Component").GetMethod("GetComponent", Type.EmptyTypes).MakeGenericMethod(game.Type("UnityEngine.Animation")).Invoke(game.Get("MenuController.instance.mainCam"), null);
+		object anim = Anim(game, game.Get("MenuController.instance.mainCam"));
 		object state = anim.GetType().GetProperty("Item").GetValue(anim, new object[] { clip });
 		return (float)state.GetType().GetField("speed").GetValue(state);
 	}
@@ -67,6 +73,38 @@ public class MenuTests
 			string buttons = game.Do("show UI Root/Main Button Panel");
 			Assert.Contains("ButtonBase button disabled", buttons);
 			Assert.Contains("ButtonHero button enabled", buttons);
+		}
+	}
+
+	// Job 1: a view button pressed while the camera still plays another clip fades through the base:
+	// the buttons and the money display follow the view reached, and the allies come back in from Hero.
+	[Fact]
+	public void AViewChangeDuringAnotherCameraMoveGoesThroughTheBase()
+	{
+		using (Session game = Returning())
+		{
+			game.Do("wait 3");
+			// The host's clips end at once, so a clip is set playing just before the click, as if the camera still flew.
+			object camera = Anim(game, game.Get("MenuController.instance.mainCam"));
+			Action<string> stillPlaying = clip => camera.GetType().GetMethod("Play", new[] { typeof(string) }).Invoke(camera, new object[] { clip });
+			game.Do("click ButtonCity");
+			stillPlaying("citytomap_n");
+			game.Do("click ButtonBase");
+			game.Do("wait 1");
+			Assert.Equal("BASE", game.Get("MenuController.instance.lookAt").ToString());
+			string buttons = game.Do("show UI Root/Main Button Panel");
+			Assert.Contains("ButtonBase button disabled", buttons);
+			Assert.Contains("ButtonCity button enabled", buttons);
+			Assert.DoesNotContain("Money Label", game.Do("show"));
+
+			game.Do("click ButtonHero");
+			stillPlaying("herotobase_n");
+			game.Do("click ButtonMap");
+			game.Do("wait 1");
+			Assert.Equal("MAP", game.Get("MenuController.instance.lookAt").ToString());
+			// The allies' move-in clip has been played (the group only has a state for a clip asked for).
+			object allies = Anim(game, game.Get("MenuController.instance.alliesGroup.transform"));
+			Assert.NotNull(allies.GetType().GetMethod("GetClip").Invoke(allies, new object[] { "Allies - Move In" }));
 		}
 	}
 
