@@ -66,9 +66,9 @@ public class ProgressManager : UnityEngine.MonoBehaviour {
             missionInfo.level = achievementObject.Claimed;
             missionInfo.target = missionObject.levels[achievementObject.Claimed].Target;
             if (achievementObject.Claimed > 0) {
-                // Once something has been claimed, the previous level's target is shown in place
-                // of this level's.
-                missionInfo.target = missionObject.levels[achievementObject.Claimed - 1].Target;
+                // Once something has been claimed, this level's target is shown relative to the
+                // previous one, as the progress below is.
+                missionInfo.target = missionObject.levels[achievementObject.Claimed].Target - missionObject.levels[achievementObject.Claimed - 1].Target;
             }
             missionInfo.done = missionInfo.target;
             missionInfo.rewards = missionObject.levels[achievementObject.Claimed].rewards;

@@ -212,6 +212,8 @@ public class MenuTests
 			game.Do("click ButtonYes");
 			Assert.Equal(1100, game.Get("DataManager.hero.Money"));
 			Assert.Contains(Text(game, "AchievementAcceptShare", "EN"), game.Do("show UI Root/PopupSSController"));
+			// The second level (targets 1 then 5) is claimable and shows its own span, 4 of 4.
+			Assert.Matches("Builder ll\"[^$]*Target label \"4/4\"", game.Do("show UI Root/Achievement Popup"));
 			game.Do("click ClaimButton");
 			Assert.Equal(3, game.Get("DataManager.hero.Level"));
 			Assert.Equal(100, game.Get("DataManager.hero.Exp"));
