@@ -153,9 +153,10 @@ public class FriendInfo : MonoBehaviour {
             countLabel.text = minutes + ":0"+ seconds;
         }
     
-        // Stops at exactly zero, re-showing the button and hiding the timer.
+        // Stops at exactly zero, re-showing the button with its collider back on and hiding the timer.
         if (countDelay == 0) {
             CancelInvoke("CountDelay");
+            sendGiftButton.GetComponent<Collider>().enabled = true;
             sendGiftButton.gameObject.SetActive(true);
             countLabel.gameObject.SetActive(false);
             Debug.Log("CancelInvoke");

@@ -51,8 +51,8 @@ public class SpellTabController : MonoBehaviour
 	private Dictionary<int,SpellBTInfo> spell4LevelToSubSpellDic = new Dictionary<int,SpellBTInfo>();
 	
 	public void Awake (){
-		// The confirm button starts disabled and is enabled only once the spell points differ from
-		// the saved profile.
+		// The confirm button starts disabled and is enabled only once the spell points or levels
+		// differ from the saved profile.
 		confirmBT.isEnabled = false;
 	}
 	
@@ -228,9 +228,9 @@ public class SpellTabController : MonoBehaviour
 		LvSpell3Label.text = lvSpell3+"";
 		LvSpell4Label.text = lvSpell4+"";
 		
-		// Only the point total is compared with the saved hero. Moving a point from one spell to
-		// another leaves the total equal and keeps confirm disabled.
-		if(DataManager.hero.SpellPoint!=spellPoint){
+		// Confirm is enabled while the points or any level differ from the saved hero, so moving a
+		// point from one spell to another can be saved too.
+		if(DataManager.hero.SpellPoint!=spellPoint || DataManager.hero.Spell1!=lvSpell1 || DataManager.hero.Spell2!=lvSpell2 || DataManager.hero.Spell3!=lvSpell3 || DataManager.hero.Spell4!=lvSpell4){
 			confirmBT.isEnabled = true;
 		}else{
 			confirmBT.isEnabled = false;
