@@ -302,6 +302,7 @@ public class BarrackController : MonoBehaviour {
 			upgradeMBT.isEnabled = false;
 			upgradeMBT.gameObject.transform.Find("Label").GetComponent<UILabel>().text = TextManager.GetText("Stage")+" "+levelToBuildingInfoDic[level+1].Id;
 		} else{
+			upgradeMBT.isEnabled = true;
 			upgradeMBT.gameObject.SetActive(true);
 			upgradeMBT.gameObject.transform.Find("Label").GetComponent<UILabel>().text = ""+((Array) nextLevelToCostDic[level+1])[0];
 		}

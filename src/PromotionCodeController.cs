@@ -79,8 +79,8 @@ public class PromotionCodeController : MonoBehaviour
 				// Reward format is "Type=amount"; for example "Diamond=50" adds 50 gems.
 				string[] rewardPromoArray = promoCodeToRewardDic[inputCode].Split('=');
 				
-				// A known code with any reward type other than Diamond leaves codeForPopupStr null
-				// and is not recorded as used.
+				// A known code with any reward type other than Diamond gives nothing, shows the
+				// no-code message and is not recorded as used.
 				if( rewardPromoArray[ 0 ] == "Diamond" ){
 					codeForPopupStr = TextManager.GetText("gotPromoCode");
 					codeForPopupStr = codeForPopupStr.Replace( "[num]" , rewardPromoArray[ 1 ] );
@@ -92,6 +92,8 @@ public class PromotionCodeController : MonoBehaviour
 					DataManager.SaveProfile();
 					MoneyAndGemScript.SetMoneyAndGem();
 				}
+				else
+					codeForPopupStr = TextManager.GetText("NoPromoCode");
 				
 		}
 		else

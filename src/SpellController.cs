@@ -393,13 +393,12 @@ public class SpellController : MonoBehaviour
 		// Waits a moment so the scroll bar alpha reflects the newly set text before it is read.
 		yield return new WaitForSeconds(0.01f);
 		if (lastAlpha == -1) {
-			// An alpha of exactly 1 on the first read changes nothing and leaves lastAlpha at -1.
 			if (detailSpellScrollBar.alpha < 1) {
 				requireSpellText.textLabel.gameObject.GetComponent<Collider>().enabled = false;
 				haveScrollDownSpr.gameObject.SetActive(false);
 				lastAlpha = 0;
 			}
-			else if (detailSpellScrollBar.alpha > 1) {
+			else if (detailSpellScrollBar.alpha >= 1) {
 				requireSpellText.textLabel.gameObject.GetComponent<Collider>().enabled = true;
 				haveScrollDownSpr.gameObject.SetActive(true);
 				lastAlpha = 1;
@@ -464,7 +463,10 @@ public class SpellController : MonoBehaviour
 			UnityRuntimeServices.Update(enumerator2, spellBTInfo2);
 		}
 		if (selectSpell != null) {
-			ShowDetailSpell(selectSpell.gameObject);
+			// Cleared first, as in buySpell, so ShowDetailSpell redraws the selected spell.
+			GameObject selectObj = selectSpell.gameObject;
+			selectSpell = null;
+			ShowDetailSpell(selectObj);
 			spellShowSpr.spriteName = selectSpell.spellInfo.Name;
 		}
 	}

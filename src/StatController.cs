@@ -76,6 +76,7 @@ public class StatController : MonoBehaviour
 	/// </summary>
 	public virtual void  SetFirstStatLabel ()
 	{
+		nextLevelExp = 100000;
 		foreach (Hero hero in DataManager.heroConfig.heroList)
 		{
 			// Each Id must contain a '_' followed by an integer level, because int.Parse throws on
