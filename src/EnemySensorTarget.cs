@@ -128,8 +128,9 @@ public class EnemySensorTarget : MonoBehaviour {
 				if(targetList[0].tag == "Player") {
 					if(timeBeforeChangeTarget>=changeTargetPlayerTime) {
 						target2 = FindClosestTarget();
-						// The closest target is inserted in front without removing its old entry,
-						// so it appears twice and the former head moves back one place.
+						// The closest target is moved to the front and the former head moves back
+						// one place.
+						targetList.Remove(target2);
 						targetList.Insert(0, target2);
 						timeBeforeChangeTarget=0;
 						onAttack = false;
@@ -137,6 +138,7 @@ public class EnemySensorTarget : MonoBehaviour {
 				} else {
 					if(timeBeforeChangeTarget>=changeTargetTime) {
 						target2 = FindClosestTarget();
+						targetList.Remove(target2);
 						targetList.Insert(0, target2);
 						timeBeforeChangeTarget=0;
 						onAttack = false;
@@ -281,10 +283,10 @@ public class EnemySensorTarget : MonoBehaviour {
 	}
 
 	public virtual GameObject FindClosestTarget () {
-		// The head is the fallback and its distance is never measured, so any non-null later entry
-		// wins over it, even a farther one. Callers need at least two entries.
+		// The head is the fallback; a later entry wins only when it is nearer. Callers need at
+		// least two entries and a live head.
 		GameObject closest = targetList[0]; //the first target in the list
-		float distance = 1000000;
+		float distance = Vector3.Distance(transform.position, closest.transform.position);
 		for (int i=1; i<targetList.Count; i++) {
 			if(targetList[i] !=null) {
 				var curDistance = Vector3.Distance(transform.position, targetList[i].transform.position);
@@ -293,9 +295,9 @@ public class EnemySensorTarget : MonoBehaviour {
 				closest = targetList[i]; //change target if it close than the first target
 				distance = curDistance;
 			}else { 
-				// Removing while moving forward shifts the next entry into slot i, and the loop
-				// then skips it.
-				targetList.RemoveAt(i); 
+				// The next entry shifts into slot i, so i steps back to visit it.
+				targetList.RemoveAt(i);
+				i--;
 			}
 		}
 		return closest;
@@ -309,9 +311,8 @@ public class EnemySensorTarget : MonoBehaviour {
 	}
 	public virtual void OnTriggerExit (Collider other) {
 		if (other.gameObject.tag == "UnitPlayer" || other.gameObject.tag == "Player" || other.gameObject.tag == "CastlePlayer") {
-			// Removal while counting up skips the entry that moves into slot i, so one of two
-			// adjacent duplicates can stay.
-			for(int i = 0; i < targetList.Count; i++) { 
+			// Counting down, so every copy of the target is removed.
+			for(int i = targetList.Count - 1; i >= 0; i--) { 
 				if (targetList[i]==other.gameObject)
 					targetList.RemoveAt(i);
 			}
