@@ -255,10 +255,12 @@ public class EnemyScript : MonoBehaviour {
 		
 		var distance = Vector3.Distance(transform.position, baseEnemy.transform.position);
 		
-		// The path is recomputed every frame for each enemy. corners[0] assumes CalculatePath
-		// found a path; an empty path throws here.
+		// The path is recomputed every frame for each enemy. Without a path (off the NavMesh)
+		// the slider keeps its last value.
 		NavMeshPath path = new NavMeshPath();
 		NavMesh.CalculatePath(transform.position, baseEnemy.transform.position, -1, path);
+		if(path.corners.Length == 0)
+			return;
 		float length = 0 ;
 		Vector3 prevpoint = path.corners[0];
 		for(int i = 1 ; i < path.corners.Length ; i++ ) {
@@ -557,14 +559,14 @@ public class EnemyScript : MonoBehaviour {
 		    // targeting its own position.
 		    if(!rang && Vector3.Distance(transform.position, newtarget.transform.position) <= atkRange){
 			    	myNavMeshAgent.destination = transform.position ;
-					if(modelOnUse.GetComponent<Animation>().IsPlaying("Run")){
+					if(modelOnUse != null && modelOnUse.GetComponent<Animation>().IsPlaying("Run")){
 						modelOnUse.GetComponent<Animation>().CrossFade(animIdle.name);
 					}
 				onAttackRange = true;
 			}
 			else if(rang && Vector3.Distance(transform.position, newtarget.transform.position) <= atkRange){
 					myNavMeshAgent.destination = transform.position ;
-					if(modelOnUse.GetComponent<Animation>().IsPlaying("Run")){
+					if(modelOnUse != null && modelOnUse.GetComponent<Animation>().IsPlaying("Run")){
 						modelOnUse.GetComponent<Animation>().CrossFade(animIdle.name);
 					}
 					
@@ -606,8 +608,8 @@ public class EnemyScript : MonoBehaviour {
   }
 	
   public virtual void Jump (){
-    // The velocity's x and z come from the world position, not a direction.
-    this.GetComponent<Rigidbody>().velocity = new Vector3(transform.position.x, 10, transform.position.z);
+    // The jump sets the upward speed and keeps the current horizontal velocity.
+    this.GetComponent<Rigidbody>().velocity = new Vector3(this.GetComponent<Rigidbody>().velocity.x, 10, this.GetComponent<Rigidbody>().velocity.z);
   }
 	
   public virtual bool OnAttackRange (){
@@ -825,7 +827,7 @@ public class EnemyScript : MonoBehaviour {
 	
 	public virtual void ActiveSideEffect(string sideEffect,float sideEffectPercent,float sideEffectChance){
 		
-		if(!onDie){
+		if(!onDie || sideEffect == "Rebirth"){
 			// Range(0, 100) yields 0 to 99, and <= means a chance of 0 still triggers on a roll of
 			// 0.
 			var rand = Random.Range(0, 100);
@@ -836,8 +838,7 @@ public class EnemyScript : MonoBehaviour {
 					if(armorHP <= 0)
 						armorHP = (int)(enemyMaxHP * (sideEffectPercent/100f));
 				}else if(sideEffect == "Rebirth"){
-					// This sits inside the outer !onDie check, so Revive is never reached from
-					// here.
+					// Only a dead enemy is revived; the outer check lets Rebirth through for it.
 					if(onDie)
 						Revive();
 				}else if(sideEffect == "Burn"){

@@ -58,8 +58,8 @@ public class UnitScript : MonoBehaviour
 
 	public virtual void  Awake () 
 	{
-		// In the menu scene the unit gets no agent, health bar or slider. Start and Update still
-		// expect the agent.
+		// In the menu scene the unit gets no agent, health bar or slider; the agent is then left
+		// alone.
 		if (Application.loadedLevelName != "Menu Scene")
 		{
 			myNavMeshAgent = (NavMeshAgent)gameObject.GetComponent(typeof(NavMeshAgent));
@@ -86,7 +86,8 @@ public class UnitScript : MonoBehaviour
 	public virtual void Start ()
 	{
 		baseEnemy = GameObject.FindGameObjectWithTag("BaseEnemy");
-		myNavMeshAgent.destination = baseEnemy.transform.position;
+		if (myNavMeshAgent != null)
+			myNavMeshAgent.destination = baseEnemy.transform.position;
 		((UnitSensorTarget)((Transform)transform.Find("enemyList")).GetComponent(typeof(UnitSensorTarget))).baseEnemy = baseEnemy;
 		lastHp = unitHP;
 	}
@@ -148,7 +149,8 @@ public class UnitScript : MonoBehaviour
 		// After a win the unit turns toward the camera on the horizontal plane.
 		if (GameControl.state == GameControl.WINSTATE)
 		{
-			myNavMeshAgent.updateRotation = false;
+			if (myNavMeshAgent != null)
+				myNavMeshAgent.updateRotation = false;
 		
 			Vector3 desiredPosition = new Vector3(Camera.main.transform.position.x, this.gameObject.transform.position.y, Camera.main.transform.position.z); 
 			Quaternion targetRotation = Quaternion.LookRotation(desiredPosition - this.gameObject.transform.position);
@@ -243,7 +245,7 @@ public class UnitScript : MonoBehaviour
 					Invoke("ResetVelocity", 1);
 			}
 		
-			if (modelOnUse != null)
+			if (modelOnUse != null && myNavMeshAgent != null)
 			{
 				// The agent turns the body only while the walk clip plays, so an attacking or idle
 				// unit keeps its facing.
@@ -772,7 +774,7 @@ public class UnitScript : MonoBehaviour
 	
 	public virtual void ActiveSideEffect ( string sideEffect ,   float sideEffectPercent ,   float sideEffectChance  )
 	{
-		if (!onDie)
+		if (!onDie || sideEffect == "Rebirth")
 		{
 			// The integer overload gives 0 to 99, so sideEffectChance is compared as a percent.
 			float rand = Random.Range(0, 100); 
@@ -787,6 +789,7 @@ public class UnitScript : MonoBehaviour
 				} 
 				else if (sideEffect == "Rebirth")
 				{
+					// Only a dead unit is revived; the outer check lets Rebirth through for it.
 					if (onDie)
 						this.Revive();
 				} 
