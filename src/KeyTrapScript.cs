@@ -54,6 +54,7 @@ public class KeyTrapScript : UnityEngine.MonoBehaviour
 			{
 				((TrapScript)trapTarget.GetComponent(typeof(TrapScript))).UpdateKeyTrapActive(1);
 				GetComponent<UnityEngine.Collider>().enabled = true;
+				trapHP = trapMaxHP;
 				isUseKey = false;
 				onDie = false;
 				if ((bool)keyObj)

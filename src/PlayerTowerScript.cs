@@ -119,15 +119,17 @@ public class PlayerTowerScript : MonoBehaviour {							// class : create functio
 	}
 
 	/// <summary>
-	/// Ticks once a second but counts only unpaused seconds; the repeating invoke is never
-	/// cancelled, so later ticks just run past 10.
+	/// Ticks once a second but counts only unpaused seconds; at 10 it allows the next warning and
+	/// cancels itself, so the next warning starts a single count again.
 	/// </summary>
 	public virtual void CountResetStartIntruder() {
 		if(!GameControl.isPaused)
 			cntReset++;
 
-		if(cntReset == 10)
+		if(cntReset == 10) {
 			isStartIntruder = false;
+			CancelInvoke("CountResetStartIntruder");
+		}
 	}
 
 	public virtual void LateUpdate () {												// void function
@@ -269,9 +271,9 @@ public class PlayerTowerScript : MonoBehaviour {							// class : create functio
 	public virtual void ActiveSideEffect(string sideEffect, float sideEffectPercent , float sideEffectChance) {		// void function
 		float value = UnityEngine.Random.Range(0, 100);												// get value
 
-		// Range(0,100) with float arguments is a float roll, so the effect fires with about
-		// sideEffectChance percent odds.
-		if(!(value > sideEffectChance)) {															// if value <= SideEffectChance
+		// Range(0,100) with int arguments rolls 0 to 99, so the effect fires with sideEffectChance
+		// percent odds, and never at 0.
+		if(!(value >= sideEffectChance)) {															// if value < SideEffectChance
 			if(sideEffect == "Armor") {																// if equal armor
 				// New armor is given only once the old is used up; it is not topped up.
 				if(armorHP <= 0)																	// if armorHP <= 0
