@@ -106,9 +106,7 @@ public class PlayerSensorTarget : MonoBehaviour {								// class : create funct
 					}
 				}
 			}else if(target.tag == "CastleEnemy"){												// if castle enemy 
-				if( (EnemyScript)target.GetComponent(typeof(EnemyScript)) != null){				// check is die ?
-					// Null check is on EnemyScript but the cast reads EnemyTowerScript; a castle
-					// enemy carrying only EnemyTowerScript is never removed here.
+				if( (EnemyTowerScript)target.GetComponent(typeof(EnemyTowerScript)) != null){		// check is die ?
 					if( ((EnemyTowerScript)target.GetComponent(typeof(EnemyTowerScript))).onDie == boolTrue){
 						targetList.RemoveAt(0);
 					}

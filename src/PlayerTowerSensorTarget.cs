@@ -106,7 +106,7 @@ public class PlayerTowerSensorTarget : MonoBehaviour {			// class : create funct
 	public virtual void OnTriggerExit (Collider other) {										// void function
 		
 		if(other.gameObject.tag == "Enemy" || other.gameObject.tag == "CastleEnemy" || other.gameObject.tag == "FortressEnemy"){ 	// check is enemy ?
-			for (int i = 0; i < targetList.Count; i++){												// find in list
+			for (int i = targetList.Count - 1; i >= 0; i--){										// find in list, every copy
 				if(targetList[i] == other.gameObject) {
 					targetList.RemoveAt(i);															// remove can't attack target 
 				}

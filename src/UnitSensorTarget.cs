@@ -32,7 +32,7 @@ public class UnitSensorTarget : MonoBehaviour {
 
 		if(GameControl.isWin) {
 			mainUnit.modelOnUse.GetComponent<Animation>().Play(mainUnit.animIdle.name);
-			mainUnit.myNavMeshAgent.Stop();
+			if(mainUnit.myNavMeshAgent != null) mainUnit.myNavMeshAgent.Stop();
 		}
 		else {
 			// A dead enemy, a destroyed tower or a trap whose key is used is dropped before the
@@ -78,7 +78,8 @@ public class UnitSensorTarget : MonoBehaviour {
 				// With no target, a melee unit's clock is set past unitASPD, so its first swing at
 				// a newly sensed target lands at once.
 				if(!range) time = unitASPD+1;
-				mainUnit.myNavMeshAgent.updateRotation = true;
+				// A unit in the menu scene has no agent.
+				if(mainUnit.myNavMeshAgent != null) mainUnit.myNavMeshAgent.updateRotation = true;
 			}	
 			if(targetList.Count > 1 && !hasAttackTarget) {
 				timeBeforeChangeTarget+=Time.deltaTime;
@@ -86,8 +87,8 @@ public class UnitSensorTarget : MonoBehaviour {
 			
 				if(targetList[0] != null && timeBeforeChangeTarget >= changeTargetTime) {
 					temp = FindClosestTarget();
-					// The closest target is put in front without being removed from its old slot,
-					// so it can appear in the list twice.
+					// The closest target is moved from its old slot to the front.
+					targetList.Remove(temp);
 					targetList.Insert(0, temp);				
 					timeBeforeChangeTarget = 0;
 					onAttack = false;
@@ -168,24 +169,24 @@ public class UnitSensorTarget : MonoBehaviour {
 	
 	public virtual void OnTriggerExit(Collider other) {
 		if(other.gameObject.tag == "Enemy" || other.gameObject.tag == "CastleEnemy" || other.gameObject.tag == "FortressEnemy" || other.gameObject.tag == "KeyTrapEnemy") {
-			for(int i = 0; i < targetList.Count; i++) {
+			for(int i = targetList.Count - 1; i >= 0; i--) {
 				if(targetList[i] == other.gameObject) targetList.RemoveAt(i);
 			}
 		}
 	}
 
 	public virtual void CheckEnemy(GameObject gameObj) {
-		// When other targets exist, castles and fortresses are moved to the back, so units and
-		// traps are engaged first.
+		// When a unit or trap is listed too, castles and fortresses are moved to the back, so it is
+		// engaged first; with only castles and fortresses the head keeps its place.
 		if(gameObj.tag == "CastleEnemy") {
-			if(targetList.Count > 1) {	
+			if(targetList.Exists(t => t != null && t.tag != "CastleEnemy" && t.tag != "FortressEnemy")) {	
 				GameObject keep = gameObj;
 				targetList.Remove(keep);
 				targetList.Add(keep);
 			}
 		}
 		else if(gameObj.tag == "FortressEnemy") {
-			if(targetList.Count > 1) {	
+			if(targetList.Exists(t => t != null && t.tag != "CastleEnemy" && t.tag != "FortressEnemy")) {	
 				GameObject keep = gameObj;
 				targetList.Remove(keep);
 				targetList.Add(keep);
@@ -194,10 +195,10 @@ public class UnitSensorTarget : MonoBehaviour {
 	}
 
 	public virtual GameObject FindClosestTarget() {
-		// The current head is the fallback, and the search starts at index 1. With only one
-		// target, that target is returned.
+		// The current head is the fallback, and a later entry wins only when it is nearer. With
+		// only one target, that target is returned.
 		GameObject closestEnemy = targetList[0];
-		float distance = 1000000;
+		float distance = Vector3.Distance(transform.position, closestEnemy.transform.position);
 		for(int i = 1; i < targetList.Count; i++) {
 			if(targetList[i] != null) {
 				float tempdistance = Vector3.Distance(transform.position, targetList[i].transform.position);
@@ -206,7 +207,7 @@ public class UnitSensorTarget : MonoBehaviour {
 					distance = tempdistance;
 				}
 			}
-			else targetList.RemoveAt(i);
+			else targetList.RemoveAt(i--);
 		}
 		return closestEnemy;
 	}
