@@ -70,7 +70,8 @@ public class EnemySensorTarget : MonoBehaviour {
 		{
 			if (!mainUnit.isTower)
 			{
-				mainUnit.modelOnUse.GetComponent<Animation>().Play(mainUnit.animIdle.name);
+				if (mainUnit.modelOnUse != null)
+					mainUnit.modelOnUse.GetComponent<Animation>().Play(mainUnit.animIdle.name);
 				mainUnit.myNavMeshAgent.Stop();
 			}
 		}else{
