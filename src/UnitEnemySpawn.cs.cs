@@ -338,10 +338,10 @@ public class UnitEnemySpawn : MonoBehaviour
                 // after resuming.
                 if (spawnBossName != String.Empty) InvokeRepeating("SpawnBoss", firstTimePerWave + spawnBossTimer - lastBossCountTimeBeforePaused, spawnBossTimer);
             }
-            // Both counters restart because each tick after this belongs to the newly scheduled
-            // interval.
-            countTime = 0;
-            bossCountTime = 0;
+            // Both counters go on from their values at the pause, so a later pause again leaves
+            // only the time still to run.
+            countTime = lastCountTimeBeforePaused;
+            bossCountTime = lastBossCountTimeBeforePaused;
         }
         else {
             countTime++;
@@ -525,13 +525,12 @@ public class UnitEnemySpawn : MonoBehaviour
                         spawnZ = UnityEngine.Random.Range(transform.position.z - spawnRange, transform.position.z + spawnRange + 1);
                         spawnPos = new Vector3(spawnX, transform.position.y, spawnZ);
                         // Takes the front of this level's pool. When the pool is empty, a new
-                        // instance is appended and removed again on the next line, so the list
-                        // ends empty. An object on screen is never in the list.
+                        // instance with this level's stats is pooled and removed again on the next
+                        // line, so the list ends empty. An object on screen is never in the list.
                         if ((warriorMemberArray[i] as List<GameObject>).Count > 0) newObj = (warriorMemberArray[i] as List<GameObject>)[0];
                         else {
-                            newObj = (GameObject)Instantiate(unitWarrior, spawnPos, transform.rotation);
-                            newObj.transform.parent = unitPool.transform;
-                            (warriorMemberArray[i] as List<GameObject>).Add(newObj);
+                            SpawnEnemyPool("warrior", i);
+                            newObj = (warriorMemberArray[i] as List<GameObject>)[0];
                         }
                         (warriorMemberArray[i] as List<GameObject>).RemoveAt(0);
                         newObj.name = newObj.name + " " + enemyIndex;
@@ -556,9 +555,8 @@ public class UnitEnemySpawn : MonoBehaviour
                         spawnPos = new Vector3(spawnX, transform.position.y, spawnZ);
                         if ((archerMemberArray[i] as List<GameObject>).Count > 0) newObj = (archerMemberArray[i] as List<GameObject>)[0];
                         else {
-                            newObj = (GameObject)Instantiate(unitArcher, spawnPos, transform.rotation);
-                            newObj.transform.parent = unitPool.transform;
-                            (archerMemberArray[i] as List<GameObject>).Add(newObj);
+                            SpawnEnemyPool("archer", i);
+                            newObj = (archerMemberArray[i] as List<GameObject>)[0];
                         }
                         (archerMemberArray[i] as List<GameObject>).RemoveAt(0);
                         newObj.name = newObj.name + " " + enemyIndex;
@@ -580,9 +578,8 @@ public class UnitEnemySpawn : MonoBehaviour
                         spawnPos = new Vector3(spawnX, transform.position.y, spawnZ);
                         if ((armorMemberArray[i] as List<GameObject>).Count > 0) newObj = (armorMemberArray[i] as List<GameObject>)[0];
                         else {
-                            newObj = (GameObject)(Instantiate(unitArmor, spawnPos, transform.rotation));
-                            newObj.transform.parent = unitPool.transform;
-                            (armorMemberArray[i] as List<GameObject>).Add(newObj);
+                            SpawnEnemyPool("armor", i);
+                            newObj = (armorMemberArray[i] as List<GameObject>)[0];
                         }
                         (armorMemberArray[i] as List<GameObject>).RemoveAt(0);
                         newObj.name = newObj.name + " " + enemyIndex;
@@ -604,9 +601,8 @@ public class UnitEnemySpawn : MonoBehaviour
                         spawnPos = new Vector3(spawnX, transform.position.y, spawnZ);
                         if ((heavyMemberArray[i] as List<GameObject>).Count > 0) newObj = (heavyMemberArray[i] as List<GameObject>)[0];
                         else {
-                            newObj = (GameObject)(Instantiate(unitHeavy, spawnPos, transform.rotation));
-                            newObj.transform.parent = unitPool.transform;
-                            (heavyMemberArray[i] as List<GameObject>).Add(newObj);
+                            SpawnEnemyPool("heavy", i);
+                            newObj = (heavyMemberArray[i] as List<GameObject>)[0];
                         }
                         (heavyMemberArray[i] as List<GameObject>).RemoveAt(0);
                         newObj.name = newObj.name + " " + enemyIndex;
@@ -628,9 +624,8 @@ public class UnitEnemySpawn : MonoBehaviour
                         spawnPos = new Vector3(spawnX, transform.position.y, spawnZ);
                         if ((mageMemberArray[i] as List<GameObject>).Count > 0) newObj = (mageMemberArray[i] as List<GameObject>)[0];
                         else {
-                            newObj = (GameObject)Instantiate(unitMage, spawnPos, transform.rotation);
-                            newObj.transform.parent = unitPool.transform;
-                            (mageMemberArray[i] as List<GameObject>).Add(newObj);
+                            SpawnEnemyPool("mage", i);
+                            newObj = (mageMemberArray[i] as List<GameObject>)[0];
                         }
                         (mageMemberArray[i] as List<GameObject>).RemoveAt(0);
                         newObj.name = newObj.name + " " + enemyIndex;
