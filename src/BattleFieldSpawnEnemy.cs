@@ -584,9 +584,9 @@ public class BattleFieldSpawnEnemy : MonoBehaviour
 				// delay instead. For example, 4 - 3 = 1 s.
 				InvokeRepeating("SpawnUnit", firstTimePerWave - lastCountTimeBeforePaused, timePerWave);
 			}
-			// countTime restarts here because the rescheduled interval now carries the elapsed
-			// time.
-			countTime = 0;
+			// countTime goes on from its value at the pause, so a later pause again leaves only the
+			// time still to run.
+			countTime = lastCountTimeBeforePaused;
 		}
 		else
 		{
