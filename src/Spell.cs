@@ -79,8 +79,8 @@ public class Spell {
 	}
 	
 	/// <summary>
-	/// Effect1, Effect2, EffectChance, Type, UpgradeDetail, Require, CostMoney and CostGem are not
-	/// taken from the arguments and keep defaults.
+	/// Type, UpgradeDetail, Require, CostMoney and CostGem are not taken from the arguments and keep
+	/// defaults.
 	/// </summary>
 	public Spell( string id , string name , int level , int atk , float castTime, float coolDown , float manaUse , string detail , int spellPoint , string target , float radius , string effect1 , string effect2 , float effectChance , float duration , float attackEvery , int addDamage , float castDistance){
 		
@@ -118,6 +118,10 @@ public class Spell {
 		this.Target = target;
 		
 		this.Radius = radius;
+		
+		this.Effect1 = effect1;
+		this.Effect2 = effect2;
+		this.EffectChance = effectChance;
 		
 		this.Duration = duration;
 		this.AttackEvery = attackEvery;

@@ -67,9 +67,6 @@ public class SpellEffect : MonoBehaviour
 						//Do Side Effect
 						if(sideEffect_1 != string.Empty)
 							StartCoroutine(ActiveSideEffect(i, sideEffect_1, sideEffectPercent_1, sideEffectChance));
-						// Side-effect coroutines capture the index, not the object; if the list
-						// changes before the delay ends, the effect can land on a different target
-						// or be skipped by the bounds check.
 						if(sideEffect_2 != string.Empty)
 							StartCoroutine(ActiveSideEffect(i, sideEffect_2, sideEffectPercent_2, sideEffectChance));
 					}
@@ -198,45 +195,47 @@ public class SpellEffect : MonoBehaviour
 	}
 	
 	public virtual IEnumerator ActiveSideEffect(int index, string sideEffectName, float sideEffect, float sideEffectChance){
-		// The delay is applied per hit, so each tick's side effects land delayDoSideEffect seconds
-		// after its damage.
+		// The target is taken before the wait, since an instant spell clears its list on the same
+		// frame. The delay is applied per hit, so each tick's side effects land delayDoSideEffect
+		// seconds after its damage.
+		GameObject target = targetList[index];
 		yield return new WaitForSeconds(delayBeforeDoSideEffect);
-		// The target may have left or been destroyed during the wait; both cases are skipped.
-		if(targetList.Count > index && targetList[index] != null)
+		// A target destroyed during the wait is skipped.
+		if(target != null)
 		{
 			if(spellProperties.Target == "Allies")
 			{
-				if(targetList[index].tag == "Player")
+				if(target.tag == "Player")
 				{
-					PlayerScript playerScript = targetList[index].GetComponent<PlayerScript>();
+					PlayerScript playerScript = target.GetComponent<PlayerScript>();
 					playerScript.ActiveSideEffect(sideEffectName, sideEffect, sideEffectChance);
 				}
-				else if(targetList[index].tag == "UnitPlayer")
+				else if(target.tag == "UnitPlayer")
 				{
-					UnitScript unitScript = targetList[index].GetComponent<UnitScript>();
+					UnitScript unitScript = target.GetComponent<UnitScript>();
 					unitScript.ActiveSideEffect(sideEffectName, sideEffect, sideEffectChance);
 				}
-				else if(targetList[index].tag == "CastlePlayer")
+				else if(target.tag == "CastlePlayer")
 				{
-					PlayerTowerScript playerTowerScript = targetList[index].GetComponent<PlayerTowerScript>();
+					PlayerTowerScript playerTowerScript = target.GetComponent<PlayerTowerScript>();
 					playerTowerScript.ActiveSideEffect(sideEffectName, sideEffect, sideEffectChance);
 				}
 			}
 			else
 			{
-				if(targetList[index].tag == "Enemy" || targetList[index].tag == "FortressEnemy")
+				if(target.tag == "Enemy" || target.tag == "FortressEnemy")
 				{
-					EnemyScript enemyScript = targetList[index].GetComponent<EnemyScript>();
+					EnemyScript enemyScript = target.GetComponent<EnemyScript>();
 					enemyScript.ActiveSideEffect(sideEffectName, sideEffect, sideEffectChance);
 				}
-				else if(targetList[index].tag == "CastleEnemy")
+				else if(target.tag == "CastleEnemy")
 				{
-					EnemyTowerScript enemyTowerScript = targetList[index].GetComponent<EnemyTowerScript>();
+					EnemyTowerScript enemyTowerScript = target.GetComponent<EnemyTowerScript>();
 					enemyTowerScript.ActiveSideEffect(sideEffectName, sideEffect, sideEffectChance);
 				}
-				else if(targetList[index].tag == "KeyTrapEnemy")
+				else if(target.tag == "KeyTrapEnemy")
 				{
-					KeyTrapScript keyTrapScript = targetList[index].GetComponent<KeyTrapScript>();
+					KeyTrapScript keyTrapScript = target.GetComponent<KeyTrapScript>();
 					keyTrapScript.ActiveSideEffect(sideEffectName, sideEffect, sideEffectChance);
 				}
 			}
@@ -403,9 +402,8 @@ public class SpellEffect : MonoBehaviour
 		//Create effect at target
 		if(spellParticle != null)
 			Instantiate(spellParticle, transform.position, spellParticle.transform.rotation);
-		// Short delay lets ActiveSpell start its coroutine; with delayBeforeDoDamage over 0.1 s
-		// the area is never enabled on this object.
-		Destroy(gameObject, 0.1f);
+		// The object outlives the damage delay by a short moment, so the enabled area can hit.
+		Destroy(gameObject, delayBeforeDoDamage + 0.1f);
 	}
 	
 	/********** Event **********/

@@ -106,6 +106,8 @@ public static partial class Scenes
 		SphereCollider c = Build.Add<SphereCollider>(area);
 		c.isTrigger = true;
 		area.layer = 2;
+		// A kinematic body, so the spell hears its area's trigger contacts.
+		Build.Add<Rigidbody>(go).isKinematic = true;
 		go.AddComponent<SpellEffect>();
 		return go;
 	}
