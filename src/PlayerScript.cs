@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 [System.Serializable]
 public class PlayerScript : MonoBehaviour {
@@ -172,15 +173,15 @@ public class PlayerScript : MonoBehaviour {
 
 		int addedHP = 0;
 		int addedATK = 0;
-		// Item and spell values are cast to int before they are added, so fractional attack speed,
-		// regen and cast speed on items are truncated (0.5 adds 0).
-		int addedATKSPD = 0;
+		// Attack speed, regen and cast speed keep the fractions of item values (0.5 adds 0.5);
+		// passive spell values are cast to int before they are added.
+		float addedATKSPD = 0;
 		int addedMOVE = 0;
-		int addedHPREGEN = 0;
+		float addedHPREGEN = 0;
 		int addedDEF = 0;
 		int addedMANA = 0;
-		int addedMANAREGEN = 0;
-		int addedSPELLCOOLDOWN = 0;
+		float addedMANAREGEN = 0;
+		float addedSPELLCOOLDOWN = 0;
 		int addedSPELLAREA = 0;
 
 		//---
@@ -190,13 +191,13 @@ public class PlayerScript : MonoBehaviour {
 			if(it.Id == DataManager.hero.Body || it.Id == DataManager.hero.Foots || it.Id == DataManager.hero.Staff || it.Id == DataManager.hero.Acc){
 				addedHP += it.Hp;
 				addedATK += it.Atk;
-				addedATKSPD += (int)it.Aspd;
+				addedATKSPD += it.Aspd;
 				addedMOVE += it.Move;
-				addedHPREGEN += (int)it.HpRegen;
+				addedHPREGEN += it.HpRegen;
 				addedDEF += it.Def;
 				addedMANA += it.Mana;
-				addedMANAREGEN += (int)it.ManaRegen;
-				addedSPELLCOOLDOWN += (int)it.CastSpeed;
+				addedMANAREGEN += it.ManaRegen;
+				addedSPELLCOOLDOWN += it.CastSpeed;
 			}
 		}
 
@@ -212,62 +213,62 @@ public class PlayerScript : MonoBehaviour {
 				// hero's base stat; ManaRegen, Def, CastSpeed and Area add the value flat. Only
 				// the first matching prefix of each effect applies.
 				if(s.Effect1.StartsWith("MaxMana:")){
-					percentValue = float.Parse(s.Effect1.Split(":"[0])[1]);
+					percentValue = float.Parse(s.Effect1.Split(":"[0])[1], CultureInfo.InvariantCulture);
 					addedMANA += (int)(heroData.Mana *(percentValue/100)  );
 				}
 				else if(s.Effect1.StartsWith("ManaRegen:")){
-					percentValue = float.Parse(s.Effect1.Split(":"[0])[1]);
+					percentValue = float.Parse(s.Effect1.Split(":"[0])[1], CultureInfo.InvariantCulture);
 					addedMANAREGEN += (int)percentValue;
 				}
 				else if(s.Effect1.StartsWith("Atk:")){
-					percentValue = float.Parse(s.Effect1.Split(":"[0])[1]);
+					percentValue = float.Parse(s.Effect1.Split(":"[0])[1], CultureInfo.InvariantCulture);
 					addedATK += (int)(heroData.Atk *(percentValue/100)  );
 				}
 				else if(s.Effect1.StartsWith("Def:")){
-					percentValue = float.Parse(s.Effect1.Split(":"[0])[1]);
+					percentValue = float.Parse(s.Effect1.Split(":"[0])[1], CultureInfo.InvariantCulture);
 					addedDEF += (int)percentValue;
 				}
 				else if(s.Effect1.StartsWith("CastSpeed:")){
-					percentValue = float.Parse(s.Effect1.Split(":"[0])[1]);
+					percentValue = float.Parse(s.Effect1.Split(":"[0])[1], CultureInfo.InvariantCulture);
 					addedSPELLCOOLDOWN += (int)percentValue;
 				}
 				else if(s.Effect1.StartsWith("Area:")){
-					percentValue = float.Parse(s.Effect1.Split(":"[0])[1]);
+					percentValue = float.Parse(s.Effect1.Split(":"[0])[1], CultureInfo.InvariantCulture);
 					addedSPELLAREA += (int)percentValue;
 				}
 				else if(s.Effect1.StartsWith("Freeze:")){
-					freezeArmorDuration = float.Parse(s.Effect1.Split(":"[0])[1]);
+					freezeArmorDuration = float.Parse(s.Effect1.Split(":"[0])[1], CultureInfo.InvariantCulture);
 					freezeArmorChance = s.EffectChance;
 					freezeArmor = true;
 				}
 				// The literal string "null" marks a spell with no second effect.
 				if(s.Effect2!="null")
 				if(s.Effect2.StartsWith("MaxMana:")){
-					percentValue2 = float.Parse(s.Effect2.Split(":"[0])[1]);
+					percentValue2 = float.Parse(s.Effect2.Split(":"[0])[1], CultureInfo.InvariantCulture);
 					addedMANA += (int)(heroData.Mana *(percentValue2/100)  );
 				}
 				else if(s.Effect2.StartsWith("ManaRegen:")){
-					percentValue2 = float.Parse(s.Effect2.Split(":"[0])[1]);
+					percentValue2 = float.Parse(s.Effect2.Split(":"[0])[1], CultureInfo.InvariantCulture);
 					addedMANAREGEN += (int)percentValue2;
 				}
 				else if(s.Effect2.StartsWith("Atk:")){
-					percentValue2 = float.Parse(s.Effect2.Split(":"[0])[1]);
+					percentValue2 = float.Parse(s.Effect2.Split(":"[0])[1], CultureInfo.InvariantCulture);
 					addedATK += (int)(heroData.Atk *(percentValue2/100)  );
 				}
 				else if(s.Effect2.StartsWith("Def:")){
-					percentValue2 = float.Parse(s.Effect2.Split(":"[0])[1]);
+					percentValue2 = float.Parse(s.Effect2.Split(":"[0])[1], CultureInfo.InvariantCulture);
 					addedDEF += (int)percentValue2;
 				}
 				else if(s.Effect2.StartsWith("CastSpeed:")){
-					percentValue2 = float.Parse(s.Effect2.Split(":"[0])[1]);
+					percentValue2 = float.Parse(s.Effect2.Split(":"[0])[1], CultureInfo.InvariantCulture);
 					addedSPELLCOOLDOWN += (int)percentValue2;
 				}
 				else if(s.Effect2.StartsWith("Area:")){
-					percentValue2 = float.Parse(s.Effect2.Split(":"[0])[1]);
+					percentValue2 = float.Parse(s.Effect2.Split(":"[0])[1], CultureInfo.InvariantCulture);
 					addedSPELLAREA += (int)percentValue2;
 				}
 				else if(s.Effect2.StartsWith("Freeze:")){
-					freezeArmorDuration = float.Parse(s.Effect2.Split(":"[0])[1]);
+					freezeArmorDuration = float.Parse(s.Effect2.Split(":"[0])[1], CultureInfo.InvariantCulture);
 					freezeArmorChance = s.EffectChance;
 					freezeArmor = true;
 				}
@@ -281,9 +282,8 @@ public class PlayerScript : MonoBehaviour {
 		unitASPD = heroData.Aspd + addedATKSPD;
 		// Move is mapped onto the NavMeshAgent speed scale: a total move of 65 gives speed 5.
 		unitMove = 4 + ( (heroData.Move + addedMOVE) / 65f );
-		// Integer division: the result is 1 when the summed regen is exactly 1 and 0 for any
-		// larger value, so HPRegeneration's wait becomes zero and HP rises one point per frame; a
-		// summed regen of 0 throws DivideByZeroException.
+		// Seconds per HP point: a summed regen of 2.5 gives 0.4; a summed regen of 0 gives
+		// infinity, so HPRegeneration's wait never ends.
 		hpRegenRate = 1/(heroData.HpRegen + addedHPREGEN);
 		unitDEF = heroData.Def + addedDEF;
 
@@ -367,7 +367,7 @@ public class PlayerScript : MonoBehaviour {
 		prefab_2.transform.localPosition = prefab.transform.localPosition;
 		//--
 
-		newObject.transform.localRotation = new Quaternion(0,0,0,0);
+		newObject.transform.localRotation = Quaternion.identity;
 
 		PlayerAnimationController.instance.modelOnUse = newObject;
 
@@ -573,9 +573,9 @@ public class PlayerScript : MonoBehaviour {
 	public virtual void ActiveSideEffect(string sideEffect,float sideEffectPercent,float sideEffectChance){
 		if(!onDie){
 			// Random.Range with ints returns 0..99, so a chance of 100 or more always triggers and
-			// a chance of 0 still triggers one time in 100.
+			// a chance of 0 never does.
 			float rate = Random.Range(0,100);
-			if(rate <= sideEffectChance){
+			if(rate < sideEffectChance){
 				if(sideEffect == "Armor"){
 					// New armor is granted only once the previous armor is used up, and it is
 					// sized as a percentage of max HP.
