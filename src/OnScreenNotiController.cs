@@ -13,10 +13,12 @@ public class OnScreenNotiController : MonoBehaviour
 
 	bool startUp;
 	bool startLabel;
+	Vector3 startPosition;
 
 	public virtual void Awake (){
 		instance = this;
 		label = labelObj.GetComponent (typeof(UILabel)) as UILabel;
+		startPosition = labelObj.transform.localPosition;
 	}
 	// Use this for initialization
 	public virtual void Start (){
@@ -27,10 +29,12 @@ public class OnScreenNotiController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A new message restarts from transparent and replaces any message still showing.
+	/// A new message restarts from transparent at the label's first position and replaces any
+	/// message still showing.
 	/// </summary>
 	public virtual void AddNewNotiInClass(string text){
 		label.text = text;
+		labelObj.transform.localPosition = startPosition;
 		float newA;
 		Color fcLabel = label.color;
 		fcLabel.a = newA = 0;
@@ -73,8 +77,8 @@ public class OnScreenNotiController : MonoBehaviour
 
 
 
-			// The label drifts up 0.4 local units every frame while active and is never moved
-			// back, so each message starts where the last one ended.
+			// The label drifts up 0.4 local units every frame while active; each new message
+			// starts again from the first position.
 			float newY;
 			newY = labelObj.transform.localPosition.y + speed;
 			Vector3 translateY = labelObj.transform.localPosition;
