@@ -56,6 +56,8 @@ public class CutSceneMovieController : MonoBehaviour
 	
 	private bool startRainbow;
 	
+	private float rainbowStartTime;
+	
 	private bool forceSkip;
 	
 	private bool canGetNextStep;
@@ -161,7 +163,7 @@ public class CutSceneMovieController : MonoBehaviour
 		if(startRainbow == true)
 		{
 			Color color = rainbowObj.GetComponent<Renderer>().material.GetColor("_TintColor");
-			color.a = Mathf.Lerp(0, 1, Time.time);
+			color.a = Mathf.Lerp(0, 1, Time.time - rainbowStartTime);
 			rainbowObj.GetComponent<Renderer>().material.SetColor("_TintColor", color);
 			if(rainbowObj.GetComponent<Renderer>().material.GetColor("_TintColor").a >= 1)
 			{
@@ -259,6 +261,7 @@ public class CutSceneMovieController : MonoBehaviour
 			}
 		}
 		yield return new WaitForSeconds(0.5f);
+		rainbowStartTime = Time.time;
 		startRainbow = true;
 		stuff1.SetActive(true);
 		yield return new WaitForSeconds(0.5f);
