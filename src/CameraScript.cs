@@ -56,6 +56,8 @@ currentXRotation = Mathf.SmoothDamp(currentXRotation, xRotation, ref xRotationV,
 currentYRotation = Mathf.SmoothDamp(currentYRotation, yRotation, ref yRotationV, smoothDamp);
 Quaternion rotation = Quaternion.Euler(currentXRotation, currentYRotation, 0);
 Vector3 position = rotation * new Vector3(xDistance, yDistance, -zDistance) + playerObject.position;
+transform.rotation = rotation;
+transform.position = position;
 }
 
 }
