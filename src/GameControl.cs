@@ -144,6 +144,8 @@ public class GameControl : MonoBehaviour {
 
     private bool onResultAnim = false;
 
+    private IEnumerator riseMoneyRoutine;
+
     public UIImageButton sharedBT;
     private bool hasPlayThisLevel;
 
@@ -474,10 +476,9 @@ public class GameControl : MonoBehaviour {
 			unitLB.text = unitCreated + "/" + maxUnitCreated;
 
 			CheckEnabledUnit();
-		}
 
-		// Runs whether or not a unit was spawned.
-		MissionController.AddCreateSoldierCount();
+			MissionController.AddCreateSoldierCount();
+		}
 	}
 
 	/// <summary>
@@ -780,7 +781,7 @@ public class GameControl : MonoBehaviour {
 
         // The coin count-up lasts 0.8 seconds per star, so with 0 stars the label jumps straight
         // to the total.
-        StartCoroutine(RiseMoney(star * 0.8f, resultMoney + keepInGameMoney));
+        StartCoroutine(riseMoneyRoutine = RiseMoney(star * 0.8f, resultMoney + keepInGameMoney));
         if(keepInGameGem > 0)
 			OnScreenNotiController.AddNewNoti(TextManager.GetText("Gem") + " + " + keepInGameGem);
         
@@ -1202,9 +1203,9 @@ public class GameControl : MonoBehaviour {
             sharedBT.isEnabled = false;
             sharedBT.transform.FindChild("Label").GetComponent<UILabel>().color = new Color(0.286f, 0.286f, 0.286f);
 
-            // StopCoroutine by name does not stop RiseMoney here because it was started with an
-            // IEnumerator. The plus animation overwrites the same label.
-            StopCoroutine("RiseMoney");
+            // RiseMoney is stopped by its IEnumerator, so the plus animation alone writes the
+            // label.
+            StopCoroutine(riseMoneyRoutine);
             StartCoroutine(RisePlusMoney(0.5f, resultMoney + keepInGameMoney, moneyToAdd));
             SoundController.PlaySound(SoundType.ResultEnd);
         }
