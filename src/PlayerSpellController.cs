@@ -181,7 +181,7 @@ public class PlayerSpellController : MonoBehaviour
 			}
 			if(setupData)ManaAndSpellChecking();
 			
-			if(Input.GetKeyDown(KeyCode.M)) GameControl.heroProperties.ManaRegen = GameControl.heroProperties.ManaRegen/2; 
+			if(Debug.isDebugBuild && Input.GetKeyDown(KeyCode.M)) GameControl.heroProperties.ManaRegen = GameControl.heroProperties.ManaRegen/2; 
 
 		}	
 		

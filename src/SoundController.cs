@@ -70,12 +70,10 @@ public class SoundController : MonoBehaviour
 			obj.GetComponent<AudioSource>().PlayOneShot ( instance.playerAttackSound );
 		}
 		else if (soundType==SoundType.PlayerCast){
-			// PlayerCast and CastFever play playerAttackSound, not playerCastSound or
-			// castFeverSound.
-			obj.GetComponent<AudioSource>().PlayOneShot ( instance.playerAttackSound );
+			obj.GetComponent<AudioSource>().PlayOneShot ( instance.playerCastSound );
 		}
 		else if (soundType==SoundType.CastFever){
-			obj.GetComponent<AudioSource>().PlayOneShot ( instance.playerAttackSound );
+			obj.GetComponent<AudioSource>().PlayOneShot ( instance.castFeverSound );
 		}
 		else if (soundType==SoundType.UnitAttack){
 			source.volume = 0.75f;

@@ -51,9 +51,10 @@ translationSpeedZ = 0;
 translationSpeedX += Time.deltaTime * forceX;
 translationSpeedY += Time.deltaTime * forceY;
 translationSpeedZ += Time.deltaTime * forceZ;
-// dampeningTime only grows, so the lerp weight reaches 1 after a second. Each frame scales speed
-// by 1 - t + t*dampening, e.g. 0.95 at t 0.5, dampening 0.9.
-dampeningTime += Time.deltaTime;
+// The lerp weight is this frame's share of a second, so speed is scaled by about dampening per
+// second whatever the frame rate: each frame by 1 - t + t*dampening, e.g. 0.995 at t 0.05 and
+// dampening 0.9.
+dampeningTime = Time.deltaTime;
 dampeningTargetAtNextSecond = translationSpeedX * dampening;
 translationSpeedX = Mathf.Lerp(translationSpeedX, dampeningTargetAtNextSecond, dampeningTime);
 dampeningTargetAtNextSecond = translationSpeedY * dampening;
