@@ -5,13 +5,13 @@ using Xunit;
 public class BattleTests
 {
 	/// <summary>A component of a scene object (the battle's own objects have no static path).</summary>
-	static object Comp(Session game, string obj, string type)
+	internal static object Comp(Session game, string obj, string type)
 	{
 		object go = game.Type("UnityEngine.GameObject").GetMethod("Find", new[] { typeof(string) }).Invoke(null, new object[] { obj });
 		return go.GetType().GetMethod("GetComponent", new[] { typeof(Type) }).Invoke(go, new object[] { game.Type(type) });
 	}
 
-	static object Field(object o, string name)
+	internal static object Field(object o, string name)
 	{
 		return o.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 	}
@@ -22,24 +22,24 @@ public class BattleTests
 		return game.Type("UnityEngine.Object").GetMethod("FindObjectOfType", new[] { typeof(Type) }).Invoke(null, new object[] { game.Type("ItemDropInfoScript") });
 	}
 
-	static object[] AllOf(Session game, string type)
+	internal static object[] AllOf(Session game, string type)
 	{
 		return (object[])game.Type("UnityEngine.Object").GetMethod("FindObjectsOfType", new[] { typeof(Type) }).Invoke(null, new object[] { game.Type(type) });
 	}
 
-	static object Position(object component)
+	internal static object Position(object component)
 	{
 		object t = component.GetType().GetProperty("transform").GetValue(component);
 		return t.GetType().GetProperty("position").GetValue(t);
 	}
 
-	static void SetField(object o, string name, object value)
+	internal static void SetField(object o, string name, object value)
 	{
 		o.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, value);
 	}
 
 	/// <summary>From the menu into Level 01 with the tutorial done: mini tutorial, boost shop, then the story pages on taps.</summary>
-	static void EnterLevel(Session game)
+	internal static void EnterLevel(Session game)
 	{
 		game.Do("wait 3");
 		game.Set("DataManager.hero.PlayTimes", 2);
@@ -132,7 +132,7 @@ public class BattleTests
 	}
 
 	/// <summary>Into the fight: mini tutorial, boost shop closed, story pages tapped through.</summary>
-	static void StartFight(Session game)
+	internal static void StartFight(Session game)
 	{
 		EnterLevel(game);
 		game.Do("click Close Boost Button");

@@ -65,6 +65,34 @@ public class FlowTests
 		}
 	}
 
+	/// <summary>Shot 4's rainbow fades in over a second from when it starts, not at once.</summary>
+	[Fact]
+	public void CutSceneRainbowFadesIn()
+	{
+		using (Session game = new Session())
+		{
+			game.Do("wait 3");
+			object movie = BattleTests.Comp(game, "CutSceneMovieController", "CutSceneMovieController");
+			object stuff = BattleTests.Field(movie, "stuff1");
+			for (int i = 0; i < 150 && !(bool)stuff.GetType().GetProperty("activeSelf").GetValue(stuff); i++)
+			{
+				game.Do("tap 0 0");
+				game.Do("wait 0.2");
+			}
+			object rainbow = BattleTests.Field(movie, "rainbowObj");
+			object material = rainbow.GetType().GetMethod("GetComponent", new[] { typeof(Type) }).Invoke(rainbow, new object[] { game.Type("UnityEngine.Renderer") });
+			material = material.GetType().GetProperty("material").GetValue(material);
+			Func<float> alpha = () =>
+			{
+				object color = material.GetType().GetMethod("GetColor", new[] { typeof(string) }).Invoke(material, new object[] { "_TintColor" });
+				return (float)color.GetType().GetField("a").GetValue(color);
+			};
+			Assert.InRange(alpha(), 0f, 0.5f);
+			game.Do("wait 1.5");
+			Assert.Equal(1f, alpha());
+		}
+	}
+
 	[Fact]
 	public void MapFlagsShowSavedStarsAndATappedStageLoadsThroughTheLoadingScene()
 	{
