@@ -173,8 +173,8 @@ public class PlayerScript : MonoBehaviour {
 
 		int addedHP = 0;
 		int addedATK = 0;
-		// Attack speed, regen and cast speed keep the fractions of item values (0.5 adds 0.5);
-		// passive spell values are cast to int before they are added.
+		// Attack speed, regen and cast speed keep the fractions of item and passive values (0.5
+		// adds 0.5).
 		float addedATKSPD = 0;
 		int addedMOVE = 0;
 		float addedHPREGEN = 0;
@@ -218,7 +218,7 @@ public class PlayerScript : MonoBehaviour {
 				}
 				else if(s.Effect1.StartsWith("ManaRegen:")){
 					percentValue = float.Parse(s.Effect1.Split(":"[0])[1], CultureInfo.InvariantCulture);
-					addedMANAREGEN += (int)percentValue;
+					addedMANAREGEN += percentValue;
 				}
 				else if(s.Effect1.StartsWith("Atk:")){
 					percentValue = float.Parse(s.Effect1.Split(":"[0])[1], CultureInfo.InvariantCulture);
@@ -230,7 +230,7 @@ public class PlayerScript : MonoBehaviour {
 				}
 				else if(s.Effect1.StartsWith("CastSpeed:")){
 					percentValue = float.Parse(s.Effect1.Split(":"[0])[1], CultureInfo.InvariantCulture);
-					addedSPELLCOOLDOWN += (int)percentValue;
+					addedSPELLCOOLDOWN += percentValue;
 				}
 				else if(s.Effect1.StartsWith("Area:")){
 					percentValue = float.Parse(s.Effect1.Split(":"[0])[1], CultureInfo.InvariantCulture);
@@ -249,7 +249,7 @@ public class PlayerScript : MonoBehaviour {
 				}
 				else if(s.Effect2.StartsWith("ManaRegen:")){
 					percentValue2 = float.Parse(s.Effect2.Split(":"[0])[1], CultureInfo.InvariantCulture);
-					addedMANAREGEN += (int)percentValue2;
+					addedMANAREGEN += percentValue2;
 				}
 				else if(s.Effect2.StartsWith("Atk:")){
 					percentValue2 = float.Parse(s.Effect2.Split(":"[0])[1], CultureInfo.InvariantCulture);
@@ -261,7 +261,7 @@ public class PlayerScript : MonoBehaviour {
 				}
 				else if(s.Effect2.StartsWith("CastSpeed:")){
 					percentValue2 = float.Parse(s.Effect2.Split(":"[0])[1], CultureInfo.InvariantCulture);
-					addedSPELLCOOLDOWN += (int)percentValue2;
+					addedSPELLCOOLDOWN += percentValue2;
 				}
 				else if(s.Effect2.StartsWith("Area:")){
 					percentValue2 = float.Parse(s.Effect2.Split(":"[0])[1], CultureInfo.InvariantCulture);

@@ -91,14 +91,16 @@ public class BattleWaveTests
 			{
 				game.Do("wait 3");
 				BattleTests.SetField(Find((IEnumerable)game.Get("DataManager.itemConfig.itemList"), "Id", "Acc2"), "ManaRegen", 0.5f);
-				BattleTests.SetField(Find((IEnumerable)game.Get("DataManager.spellConfig.spellList"), "Name", "Wisdom1"), "Effect1", "MaxMana:20.5");
+				object wisdom = Find((IEnumerable)game.Get("DataManager.spellConfig.spellList"), "Name", "Wisdom1");
+				BattleTests.SetField(wisdom, "Effect1", "MaxMana:20.5");
+				BattleTests.SetField(wisdom, "Effect2", "ManaRegen:1.5");
 				game.Set("DataManager.hero.Acc", "Acc2");
 				((IList)game.Get("DataManager.hero.SpellsList")).Add("Wisdom1");
 				BattleTests.EnterLevel(game);
 				object spells = BattleTests.Comp(game, "Player", "PlayerSpellController");
-				// Base 100 mana and 2 regen; Acc2 adds 40 mana and 0.5 regen, Wisdom1 20.5% mana and 1 regen.
+				// Base 100 mana and 2 regen; Acc2 adds 40 mana and 0.5 regen, Wisdom1 20.5% mana and 1.5 regen.
 				Assert.Equal(160, (int)BattleTests.Field(spells, "playerMaxMana"));
-				Assert.Equal(1 / 3.5f, (float)BattleTests.Field(spells, "manaRegenRate"), 3);
+				Assert.Equal(0.25f, (float)BattleTests.Field(spells, "manaRegenRate"), 3);
 			}
 		}
 		finally
