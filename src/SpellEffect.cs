@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Area spell: collects valid targets in its trigger area, then damages or heals them once
@@ -274,13 +275,13 @@ public class SpellEffect : MonoBehaviour
 			{
 				// "Heal:" switches timed spells to percent mode; a value of 25 becomes 0.25 of max
 				// HP per tick.
-				damagePercent = float.Parse(spellProperties.Effect1.Split( new char[] {":"[0]} )[1]);
+				damagePercent = float.Parse(spellProperties.Effect1.Split( new char[] {":"[0]} )[1], CultureInfo.InvariantCulture);
 				damagePercent = damagePercent / 100.0f;
 			}
 			else if(spellProperties.Effect1.StartsWith("Armor:"))
 			{
 				sideEffect_1 = "Armor";
-				sideEffectPercent_1 = float.Parse(spellProperties.Effect1.Split( new char[] {":"[0]} )[1]);
+				sideEffectPercent_1 = float.Parse(spellProperties.Effect1.Split( new char[] {":"[0]} )[1], CultureInfo.InvariantCulture);
 				// A single chance is shared by both effects; whichever effect is set last decides
 				// nothing else, as both read EffectChance.
 				sideEffectChance = spellProperties.EffectChance;
@@ -288,31 +289,31 @@ public class SpellEffect : MonoBehaviour
 			else if(spellProperties.Effect1.StartsWith("Rebirth:"))
 			{
 				sideEffect_1 = "Rebirth";
-				sideEffectPercent_1 = float.Parse(spellProperties.Effect1.Split( new char[] {":"[0]} )[1]);
+				sideEffectPercent_1 = float.Parse(spellProperties.Effect1.Split( new char[] {":"[0]} )[1], CultureInfo.InvariantCulture);
 				sideEffectChance = spellProperties.EffectChance;
 			}
 			else if(spellProperties.Effect1.StartsWith("Burn:"))
 			{
 				sideEffect_1 = "Burn";
-				sideEffectPercent_1 = float.Parse(spellProperties.Effect1.Split( new char[] {":"[0]} )[1]);
+				sideEffectPercent_1 = float.Parse(spellProperties.Effect1.Split( new char[] {":"[0]} )[1], CultureInfo.InvariantCulture);
 				sideEffectChance = spellProperties.EffectChance;
 			}
 			else if(spellProperties.Effect1.StartsWith("Slow:"))
 			{
 				sideEffect_1 = "Slow";
-				sideEffectPercent_1 = float.Parse(spellProperties.Effect1.Split( new char[] {":"[0]} )[1]);
+				sideEffectPercent_1 = float.Parse(spellProperties.Effect1.Split( new char[] {":"[0]} )[1], CultureInfo.InvariantCulture);
 				sideEffectChance = spellProperties.EffectChance;
 			}
 			else if(spellProperties.Effect1.StartsWith("Freeze:"))
 			{
 				sideEffect_1 = "Freeze";
-				sideEffectPercent_1 = float.Parse(spellProperties.Effect1.Split( new char[] {":"[0]} )[1]);
+				sideEffectPercent_1 = float.Parse(spellProperties.Effect1.Split( new char[] {":"[0]} )[1], CultureInfo.InvariantCulture);
 				sideEffectChance = spellProperties.EffectChance;
 			}
 			else if(spellProperties.Effect1.StartsWith("Paralyze:"))
 			{
 				sideEffect_1 = "Paralyze";
-				sideEffectPercent_1 = float.Parse(spellProperties.Effect1.Split( new char[] {":"[0]} )[1]);
+				sideEffectPercent_1 = float.Parse(spellProperties.Effect1.Split( new char[] {":"[0]} )[1], CultureInfo.InvariantCulture);
 				sideEffectChance = spellProperties.EffectChance;
 			}
 		}
@@ -322,43 +323,43 @@ public class SpellEffect : MonoBehaviour
 			if(spellProperties.Effect2.StartsWith("Heal:"))
 			{
 				// If both effects are "Heal:", the second one's percent wins.
-				damagePercent = float.Parse(spellProperties.Effect2.Split( new char[] {":"[0]} )[1]);
+				damagePercent = float.Parse(spellProperties.Effect2.Split( new char[] {":"[0]} )[1], CultureInfo.InvariantCulture);
 				damagePercent = damagePercent / 100.0f;
 			}
 			else if(spellProperties.Effect2.StartsWith("Armor:"))
 			{
 				sideEffect_2 = "Armor";
-				sideEffectPercent_2 = float.Parse(spellProperties.Effect2.Split( new char[] {":"[0]} )[1]);
+				sideEffectPercent_2 = float.Parse(spellProperties.Effect2.Split( new char[] {":"[0]} )[1], CultureInfo.InvariantCulture);
 				sideEffectChance = spellProperties.EffectChance;
 			}
 			else if(spellProperties.Effect2.StartsWith("Rebirth:"))
 			{
 				sideEffect_2 = "Rebirth";
-				sideEffectPercent_2 = float.Parse(spellProperties.Effect2.Split( new char[] {":"[0]} )[1]);
+				sideEffectPercent_2 = float.Parse(spellProperties.Effect2.Split( new char[] {":"[0]} )[1], CultureInfo.InvariantCulture);
 				sideEffectChance = spellProperties.EffectChance;
 			}
 			else if(spellProperties.Effect2.StartsWith("Burn:"))
 			{
 				sideEffect_2 = "Burn";
-				sideEffectPercent_2 = float.Parse(spellProperties.Effect2.Split( new char[] {":"[0]} )[1]);
+				sideEffectPercent_2 = float.Parse(spellProperties.Effect2.Split( new char[] {":"[0]} )[1], CultureInfo.InvariantCulture);
 				sideEffectChance = spellProperties.EffectChance;
 			}
 			else if(spellProperties.Effect2.StartsWith("Slow:"))
 			{
 				sideEffect_2 = "Slow";
-				sideEffectPercent_2 = float.Parse(spellProperties.Effect2.Split( new char[] {":"[0]} )[1]);
+				sideEffectPercent_2 = float.Parse(spellProperties.Effect2.Split( new char[] {":"[0]} )[1], CultureInfo.InvariantCulture);
 				sideEffectChance = spellProperties.EffectChance;
 			}
 			else if(spellProperties.Effect2.StartsWith("Freeze:"))
 			{
 				sideEffect_2 = "Freeze";
-				sideEffectPercent_2 = float.Parse(spellProperties.Effect2.Split( new char[] {":"[0]} )[1]);
+				sideEffectPercent_2 = float.Parse(spellProperties.Effect2.Split( new char[] {":"[0]} )[1], CultureInfo.InvariantCulture);
 				sideEffectChance = spellProperties.EffectChance;
 			}
 			else if(spellProperties.Effect2.StartsWith("Paralyze:"))
 			{
 				sideEffect_2 = "Paralyze";
-				sideEffectPercent_2 = float.Parse(spellProperties.Effect2.Split( new char[] {":"[0]} )[1]);
+				sideEffectPercent_2 = float.Parse(spellProperties.Effect2.Split( new char[] {":"[0]} )[1], CultureInfo.InvariantCulture);
 				sideEffectChance = spellProperties.EffectChance;
 			}
 		}
