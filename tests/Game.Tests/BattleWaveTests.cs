@@ -19,7 +19,7 @@ public class BattleWaveTests
 		return Array.FindAll(BattleTests.AllOf(game, "EnemyScript"), e => ((string)e.GetType().GetProperty("name").GetValue(e)).Contains("Warrior"));
 	}
 
-	/// <summary>A wave that empties its pool still gets the stage's stats; the boss keeps its time over two pauses (a death and a revive pause so).</summary>
+	/// <summary>A wave that empties its pool still gets the stage's stats; the boss keeps its time over two pauses (GameControl.Paused and UnPaused, as a death and a revive call them).</summary>
 	[Fact]
 	public void WaveUnitsKeepTheirStatsAndTheBossComesOnTimeAfterTwoPauses()
 	{
