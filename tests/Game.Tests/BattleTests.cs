@@ -39,7 +39,7 @@ public class BattleTests
 	}
 
 	/// <summary>From the menu into Level 01 with the tutorial done: mini tutorial, boost shop, then the story pages on taps.</summary>
-	static void EnterLevel(Session game)
+	internal static void EnterLevel(Session game)
 	{
 		game.Do("wait 3");
 		game.Set("DataManager.hero.PlayTimes", 2);
