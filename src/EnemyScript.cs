@@ -828,10 +828,9 @@ public class EnemyScript : MonoBehaviour {
 	public virtual void ActiveSideEffect(string sideEffect,float sideEffectPercent,float sideEffectChance){
 		
 		if(!onDie || sideEffect == "Rebirth"){
-			// Range(0, 100) yields 0 to 99, and <= means a chance of 0 still triggers on a roll of
-			// 0.
+			// Range(0, 100) yields 0 to 99, so a chance of 0 never triggers.
 			var rand = Random.Range(0, 100);
-			if(rand <= sideEffectChance){
+			if(rand < sideEffectChance){
 				if(sideEffect == "Armor"){
 					// A new armour pool is granted only after the old one is used up. Example: max
 					// HP 300 at 20 percent gives 60.

@@ -253,10 +253,10 @@ public class EnemyTowerScript : MonoBehaviour
     int armorHP;
     public virtual void ActiveSideEffect(string sideEffect, float sideEffectPercent, float sideEffectChance)
     {
-        // Range(0, 100) with float arguments returns a float, so the effect applies when rand is
-        // at or below the chance, e.g. a chance of 30 passes about 30% of the time.
+        // Range(0, 100) with int arguments rolls 0 to 99, so the effect applies when rand is
+        // below the chance, e.g. a chance of 30 passes 30% of the time.
         float rand = UnityEngine.Random.Range(0, 100);
-        if (rand > sideEffectChance) return;
+        if (rand >= sideEffectChance) return;
 
         if (sideEffect == "Armor")
         {

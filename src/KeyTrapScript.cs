@@ -167,9 +167,10 @@ public class KeyTrapScript : UnityEngine.MonoBehaviour
 
 	public virtual void ActiveSideEffect(String sideEffect, float sideEffectPercent, float sideEffectChance)
 	{
-		// Random.Range with int bounds gives 0 to 99, so a chance of 100 or more always triggers.
+		// Random.Range with int bounds gives 0 to 99, so a chance of 100 or more always triggers
+		// and a chance of 0 never does.
 		float num = UnityEngine.Random.Range(0, 100);
-		bool flag = num <= sideEffectChance;
+		bool flag = num < sideEffectChance;
 		if (flag)
 		{
 			if (sideEffect == "Armor")

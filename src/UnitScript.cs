@@ -778,7 +778,7 @@ public class UnitScript : MonoBehaviour
 		{
 			// The integer overload gives 0 to 99, so sideEffectChance is compared as a percent.
 			float rand = Random.Range(0, 100); 
-			if (rand <= sideEffectChance)
+			if (rand < sideEffectChance)
 			{
 				if (sideEffect == "Armor")
 				{
