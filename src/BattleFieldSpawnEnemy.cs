@@ -782,8 +782,9 @@ public class BattleFieldSpawnEnemy : MonoBehaviour
 
 	public virtual System.Collections.IEnumerator WaitAndCheckCanAddEnemy()
 	{
-		// The check runs every half second until a full wave fits under the cap.
-		while (currentEnemyInScreen + cntEnemyPerWave > maxEnemyInScreen)
+		// The check runs every half second until a full wave fits under the cap, or, for a wave
+		// larger than the cap, until the screen is clear.
+		while (currentEnemyInScreen + cntEnemyPerWave > maxEnemyInScreen && currentEnemyInScreen > 0)
 		{
 			yield return new WaitForSeconds(0.5f);
 		}

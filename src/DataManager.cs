@@ -298,6 +298,9 @@ public class DataManager : MonoBehaviour{
 		while (!saveTask.IsCompleted)
 			yield return null;
 	
+		if (saveTask.IsFaulted)
+			yield break;
+	
 		if (callback != null)
 			callback.Call(new object[0]);	
 	}
