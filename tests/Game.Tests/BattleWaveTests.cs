@@ -6,7 +6,8 @@ using Xunit;
 /// <summary>Job 6 (battle): enemy waves and the boss, the hero's spells and stats, the on-screen notices.</summary>
 public class BattleWaveTests
 {
-	static object Find(IEnumerable list, string field, string value)
+	/// <summary>The row of a config list whose field holds value, or null.</summary>
+	internal static object Find(IEnumerable list, string field, string value)
 	{
 		foreach (object o in list)
 			if ((string)BattleTests.Field(o, field) == value)

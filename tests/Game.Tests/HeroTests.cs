@@ -124,9 +124,7 @@ public class HeroTests
 		using (Session game = Session.Returning())
 		{
 			// Thunder1 given no prerequisites before the menu sets up its spell buttons.
-			foreach (object spell in (System.Collections.IList)game.Get("DataManager.spellConfig.spellList"))
-				if ((string)spell.GetType().GetField("Name").GetValue(spell) == "Thunder1")
-					spell.GetType().GetField("Require").SetValue(spell, "");
+			BattleTests.SetField(BattleWaveTests.Find((System.Collections.IEnumerable)game.Get("DataManager.spellConfig.spellList"), "Name", "Thunder1"), "Require", "");
 			game.Do("wait 3");
 			game.Do("click ButtonHero");
 			game.Do("wait 1");
